@@ -1,0 +1,56 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// A full-screen hit flash: it appears at full scale, fades over ScaleingTime, and is hidden after
+/// OpacityTime.
+/// </summary>
+public class DamagedEffectFullScreen : MonoBehaviour {
+
+	public float ScaleingTime;
+	public float OpacityTime;
+
+	GameObject DamagedEffectFullObject;
+
+	void Start () {
+		GameObject MainGameUI = GameObject.FindGameObjectWithTag("MainGameUI");
+		DamagedEffectFullObject = MainGameUI.transform.FindChild("DamagedEffectFullObject").gameObject;
+		StopDamagedEffect ();
+	}
+
+	/// <summary>
+	/// Resets the alpha to 1 instantly and hides the flash by zero scale, so the next start shows
+	/// it fully opaque.
+	/// </summary>
+	public void StopDamagedEffect()
+	{
+		if ( null == DamagedEffectFullObject )
+		{
+			return;
+		}
+		TweenAlpha.Begin ( DamagedEffectFullObject, 0.0f, 1.0f );
+		DamagedEffectFullObject.transform.localScale = Vector3.zero;
+	}
+
+	public void StartDamagedEffect()
+	{
+		if ( null == DamagedEffectFullObject )
+		{
+			return;
+		}
+		DamagedEffectFullObject.SetActive (true);
+		DamagedEffectFullObject.transform.localScale = new Vector3 (1f, 1f, 1f);
+		TweenAlpha.Begin (DamagedEffectFullObject, ScaleingTime, 0 );
+
+		float fDisplayTime = 0.0f;
+		fDisplayTime = OpacityTime;
+		StartCoroutine (StopDamage (fDisplayTime));
+	}
+
+	IEnumerator StopDamage(float waitTime)
+	{
+		yield return new WaitForSeconds(waitTime);
+		StopDamagedEffect ();
+	}
+
+}
