@@ -122,7 +122,7 @@ public class EventNavigator : MonoBehaviour
   private bool isActiveEventPlaying = false;
 
   public eUseKeyType useKeyType = eUseKeyType.W;
-  public Debuff.E_Debuff debuffType = Debuff.E_Debuff.NONE;
+  public Debuff.E_Debuff debuffType = Debuff.E_Debuff.None;
   public int lifeAddValue;
   public bool isEndInActive = false;
 	
@@ -518,7 +518,7 @@ public class EventNavigator : MonoBehaviour
   private void SetDebuffEvent()
   {
     // NONE means no debuff is applied, and no screen effect or shake follows.
-    if (this.debuffType == Debuff.E_Debuff.NONE)
+    if (this.debuffType == Debuff.E_Debuff.None)
     {
       return;
     }

@@ -20,7 +20,7 @@ public class MonCollision : MonoBehaviour
 
 	private bool		onStair = false;
 
-	public EventNavigator.eEventNaviType eventNaviType = EventNavigator.eEventNaviType.empty; // NPC다니는 길
+	public EventNavigator.eEventNaviType eventNaviType = EventNavigator.eEventNaviType.NONE; // NPC다니는 길
 
 	// Use this for initialization
 	void Start ()

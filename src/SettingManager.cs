@@ -91,22 +91,22 @@ public class SettingManager : MonoBehaviour {
             return Input.GetKey(key1) || Input.GetKey(key2);
         }
 
-        public bool OnUpKey(bool isDown)
+        public bool OnUpKey(bool isDown = true)
         {
             return OnKey(isDown, KeyCode.W,KeyCode.UpArrow);
         }
 
-        public bool OnRightKey(bool isDown)
+        public bool OnRightKey(bool isDown = true)
         {
             return OnKey(isDown, KeyCode.D, KeyCode.RightArrow);
         }
 
-        public bool OnLeftKey(bool isDown)
+        public bool OnLeftKey(bool isDown = true)
         {
             return OnKey(isDown, KeyCode.A, KeyCode.LeftArrow);
         }
 
-        public bool OnDownKey(bool isDown)
+        public bool OnDownKey(bool isDown = true)
         {
             return OnKey(isDown, KeyCode.S, KeyCode.DownArrow);
         }
@@ -138,7 +138,7 @@ public class SettingManager : MonoBehaviour {
         }
 
 
-        public bool OnInteractionKey(bool isDown)
+        public bool OnInteractionKey(bool isDown = true)
         {
             return OnKey(isDown, KeyCode.E, KeyCode.Space);
         }
@@ -148,13 +148,13 @@ public class SettingManager : MonoBehaviour {
             return OnKey(isDown, KeyCode.R);
         }
 
-        public bool OnSkipKey(bool isDown)
+        public bool OnSkipKey(bool isDown = true)
         {
             return OnKey(isDown, KeyCode.X);
         }
 
         // 시야
-        public bool OnVisionKey(bool isDown)
+        public bool OnVisionKey(bool isDown = true)
         {
             return OnKey(isDown, KeyCode.V);
         }
@@ -184,7 +184,7 @@ public class SettingManager : MonoBehaviour {
         }
 
         // 플래시 모드 강제종료 및, 대화에서 벗어나기 , key1/key2
-        public bool OnEventBackKey(bool isDown)
+        public bool OnEventBackKey(bool isDown = true)
         {
             // Q is shared with OnCancelKey, and Z is the alternate key for the same back action.
             return OnKey(isDown, KeyCode.Q, KeyCode.Z);

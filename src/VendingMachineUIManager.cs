@@ -329,7 +329,7 @@ public class VendingMachineUIManager : UiBase
         {
             // The full-inventory message is only checked when the player cannot afford the item.
             // An affordable item skips this check.
-            if(ItemManager.Instance.IsFullItem(currentVendingList[selectedItemNum]))
+            if(ItemManager.Instance.IsFullItem(currentVendingList[selectedItemNum], 1))
             {
                 DialogueManager.Instance.ShowMessage(DBRoader.Instance.GetText(needBackSpaceId), () =>
                 {
