@@ -1,0 +1,9 @@
+namespace GoogleFu
+{
+	/// <summary>
+	/// Shows or hides EventNavigators (by activeEventId) from quest and item state.
+	/// </summary>
+	public class ActiveEvent : GoogleFuTable<ActiveEventRow>
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace GoogleFu
+{
+	/// <summary>
+	/// Fetched by DBRoader only; no columns are read.
+	/// </summary>
+	public class ScreenList : GoogleFuTable<ScreenListRow>
+	{
+	}
+}

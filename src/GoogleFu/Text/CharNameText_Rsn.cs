@@ -1,0 +1,9 @@
+namespace GoogleFu
+{
+	/// <summary>
+	/// Character names, language Rsn.
+	/// </summary>
+	public class CharNameText_Rsn : GoogleFuTable<CharNameText_RsnRow>
+	{
+	}
+}

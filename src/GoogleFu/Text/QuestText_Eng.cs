@@ -1,0 +1,9 @@
+namespace GoogleFu
+{
+	/// <summary>
+	/// Quest texts (ids with "Q_S_"), language Eng.
+	/// </summary>
+	public class QuestText_Eng : GoogleFuTable<QuestText_EngRow>
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GoogleFu
+{
+	[Serializable]
+	public class QuestText_JpnRow : GoogleFuTextRow
+	{
+	}
+}

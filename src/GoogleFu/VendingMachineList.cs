@@ -1,0 +1,9 @@
+namespace GoogleFu
+{
+	/// <summary>
+	/// Goods of the vending machines.
+	/// </summary>
+	public class VendingMachineList : GoogleFuTable<VendingMachineListRow>
+	{
+	}
+}

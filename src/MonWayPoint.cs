@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// One point of a monster's route (child of a MonWayPointGroup, tagged "WayPoint").
+/// </summary>
+public class MonWayPoint : MonoBehaviour
+{
+	// Tile the point stands on; none: the point is this object's own position.
+	public GameObject Tile;
+
+	// Map of the point when it has no Tile (a child name of "Map").
+	[SerializeField]
+	private string mapName = string.Empty;
+
+	public Vector3 GetPosition()
+	{
+		if (Tile == null)
+		{
+			return transform.position;
+		}
+
+		// A monster stands on a tile with the same offsets as on a door target.
+		Vector3 tilePosition = Tile.transform.position;
+		return new Vector3(tilePosition.x,
+			tilePosition.y + SettingManager.EtcObjectInstance().monsterPositionBaseY,
+			tilePosition.z + SettingManager.EtcObjectInstance().monsterPositionBaseZ);
+	}
+
+	/// <summary>
+	/// Name of the map the point is in, as MapCheckManager names maps.
+	/// </summary>
+	public string GetCurrentMapName()
+	{
+		if (Tile != null)
+		{
+			MapManager mapManager = Tile.GetComponentInParent<MapManager>();
+			if (mapManager != null)
+			{
+				return mapManager.gameObject.name;
+			}
+		}
+
+		return mapName;
+	}
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Shared helpers: logging through Debug, the plain callback type and NGUI button wiring.
+/// </summary>
+public static class Utility
+{
+	public delegate void EventFunc();
+
+	public static void Log(string message)
+	{
+		Debug.Log(message);
+	}
+
+	public static void LogWarning(string message)
+	{
+		Debug.LogWarning(message);
+	}
+
+	public static void LogError(string message)
+	{
+		Debug.LogError(message);
+	}
+
+	/// <summary>
+	/// Makes src clickable: a trigger BoxCollider (sizeX by sizeY in src's local units, so a sprite
+	/// is covered by 1 x 1 and a label by its width in characters) and a UIButtonMessage that sends
+	/// func to target on trig.
+	/// </summary>
+	public static void SetButtonMessage(GameObject src, GameObject target, string func, UIButtonMessage.Trigger trig, float sizeX = 1f, float sizeY = 1f)
+	{
+		BoxCollider boxCollider = src.GetComponent<BoxCollider>();
+		if (boxCollider == null)
+		{
+			boxCollider = src.AddComponent<BoxCollider>();
+		}
+		boxCollider.isTrigger = true;
+		boxCollider.size = new Vector3(sizeX, sizeY, 1f);
+
+		UIButtonMessage buttonMessage = src.AddComponent<UIButtonMessage>();
+		buttonMessage.target = target;
+		buttonMessage.functionName = func;
+		buttonMessage.trigger = trig;
+	}
+}

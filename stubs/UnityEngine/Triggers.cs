@@ -1,0 +1,102 @@
+// Stand-in engine internals (Unity does not run here): trigger messages from box overlaps, in place of Unity's physics.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	internal static class Triggers
+	{
+		private static List<(Collider, Collider)> previous = new List<(Collider, Collider)>();
+
+		internal static void Clear()
+		{
+			previous.Clear();
+		}
+
+		private static bool IsLive(Collider c)
+		{
+			return !c.isDestroyed && c.enabled && c.owner.activeInHierarchy;
+		}
+
+		// Enabled colliders on active objects; a pair counts when one of the two is a trigger and the boxes overlap.
+		// Exit is sent only while both stay live: like Unity, disabling or destroying a collider sends no OnTriggerExit.
+		internal static void RunFrame(List<Component> components)
+		{
+			List<Collider> live = new List<Collider>();
+			foreach (Component c in components.ToArray())
+			{
+				Collider collider = c as Collider;
+				if (collider != null && IsLive(collider))
+				{
+					live.Add(collider);
+				}
+			}
+			List<(Collider, Collider)> current = new List<(Collider, Collider)>();
+			HashSet<(Collider, Collider)> currentSet = new HashSet<(Collider, Collider)>();
+			Bounds[] bounds = new Bounds[live.Count];
+			for (int i = 0; i < live.Count; i++)
+			{
+				bounds[i] = live[i].bounds;
+			}
+			for (int i = 0; i < live.Count; i++)
+			{
+				for (int j = i + 1; j < live.Count; j++)
+				{
+					Collider a = live[i];
+					Collider b = live[j];
+					if (a.owner == (object)b.owner || !(a.isTrigger || b.isTrigger) || !bounds[i].Overlaps(bounds[j]))
+					{
+						continue;
+					}
+					(Collider, Collider) pair = (a, b);
+					current.Add(pair);
+					currentSet.Add(pair);
+				}
+			}
+			HashSet<(Collider, Collider)> previousSet = new HashSet<(Collider, Collider)>(previous);
+			foreach ((Collider, Collider) pair in previous)
+			{
+				if (!currentSet.Contains(pair) && IsLive(pair.Item1) && IsLive(pair.Item2))
+				{
+					Send("OnTriggerExit", pair);
+				}
+			}
+			foreach ((Collider, Collider) pair in current)
+			{
+				if (!previousSet.Contains(pair))
+				{
+					Send("OnTriggerEnter", pair);
+				}
+			}
+			foreach ((Collider, Collider) pair in current)
+			{
+				if (previousSet.Contains(pair))
+				{
+					Send("OnTriggerStay", pair);
+				}
+			}
+			previous = current;
+		}
+
+		private static void Send(string message, (Collider, Collider) pair)
+		{
+			SendTo(pair.Item1, message, pair.Item2);
+			SendTo(pair.Item2, message, pair.Item1);
+		}
+
+		// Trigger messages reach every script of the object, disabled ones too (as in Unity).
+		private static void SendTo(Collider target, string message, Collider other)
+		{
+			if (target.isDestroyed || other.isDestroyed)
+			{
+				return;
+			}
+			foreach (Component c in target.owner.components.ToArray())
+			{
+				if (!c.isDestroyed && c.awoken)
+				{
+					Messages.Send(c, message, other);
+				}
+			}
+		}
+	}
+}
