@@ -1314,6 +1314,11 @@ public class MonControl : ObjectEventNavi
 	{
 		npcSpawnFunc	= StartFunc;
 		npcMoveEndFunc	= EndFunc;
+		// Init (from Start) may already have reported the spawn, before these were given.
+		if(_animator != null)
+		{
+			OnNPCSpawn();
+		}
 	}
 	
 	void OnNPCSpawn()

@@ -117,10 +117,9 @@ public class UiManager : MonoBehaviour {
         // above can find it.
         ShowUI(visionUiContainer, "VisionUi");
         this.currentUiBase = tmpScript;
+        this.eCurViewUI = E_CurViewUI.VISION;
 
         currentUiBase.Show();
-
-        this.eCurViewUI = E_CurViewUI.VISION;
 
         AudioManager.Instance.Play2dEffect(AudioManager.E_FxSound.CLEAR_QUEST);
     }
