@@ -296,8 +296,8 @@ public class DBRoader : MonoBehaviour
 			switch (ApplicationManager.forceLanguege)
 			{
             case ApplicationManager.E_Languege.Korean:  
-                // GetRow result is dereferenced directly, so an unknown id throws a
-                // NullReferenceException, which the UnityException handler below does not catch.
+                // GetRow gives null for an unknown id; the handler below catches the
+                // NullReferenceException, so the name stays empty.
                 text = _charNameText_KorDB.GetRow(charNameId)._text;
                 break;
             case ApplicationManager.E_Languege.Russian:
@@ -327,7 +327,7 @@ public class DBRoader : MonoBehaviour
                 break;
             }
         }
-		catch(UnityException error)
+		catch(Exception error)
 		{
 			Utility.LogError(error.ToString());
 		}

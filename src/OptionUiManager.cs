@@ -129,8 +129,9 @@ public class OptionUiManager : UiBase
 
 		if (tmSelectArrow != null && selectRowNum < goRowTitleArray.Length)
 		{
-			Vector3 arrowPos = tmSelectArrow.localPosition;
-			tmSelectArrow.localPosition = new Vector3(arrowPos.x, goRowTitleArray[selectRowNum].transform.localPosition.y, arrowPos.z);
+			// World y: each title sits at y 0 in its own row.
+			Vector3 arrowPos = tmSelectArrow.position;
+			tmSelectArrow.position = new Vector3(arrowPos.x, goRowTitleArray[selectRowNum].transform.position.y, arrowPos.z);
 		}
 	}
 

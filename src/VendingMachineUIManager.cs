@@ -325,10 +325,8 @@ public class VendingMachineUIManager : UiBase
         int addValue = DBRoader.Instance.GetItemDB().GetRow(coinId)._addvalue;
         int needCoin = currentVendingList[selectedItemNum].price / addValue;
 
-        if (curPlayerCoin < needCoin)
+        if (curPlayerCoin < needCoin || ItemManager.Instance.IsFullItem(currentVendingList[selectedItemNum], 1))
         {
-            // The full-inventory message is only checked when the player cannot afford the item.
-            // An affordable item skips this check.
             if(ItemManager.Instance.IsFullItem(currentVendingList[selectedItemNum], 1))
             {
                 DialogueManager.Instance.ShowMessage(DBRoader.Instance.GetText(needBackSpaceId), () =>
