@@ -20,7 +20,7 @@ public static class GameScene
 	public const float BasementY = -100f;
 
 	// Zone spacing along x.
-	public const float Step = 40f;
+	private const float Step = 40f;
 
 	// Size of a zone's hint sprite (its trigger is this in x and y, 150 deep).
 	private static readonly Vector3 zoneScale = new Vector3(15f, 7.5f, 1f);
@@ -118,12 +118,12 @@ public static class GameScene
 			"noneKeyEnter", true, "mapManager", ward, "IsMonsterBan", true);
 		GameObject monsterMoveTile = MakeTile(basement, "Basement_Far", 8 * Step);
 		Zone(MakeTile(basement, "Basement_Lever", -3 * Step), "LeverZone", EventNavigator.eEventNaviType.MOVE_MONSTER,
-			"noneKeyEnter", true, "clearQuestID", "Q_35", "typeLevel", 0, "moveTarget", monsterMoveTile);
+			"noneKeyEnter", true, "clearQuestID", "Q_35", "moveTarget", monsterMoveTile);
 		Zone(MakeTile(basement, "Basement_Exit", -4 * Step), "ExitZone", EventNavigator.eEventNaviType.MOVE_SCENE,
 			"moveLevel", SceneManagerComa.E_SCENE_LEVEL.HOSPITAL, "movePos", SceneManagerComa.E_TARGET_POSITION.CORRIDOR);
 		Zone(MakeTile(basement, "Basement_WayOut", -5 * Step), "WayOutCutSceneZone", EventNavigator.eEventNaviType.CUT_SCENE,
 			"noneKeyEnter", true, "cutSceneID", "CS_1", "cutSceneAfterMoveLevel", true,
-			"moveLevel", SceneManagerComa.E_SCENE_LEVEL.TITLE, "movePos", SceneManagerComa.E_TARGET_POSITION.NONE);
+			"moveLevel", SceneManagerComa.E_SCENE_LEVEL.TITLE);
 
 		// The monster patrols the right part of the Basement, past the cabinet.
 		GameObject patrolFar = MakeTile(basement, "Basement_PatrolFar", 6 * Step);
@@ -178,15 +178,14 @@ public static class GameScene
 		GameObject go = SceneParts.Make(name, parent, new Vector3(0f, SettingManager.PlayerInstance().basePositionYforMap, SettingManager.EtcObjectInstance().NaviLocalPositionZ));
 		go.transform.localScale = zoneScale;
 		go.AddComponent<MeshRenderer>();
-		EventNavigator navi = SceneParts.Add<EventNavigator>(go, "eventNaviType", type);
-		SceneParts.Set(navi, fields);
-		return navi;
+		EventNavigator navigator = SceneParts.Add<EventNavigator>(go, "eventNaviType", type);
+		SceneParts.Set(navigator, fields);
+		return navigator;
 	}
 
 	private static Camera2DFollow MakeCamera()
 	{
 		GameObject goCamera = SceneParts.Make("MainCamera", null, new Vector3(0f, WardY, -200f));
-		goCamera.AddComponent<Camera>();
 		GameObject blackWindow = SceneParts.Make("BlackWindow", goCamera, new Vector3(0f, 0f, 10f));
 		blackWindow.AddComponent<MeshRenderer>();
 		blackWindow.SetActive(false);
@@ -206,11 +205,9 @@ public static class GameScene
 		player.tag = "Player";
 
 		CharacterController controller = player.AddComponent<CharacterController>();
-		controller.center = Vector3.zero;
 		controller.radius = 2f;
 		controller.height = 10f;
 		player.AddComponent<GroupAnimator>();
-		player.AddComponent<AudioListener>();
 
 		GameObject collisionGroup = SceneParts.Make("CollisionGroup", player);
 		GameObject stand = MakeCollision(collisionGroup, "STAND", new Vector3(4f, 16f, 10f), CharCollision.E_CollisionState.DAMAGE);
@@ -231,7 +228,6 @@ public static class GameScene
 		viewFlash.SetActive(false);
 		viewFlashX.SetActive(false);
 		viewCabinet.SetActive(false);
-		GameObject nightView = SceneParts.Make("NightView", player);
 		GameObject visionIcon = SceneParts.Make("VisionIcon", player, new Vector3(0f, 12f, 0f));
 		SceneParts.Sprite(visionIcon, "vision_icon");
 
@@ -259,8 +255,7 @@ public static class GameScene
 			"goBody", body,
 			"goFlashLight", flashLight,
 			"goTilts", new GameObject[] { viewFlash, viewFlashX },
-			"goCabinetTilt", viewCabinet,
-			"goNightView", nightView);
+			"goCabinetTilt", viewCabinet);
 		player.AddComponent<CharStatus>();
 		return player;
 	}
@@ -305,7 +300,7 @@ public static class GameScene
 		heart2.SetActive(false);
 		LifeManager lifeManager = SceneParts.Add<LifeManager>(life,
 			"m_LifeObject1", heart1, "m_LifeObject2", heart2, "m_nMaxLife", 5,
-			"m_fScale1", 1f, "m_fScale2", 1f, "m_fPosOffsetX", 0f, "m_fPosOffsetY", 0f, "m_fGap", 5f);
+			"m_fScale1", 1f, "m_fScale2", 1f, "m_fGap", 5f);
 
 		GameObject stamina = SceneParts.Make("Stamina", leftTop, new Vector3(0f, -70f, 0f));
 		GameObject bar = SceneParts.Make("Bar", stamina);
@@ -358,7 +353,7 @@ public static class GameScene
 	private static GameObject HudButton(GameObject handler, string name, float x, string spriteName, string functionName, string textId)
 	{
 		GameObject button = SceneParts.Button(handler, name, new Vector3(x, 0f, 0f), spriteName, handler, functionName);
-		SceneParts.Label(button, "Label", new Vector3(0f, -30f, 0f), string.Empty, textId, 20f, 18f);
+		SceneParts.Label(button, "Label", new Vector3(0f, -30f, 0f), textId, 20f, 18f);
 		return button;
 	}
 
@@ -379,26 +374,24 @@ public static class GameScene
 	{
 		GameObject route = SceneParts.Make("BasementPatrol", null);
 		route.tag = "WayPointGroup";
-		SceneParts.Add<MonWayPointGroup>(route, "MoveTotalCount", 0, "isReverse", true, "isPatrolWayPointGroup", true);
+		SceneParts.Add<MonWayPointGroup>(route, "isReverse", true);
 		GameObject[] tiles = new GameObject[] { firstPointTile, secondPointTile };
 		for (int i = 0; i < tiles.Length; ++i)
 		{
 			GameObject point = SceneParts.Make("WayPoint_" + i, route);
 			point.tag = "WayPoint";
 			SceneParts.Add<MonWayPoint>(point, "Tile", tiles[i]);
-			point.transform.position = point.GetComponent<MonWayPoint>().GetPosition();
 		}
 
 		Vector3 tilePosition = firstPointTile.transform.position;
 		GameObject monster = SceneParts.Make("Monster", null, new Vector3(tilePosition.x,
 			tilePosition.y + SettingManager.EtcObjectInstance().monsterPositionBaseY,
 			tilePosition.z + SettingManager.EtcObjectInstance().monsterPositionBaseZ));
-		SceneParts.Add<MonControl>(monster, "IsNPC", false, "PatrolSpeed", 15f, "ChaseSpeed", 40f,
+		SceneParts.Add<MonControl>(monster, "PatrolSpeed", 15f, "ChaseSpeed", 40f,
 			"ChaseDelay", 1f, "AttackDelay", 1.5f, "ScoutRunSpeed", 30f);
 		monster.AddComponent<MonCollision>();
 		SceneParts.Add<MonAttack>(monster, "Damage", -1, "Debuff_Percent", 30);
 		CharacterController controller = monster.GetComponent<CharacterController>();
-		controller.center = Vector3.zero;
 		controller.radius = 2f;
 		controller.height = 10f;
 		monster.AddComponent<JCameraShake>();
@@ -411,6 +404,6 @@ public static class GameScene
 		detectionRange.AddComponent<RangeCheck>();
 		GameObject mapCheck = SceneParts.Make("MapCheckManager", monster);
 		SceneParts.Box(mapCheck, new Vector3(1f, 20f, 20f), true);
-		SceneParts.Add<MapCheckManager>(mapCheck, "IsMapOnOffPossible", false, "IsMapCameraEffect", false);
+		mapCheck.AddComponent<MapCheckManager>();
 	}
 }

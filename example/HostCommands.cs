@@ -23,7 +23,7 @@ public static class HostCommands
 	/// <summary>
 	/// Registers the two scene builders with the engine (Unity's build settings).
 	/// </summary>
-	public static void RegisterScenes()
+	private static void RegisterScenes()
 	{
 		EngineLoop.RegisterScene(TitleScene.SceneName, TitleScene.Build);
 		EngineLoop.RegisterScene(GameScene.SceneName, GameScene.Build);
@@ -96,7 +96,7 @@ public static class HostCommands
 
 			case "gui":
 				EngineLoop.ClickGui(rest);
-				StepAfter(1);
+				StepAfter();
 				break;
 
 			case "screen":
@@ -143,7 +143,7 @@ public static class HostCommands
 		}
 
 		EngineLoop.PressKeys(keys.ToArray());
-		StepAfter(1);
+		StepAfter();
 	}
 
 	private static void Hold(string[] words, TextWriter output)
@@ -201,13 +201,13 @@ public static class HostCommands
 		EngineLoop.Hover(path, true);
 		hoveredPath = path;
 		EngineLoop.Click(path);
-		StepAfter(1);
+		StepAfter();
 	}
 
 	// The command's own frame, then one more so its effect shows.
-	private static void StepAfter(int frames)
+	private static void StepAfter()
 	{
-		EngineLoop.Step(frames + 1);
+		EngineLoop.Step(2);
 	}
 
 	private static bool TryParseKey(string word, out KeyCode key)

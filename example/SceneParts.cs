@@ -46,13 +46,11 @@ public static class SceneParts
 		}
 	}
 
-	public static BoxCollider Box(GameObject go, Vector3 size, bool isTrigger)
+	public static void Box(GameObject go, Vector3 size, bool isTrigger)
 	{
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		box.size = size;
-		box.center = Vector3.zero;
 		box.isTrigger = isTrigger;
-		return box;
 	}
 
 	public static UISprite Sprite(GameObject go, string spriteName)
@@ -66,11 +64,10 @@ public static class SceneParts
 	/// A label object; with a text id it also gets a LocalizationLabel that fills it (and sizes it per
 	/// language when the English and Korean sizes are given; NGUI 2 labels are sized by their scale).
 	/// </summary>
-	public static UILabel Label(GameObject parent, string name, Vector3 localPosition, string text, string textId, float engSize = -1f, float korSize = -1f)
+	public static UILabel Label(GameObject parent, string name, Vector3 localPosition, string textId, float engSize = -1f, float korSize = -1f)
 	{
 		GameObject go = Make(name, parent, localPosition);
 		UILabel label = go.AddComponent<UILabel>();
-		label.text = text;
 		if (string.IsNullOrEmpty(textId) == false)
 		{
 			Add<LocalizationLabel>(go, "textID", textId, "engSize", engSize, "korSize", korSize);

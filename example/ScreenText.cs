@@ -146,12 +146,12 @@ public static class ScreenText
 			return;
 		}
 
-		foreach (EventNavigator navi in UnityEngine.Object.FindObjectsOfType<EventNavigator>())
+		foreach (EventNavigator navigator in UnityEngine.Object.FindObjectsOfType<EventNavigator>())
 		{
-			BoxCollider box = navi.GetComponent<BoxCollider>();
+			BoxCollider box = navigator.GetComponent<BoxCollider>();
 			if (box != null && box.enabled && box.bounds.Intersects(body.bounds))
 			{
-				text.AppendLine(string.Format("zone: {0} ({1})", navi.gameObject.name, navi.eventNaviType));
+				text.AppendLine(string.Format("zone: {0} ({1})", navigator.gameObject.name, navigator.eventNaviType));
 			}
 		}
 	}
@@ -204,9 +204,9 @@ public static class ScreenText
 				continue;
 			}
 
-			float dx = other.position.x - position.x;
-			float dy = other.position.y - position.y;
-			float distance = dx * dx + dy * dy;
+			float offsetX = other.position.x - position.x;
+			float offsetY = other.position.y - position.y;
+			float distance = offsetX * offsetX + offsetY * offsetY;
 			if (distance < nearestDistance)
 			{
 				nearestDistance = distance;

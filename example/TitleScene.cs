@@ -37,13 +37,13 @@ public static class TitleScene
 
 		// "Press E" page.
 		GameObject enterPage = SceneParts.Make("EnterPage", title);
-		SceneParts.Label(enterPage, "PressLabel", new Vector3(0f, -200f, 0f), string.Empty, "S_UI_6", 32f, 28f);
+		SceneParts.Label(enterPage, "PressLabel", new Vector3(0f, -200f, 0f), "S_UI_6", 32f, 28f);
 
 		// Main page: background, version, buttons and their arrows.
 		GameObject mainPage = SceneParts.Make("MainPage", title);
 		GameObject background = SceneParts.Make("Background", mainPage, new Vector3(0f, 0f, 10f));
 		UITexture backgroundTexture = background.AddComponent<UITexture>();
-		UILabel versionLabel = SceneParts.Label(mainPage, "VersionLabel", new Vector3(560f, -330f, 0f), string.Empty, null);
+		UILabel versionLabel = SceneParts.Label(mainPage, "VersionLabel", new Vector3(560f, -330f, 0f), null);
 
 		GameObject buttonRoot = SceneParts.Make("Buttons", mainPage, new Vector3(0f, -60f, 0f));
 		GameObject arrowRoot = SceneParts.Make("Arrows", mainPage, new Vector3(0f, -60f, 0f));
@@ -64,7 +64,7 @@ public static class TitleScene
 			SceneParts.Add<UIButtonMessage>(button, "target", button, "functionName", "onMouseOver", "trigger", UIButtonMessage.Trigger.OnMouseOver);
 			SceneParts.Add<UIButtonMessage>(button, "target", button, "functionName", "onMouseOut", "trigger", UIButtonMessage.Trigger.OnMouseOut);
 			SceneParts.Add<UIButtonMessage>(button, "target", button, "functionName", "onMouseClicked", "trigger", UIButtonMessage.Trigger.OnClick);
-			SceneParts.Label(button, "Label", Vector3.zero, string.Empty, menuTextIds[i], 30f, 26f);
+			SceneParts.Label(button, "Label", Vector3.zero, menuTextIds[i], 30f, 26f);
 
 			buttons[i] = button;
 			SceneParts.Set(arrowSelecter, arrowFieldNames[i], arrow);

@@ -36,10 +36,7 @@ public class ActiveWheel : MonoBehaviour
 
 	void Awake()
 	{
-		if (goWheel != null && isRunning == false)
-		{
-			goWheel.SetActive(false);
-		}
+		goWheel.SetActive(false);
 	}
 
 	// navi: the zone that runs the wheel; the wheel is a HUD widget here, so it does not follow it.

@@ -53,7 +53,6 @@ public class AlbumUIManager : UiBase
 
 	public override void Hide()
 	{
-		isKeyUpdateOn = false;
 		eventFunc = null;
 		Destroy(gameObject);
 	}

@@ -51,6 +51,16 @@ public class ApplicationManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The language picked in the options, kept for the next start.
+	/// </summary>
+	public static void SetLanguege(E_Languege eLanguege)
+	{
+		forceLanguege = eLanguege;
+		PlayerPrefs.SetInt(languegeKey, (int)eLanguege);
+		PlayerPrefs.Save();
+	}
+
+	/// <summary>
 	/// The game was finished once more (its last cutscene returned to the title).
 	/// </summary>
 	public static void AddGameClearCount()
@@ -59,23 +69,5 @@ public class ApplicationManager : MonoBehaviour
 		PlayerPrefs.SetInt(gameClearCountKey, gameClearCount);
 		PlayerPrefs.Save();
 		Utility.Log("Game Clear Count : " + gameClearCount);
-	}
-
-	/// <summary>
-	/// The application went to the background during a game level: the pause window opens.
-	/// </summary>
-	void OnApplicationPause(bool isPause)
-	{
-		if (isPause == false)
-		{
-			return;
-		}
-
-		if (SceneManagerComa.Instance.IsGameLevel(SceneManagerComa.Instance.GetCurrentLevel()) == false)
-		{
-			return;
-		}
-
-		UiManager.Instance.ApplicationPausePopup();
 	}
 }

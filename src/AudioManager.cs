@@ -87,21 +87,13 @@ public class AudioManager : MonoBehaviour
 		fxVolume = PlayerPrefs.GetFloat(fxVolumeKey, 1f);
 		bgmVolume = PlayerPrefs.GetFloat(bgmVolumeKey, 1f);
 
-		if (bgmAudioSource == null)
-		{
-			bgmAudioSource = gameObject.AddComponent<AudioSource>();
-			bgmAudioSource.playOnAwake = false;
-			bgmAudioSource.loop = true;
-		}
-
-		if (fxAudioSource == null)
-		{
-			fxAudioSource = gameObject.AddComponent<AudioSource>();
-			fxAudioSource.playOnAwake = false;
-			fxAudioSource.loop = false;
-		}
-
+		bgmAudioSource = gameObject.AddComponent<AudioSource>();
+		bgmAudioSource.playOnAwake = false;
+		bgmAudioSource.loop = true;
 		bgmAudioSource.volume = bgmVolume;
+
+		fxAudioSource = gameObject.AddComponent<AudioSource>();
+		fxAudioSource.playOnAwake = false;
 		fxAudioSource.volume = fxVolume;
 	}
 
@@ -175,14 +167,12 @@ public class AudioManager : MonoBehaviour
 			return;
 		}
 
-		if (bgmAudioSource.isPlaying && bgmAudioSource.clip != null && bgmAudioSource.clip.name == clip.name)
+		if (bgmAudioSource.isPlaying && bgmAudioSource.clip.name == clip.name)
 		{
 			return;
 		}
 
 		bgmAudioSource.clip = clip;
-		bgmAudioSource.loop = true;
-		bgmAudioSource.volume = bgmVolume;
 		bgmAudioSource.Play();
 	}
 

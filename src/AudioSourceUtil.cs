@@ -7,18 +7,13 @@ using UnityEngine;
 public static class AudioSourceUtil
 {
 	/// <summary>
-	/// Leaves a source that is already set; otherwise takes the one on go, or adds one.
+	/// Leaves a source that is already set; otherwise adds one to owner.
 	/// </summary>
-	public static void AddComponentAudioSource(ref AudioSource audioSource, GameObject go, bool isLoop)
+	public static void AddComponentAudioSource(ref AudioSource audioSource, GameObject owner, bool isLoop)
 	{
 		if (audioSource == null)
 		{
-			audioSource = go.GetComponent<AudioSource>();
-		}
-
-		if (audioSource == null)
-		{
-			audioSource = go.AddComponent<AudioSource>();
+			audioSource = owner.AddComponent<AudioSource>();
 		}
 
 		audioSource.playOnAwake = false;

@@ -116,9 +116,9 @@ public class CharControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One step of walking (or running in run mode) toward dir (-1 left, 1 right); called each physics step.
+	/// One step of walking (or running in run mode) toward direction (-1 left, 1 right); called each physics step.
 	/// </summary>
-	public void MoveWalk(int dir)
+	public void MoveWalk(int direction)
 	{
 		if (isDead)
 		{
@@ -129,10 +129,10 @@ public class CharControl : MonoBehaviour
 		standTime = 0f;
 
 		Vector3 scale = transform.localScale;
-		transform.localScale = new Vector3(Mathf.Abs(scale.x) * (dir < 0 ? -1f : 1f), scale.y, scale.z);
+		transform.localScale = new Vector3(Mathf.Abs(scale.x) * (direction < 0 ? -1f : 1f), scale.y, scale.z);
 
 		float speed = isRunMode ? runSpeed : walkSpeed;
-		Vector3 amount = new Vector3(dir * speed * Time.deltaTime, 0f, 0f);
+		Vector3 amount = new Vector3(direction * speed * Time.deltaTime, 0f, 0f);
 		if (characterController != null)
 		{
 			characterController.Move(amount);
@@ -314,11 +314,11 @@ public class CharControl : MonoBehaviour
 		}
 	}
 
-	private void SetActiveObject(GameObject go, bool isActive)
+	private void SetActiveObject(GameObject target, bool isActive)
 	{
-		if (go != null)
+		if (target != null)
 		{
-			go.SetActive(isActive);
+			target.SetActive(isActive);
 		}
 	}
 }

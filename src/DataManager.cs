@@ -11,7 +11,6 @@ using System.Xml.Serialization;
 /// </summary>
 public class DataManager : MonoBehaviour
 {
-	public const int maxSlotCount = 4;
 	private const string saveFileFormat = "SaveData{0}.xml";
 
 	/// <summary>
@@ -82,14 +81,13 @@ public class DataManager : MonoBehaviour
 		data.saveEventId = saveEventId;
 		data.questList = QuestManager.Instance.GetList();
 		data.itemList = ItemManager.Instance.GetList();
-		data.playerStatus.InitStatus(player.GetComponent<CharStatus>().GetStatus());
+		data.playerStatus = player.GetComponent<CharStatus>().GetStatus();
 		data.debuffList = StatusManager.Instance.GetPlayerDebuffEnumList();
 		data.playerPositionX = player.transform.position.x;
 		data.playerPositionY = player.transform.position.y;
 		data.playerPositionZ = player.transform.position.z;
 
 		string path = GetSaveFilePath(slot);
-		Directory.CreateDirectory(Path.GetDirectoryName(path));
 		XmlSerializer serializer = new XmlSerializer(typeof(InGameSaveData));
 		using (StreamWriter writer = new StreamWriter(path))
 		{

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class LocalizationDB : MonoBehaviour
 {
 	[SerializeField]
-	private List<LocalizationData> localDataList = new List<LocalizationData>();
+	private List<LocalizationData> localDataList;
 
 	public List<LocalizationData> GetLocalDataList()
 	{

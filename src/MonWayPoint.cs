@@ -5,12 +5,8 @@ using UnityEngine;
 /// </summary>
 public class MonWayPoint : MonoBehaviour
 {
-	// Tile the point stands on; none: the point is this object's own position.
+	// Tile the point stands on; none: the point is this object's own position (in no map).
 	public GameObject Tile;
-
-	// Map of the point when it has no Tile (a child name of "Map").
-	[SerializeField]
-	private string mapName = string.Empty;
 
 	public Vector3 GetPosition()
 	{
@@ -40,6 +36,6 @@ public class MonWayPoint : MonoBehaviour
 			}
 		}
 
-		return mapName;
+		return string.Empty;
 	}
 }

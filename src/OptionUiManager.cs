@@ -7,8 +7,6 @@ using UnityEngine;
 /// </summary>
 public class OptionUiManager : UiBase
 {
-	private const string languegePrefsKey = "Languege";
-
 	[SerializeField]
 	private OptionBar languegeBar;
 	[SerializeField]
@@ -48,7 +46,7 @@ public class OptionUiManager : UiBase
 		fxBar.SetInitBar(AudioManager.Instance.GetVolume(AudioManager.E_SoundType.FX));
 		fxBar.SetUpdateEvent(ChangeFxVolume);
 
-		for (int i = 0; i < optionBarArray.Length && i < goRowTitleArray.Length; i++)
+		for (int i = 0; i < optionBarArray.Length; i++)
 		{
 			optionBarArray[i].SetSelectText(goRowTitleArray[i]);
 		}
@@ -59,7 +57,6 @@ public class OptionUiManager : UiBase
 
 	public override void Hide()
 	{
-		isKeyUpdateOn = false;
 		eventFunc = null;
 		Destroy(gameObject);
 	}
@@ -127,7 +124,7 @@ public class OptionUiManager : UiBase
 			optionBarArray[i].SetInputKey(i == selectRowNum);
 		}
 
-		if (tmSelectArrow != null && selectRowNum < goRowTitleArray.Length)
+		if (tmSelectArrow != null)
 		{
 			// World y: each title sits at y 0 in its own row.
 			Vector3 arrowPos = tmSelectArrow.position;
@@ -154,9 +151,7 @@ public class OptionUiManager : UiBase
 		int selectValue = languegeBar.GetSelectTextValue();
 		ApplicationManager.E_Languege eLanguege = LocalizationManager.Instance.GetActiveLanguegeEnumValue(selectValue);
 
-		ApplicationManager.forceLanguege = eLanguege;
-		PlayerPrefs.SetInt(languegePrefsKey, (int)eLanguege);
-		PlayerPrefs.Save();
+		ApplicationManager.SetLanguege(eLanguege);
 
 		LocalizationLabel[] labels = FindObjectsOfType<LocalizationLabel>();
 		for (int i = 0; i < labels.Length; i++)
@@ -166,18 +161,18 @@ public class OptionUiManager : UiBase
 
 		// SetInitText turns input off; the language row is still the selected one.
 		languegeBar.SetInitText(LocalizationManager.Instance.GetTextArray(), selectValue);
-		languegeBar.SetInputKey(selectRowNum == 0);
+		languegeBar.SetInputKey(true);
 
 		Utility.Log("Languege: " + eLanguege);
 	}
 
 	private void ChangeBgmVolume()
 	{
-		AudioManager.Instance.SetVolume(AudioManager.E_SoundType.BGM, Mathf.Clamp01(bgmBar.GetSelectBarFillValue()));
+		AudioManager.Instance.SetVolume(AudioManager.E_SoundType.BGM, bgmBar.GetSelectBarFillValue());
 	}
 
 	private void ChangeFxVolume()
 	{
-		AudioManager.Instance.SetVolume(AudioManager.E_SoundType.FX, Mathf.Clamp01(fxBar.GetSelectBarFillValue()));
+		AudioManager.Instance.SetVolume(AudioManager.E_SoundType.FX, fxBar.GetSelectBarFillValue());
 	}
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class PauseUiManager : UiBase
 {
-	public enum E_PauseUiType
+	private enum E_PauseUiType
 	{
 		PAUSE,
 		GAME_OVER,
@@ -83,7 +83,6 @@ public class PauseUiManager : UiBase
 	/// </summary>
 	private void Resume()
 	{
-		isKeyUpdateOn = false;
 		UiManager.Instance.SetUiNotOpenMode(false);
 		UiManager.Instance.CurrentUiHide();
 	}

@@ -34,7 +34,7 @@ public class SceneManagerComa : MonoBehaviour
 	// Where a new game starts.
 	private const E_SCENE_LEVEL firstLevel = E_SCENE_LEVEL.HOSPITAL;
 	private const E_TARGET_POSITION firstTargetPosition = E_TARGET_POSITION.START;
-	// Seconds over which the monster appear sound fades out after a move into a map monsters cannot enter.
+	// Seconds over which the monster appear sound fades out (a move into a map monsters cannot enter, a monster removed).
 	private const float monsterSoundFadeOutTime = 2f;
 
 	// The level move under way: level, entry point and what to do once the player is placed.
@@ -136,19 +136,13 @@ public class SceneManagerComa : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Title: the labels and the option window need the language; the load, album and option
-	/// windows open through the scene's UiManager.
+	/// Title: the load, album and option windows open through the scene's UiManager (the language
+	/// is ready since ApplicationManager's Awake).
 	/// </summary>
 	private void InitTitle()
 	{
 		moveSceneData = null;
-		FindObjectOfType<LocalizationManager>().Init();
-
-		UiManager uiManager = FindObjectOfType<UiManager>();
-		if (uiManager != null)
-		{
-			uiManager.Init();
-		}
+		FindObjectOfType<UiManager>().Init();
 
 		Utility.Log("Title Init");
 	}
@@ -168,11 +162,7 @@ public class SceneManagerComa : MonoBehaviour
 
 		MoveChar player = MoveChar.FindPlayer();
 		player.InitNaviEvent();
-
-		if (Camera2DFollow.Instance != null)
-		{
-			Camera2DFollow.Instance.SetTarget(player.transform);
-		}
+		Camera2DFollow.Instance.SetTarget(player.transform);
 
 		if (DataManager.Instance.IsLoadDataWaiting())
 		{
@@ -183,7 +173,7 @@ public class SceneManagerComa : MonoBehaviour
 			MovePlayerToTargetPosition(player, moveSceneData.targetPos);
 		}
 
-		if (moveSceneData != null && moveSceneData.eventFunc != null)
+		if (moveSceneData != null)
 		{
 			moveSceneData.eventFunc();
 		}
@@ -362,11 +352,8 @@ public class SceneManagerComa : MonoBehaviour
 		UiManager.Instance.SetUiNotOpenMode(isOn);
 
 		MoveChar player = MoveChar.FindPlayer();
-		if (player != null)
-		{
-			player.StopMove();
-			player.SetDontDownKeyForEvent(isOn);
-		}
+		player.StopMove();
+		player.SetDontDownKeyForEvent(isOn);
 	}
 
 	// ========================
@@ -415,22 +402,16 @@ public class SceneManagerComa : MonoBehaviour
 			UiManager.Instance.SetUiNotOpenMode(true);
 		}
 
-		if (isCameraStop && Camera2DFollow.Instance != null)
+		if (isCameraStop)
 		{
 			Camera2DFollow.Instance.SetTarget(null);
 		}
 
 		yield return StartCoroutine(FadeBlackWindow(0f, 1f, fadeTime));
 
-		if (moveFunc != null)
-		{
-			moveFunc();
-		}
+		moveFunc();
 
-		if (Camera2DFollow.Instance != null)
-		{
-			Camera2DFollow.Instance.SetTarget(player.transform);
-		}
+		Camera2DFollow.Instance.SetTarget(player.transform);
 
 		yield return StartCoroutine(FadeBlackWindow(1f, 0f, fadeTime));
 

@@ -23,23 +23,23 @@ public static class Utility
 	}
 
 	/// <summary>
-	/// Makes src clickable: a trigger BoxCollider (sizeX by sizeY in src's local units, so a sprite
-	/// is covered by 1 x 1 and a label by its width in characters) and a UIButtonMessage that sends
-	/// func to target on trig.
+	/// Makes source clickable: a trigger BoxCollider (sizeX by sizeY in source's local units, so a
+	/// sprite is covered by 1 x 1 and a label by its width in characters) and a UIButtonMessage that
+	/// sends functionName to target on trigger.
 	/// </summary>
-	public static void SetButtonMessage(GameObject src, GameObject target, string func, UIButtonMessage.Trigger trig, float sizeX = 1f, float sizeY = 1f)
+	public static void SetButtonMessage(GameObject source, GameObject target, string functionName, UIButtonMessage.Trigger trigger, float sizeX = 1f, float sizeY = 1f)
 	{
-		BoxCollider boxCollider = src.GetComponent<BoxCollider>();
+		BoxCollider boxCollider = source.GetComponent<BoxCollider>();
 		if (boxCollider == null)
 		{
-			boxCollider = src.AddComponent<BoxCollider>();
+			boxCollider = source.AddComponent<BoxCollider>();
 		}
 		boxCollider.isTrigger = true;
 		boxCollider.size = new Vector3(sizeX, sizeY, 1f);
 
-		UIButtonMessage buttonMessage = src.AddComponent<UIButtonMessage>();
+		UIButtonMessage buttonMessage = source.AddComponent<UIButtonMessage>();
 		buttonMessage.target = target;
-		buttonMessage.functionName = func;
-		buttonMessage.trigger = trig;
+		buttonMessage.functionName = functionName;
+		buttonMessage.trigger = trigger;
 	}
 }

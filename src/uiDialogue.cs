@@ -76,12 +76,6 @@ public class uiDialogue : MonoBehaviour
 	{
 		StopTyping();
 		eMode = E_DialogueMode.NONE;
-		rowIds = null;
-		currentRow = null;
-		isChoiceLine = false;
-		isInputOn = false;
-		yesFunc = null;
-		noFunc = null;
 		gameObject.SetActive(false);
 	}
 
@@ -246,7 +240,7 @@ public class uiDialogue : MonoBehaviour
 
 	private void Update()
 	{
-		if (typingLine == 0 || DialogueManager.Instance == null)
+		if (typingLine == 0)
 		{
 			return;
 		}
@@ -338,12 +332,6 @@ public class uiDialogue : MonoBehaviour
 		text1Label.text = fullText1;
 		text2Label.text = string.Empty;
 
-		if (DialogueManager.Instance == null)
-		{
-			text2Label.text = fullText2;
-			return;
-		}
-
 		typingLine = 1;
 		DialogueManager.Instance.ShowAniTextInit();
 		DialogueManager.Instance.ShowAniTextProcess(text1Label);
@@ -363,12 +351,8 @@ public class uiDialogue : MonoBehaviour
 			return;
 		}
 		typingLine = 0;
-
-		if (DialogueManager.Instance != null)
-		{
-			DialogueManager.Instance.StopCoroutine("ShowAniTextCoroutine");
-			DialogueManager.Instance.ShowAniTextInit();
-		}
+		DialogueManager.Instance.StopCoroutine("ShowAniTextCoroutine");
+		DialogueManager.Instance.ShowAniTextInit();
 	}
 
 	private bool IsSelectShown()

@@ -8,10 +8,10 @@ namespace GoogleFu
 	/// A data table on the DB/ComaDB prefab: Rows and their ids (rowNames) in the same order, both
 	/// filled from the prefab.
 	/// </summary>
-	public class GoogleFuTable<TRow> : MonoBehaviour where TRow : class, IGoogleFuRow
+	public class GoogleFuTable<TRow> : MonoBehaviour where TRow : class
 	{
-		public List<TRow> Rows = new List<TRow>();
-		public string[] rowNames = new string[0];
+		public List<TRow> Rows;
+		public string[] rowNames;
 
 		/// <summary>
 		/// The row with this id, or null when there is none.

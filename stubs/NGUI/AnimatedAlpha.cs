@@ -1,4 +1,4 @@
-// Stand-in for NGUI's AnimatedAlpha (NGUI 2.x): applies its alpha to its widget (or, standing in for a panel, to the widgets under it).
+// Stand-in for NGUI's AnimatedAlpha (NGUI 2.x): applies its alpha to the widgets under it (standing in for their panel).
 using UnityEngine;
 
 public class AnimatedAlpha : MonoBehaviour
@@ -12,9 +12,7 @@ public class AnimatedAlpha : MonoBehaviour
 
 	private void Update()
 	{
-		UIWidget own = GetComponent<UIWidget>();
-		UIWidget[] widgets = own != null ? new UIWidget[] { own } : GetComponentsInChildren<UIWidget>(true);
-		foreach (UIWidget widget in widgets)
+		foreach (UIWidget widget in GetComponentsInChildren<UIWidget>(true))
 		{
 			widget.alpha = alpha;
 		}

@@ -6,30 +6,24 @@ public static class NGUITools
 	// A new empty child at local zero with scale one.
 	public static GameObject AddChild(GameObject parent)
 	{
-		GameObject go = new GameObject();
-		if (parent != null)
-		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localScale = Vector3.one;
-			go.layer = parent.layer;
-		}
-		return go;
+		return Attach(parent, new GameObject());
 	}
 
 	// A clone of the prefab as a child at local zero with scale one.
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = Object.Instantiate(prefab) as GameObject;
-		if (go != null && parent != null)
+		return Attach(parent, (GameObject)Object.Instantiate(prefab));
+	}
+
+	private static GameObject Attach(GameObject parent, GameObject child)
+	{
+		if (parent != null)
 		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localScale = Vector3.one;
-			go.layer = parent.layer;
+			Transform childTransform = child.transform;
+			childTransform.parent = parent.transform;
+			childTransform.localPosition = Vector3.zero;
+			childTransform.localScale = Vector3.one;
 		}
-		return go;
+		return child;
 	}
 }

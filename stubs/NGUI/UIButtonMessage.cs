@@ -9,14 +9,12 @@ public class UIButtonMessage : MonoBehaviour
 		OnMouseOver,
 		OnMouseOut,
 		OnPress,
-		OnRelease,
-		OnDoubleClick
+		OnRelease
 	}
 
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren = false;
 
 	private void OnHover(bool isOver)
 	{
@@ -42,34 +40,8 @@ public class UIButtonMessage : MonoBehaviour
 		}
 	}
 
-	private void OnDoubleClick()
-	{
-		if (enabled && trigger == Trigger.OnDoubleClick)
-		{
-			Send();
-		}
-	}
-
 	private void Send()
 	{
-		if (string.IsNullOrEmpty(functionName))
-		{
-			return;
-		}
-		if (target == null)
-		{
-			target = gameObject;
-		}
-		if (includeChildren)
-		{
-			foreach (Transform t in target.GetComponentsInChildren<Transform>())
-			{
-				t.gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-			}
-		}
-		else
-		{
-			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		}
+		target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }

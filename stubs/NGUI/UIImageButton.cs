@@ -13,29 +13,21 @@ public class UIImageButton : MonoBehaviour
 	{
 		get
 		{
-			Collider col = GetComponent<Collider>();
-			return col != null && col.enabled;
+			Collider collider = GetComponent<Collider>();
+			return collider != null && collider.enabled;
 		}
 		set
 		{
-			Collider col = GetComponent<Collider>();
-			if (col == null)
+			Collider collider = GetComponent<Collider>();
+			if (collider == null)
 			{
 				return;
 			}
-			if (col.enabled != value)
+			if (collider.enabled != value)
 			{
-				col.enabled = value;
+				collider.enabled = value;
 				UpdateImage();
 			}
-		}
-	}
-
-	private void Awake()
-	{
-		if (target == null)
-		{
-			target = GetComponentInChildren<UISprite>();
 		}
 	}
 

@@ -4,63 +4,43 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
-	public float delay = 0f;
 	public bool ignoreTimeScale = true;
 
-	private bool mStarted;
-	private float mStartTime;
 	private float mFactor;
-
-	public float tweenFactor
-	{
-		get { return mFactor; }
-	}
 
 	private void Update()
 	{
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
-		if (!mStarted)
+		mFactor = Mathf.Clamp01(mFactor + (ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime) / duration);
+		OnUpdate(mFactor);
+		if (mFactor >= 1f)
 		{
-			mStarted = true;
-			mStartTime = time + delay;
-		}
-		if (time < mStartTime)
-		{
-			return;
-		}
-		mFactor += (duration > 0f ? 1f / duration : 1000f) * delta;
-		if (duration == 0f || mFactor >= 1f)
-		{
-			mFactor = 1f;
-			Sample(1f, true);
 			enabled = false;
 		}
-		else
-		{
-			Sample(mFactor, false);
-		}
 	}
 
-	public void Sample(float factor, bool isFinished)
-	{
-		OnUpdate(Mathf.Clamp01(factor), isFinished);
-	}
-
-	protected abstract void OnUpdate(float factor, bool isFinished);
+	protected abstract void OnUpdate(float factor);
 
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
-		T comp = go.GetComponent<T>();
-		if (comp == null)
+		T tween = go.GetComponent<T>();
+		if (tween == null)
 		{
-			comp = go.AddComponent<T>();
+			tween = go.AddComponent<T>();
 		}
-		comp.mStarted = false;
-		comp.duration = duration;
-		comp.mFactor = 0f;
-		comp.enabled = true;
-		return comp;
+		tween.duration = duration;
+		tween.mFactor = 0f;
+		tween.enabled = true;
+		return tween;
+	}
+
+	// A tween of no duration jumps to its end at once.
+	protected void EndIfInstant()
+	{
+		if (duration <= 0f)
+		{
+			OnUpdate(1f);
+			enabled = false;
+		}
 	}
 }
 
@@ -87,22 +67,18 @@ public class TweenAlpha : UITweener
 		}
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		alpha = Mathf.Lerp(from, to, factor);
 	}
 
 	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
 	{
-		TweenAlpha comp = Begin<TweenAlpha>(go, duration);
-		comp.from = comp.alpha;
-		comp.to = alpha;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
+		TweenAlpha tween = Begin<TweenAlpha>(go, duration);
+		tween.from = tween.alpha;
+		tween.to = alpha;
+		tween.EndIfInstant();
+		return tween;
 	}
 }
 
@@ -117,21 +93,17 @@ public class TweenScale : UITweener
 		set { transform.localScale = value; }
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		scale = from * (1f - factor) + to * factor;
 	}
 
 	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
 	{
-		TweenScale comp = Begin<TweenScale>(go, duration);
-		comp.from = comp.scale;
-		comp.to = scale;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
+		TweenScale tween = Begin<TweenScale>(go, duration);
+		tween.from = tween.scale;
+		tween.to = scale;
+		tween.EndIfInstant();
+		return tween;
 	}
 }

@@ -12,7 +12,7 @@ public class UIWidget : MonoBehaviour
 	}
 
 	// Nothing is drawn here, so the size stays as set.
-	public virtual void MakePixelPerfect()
+	public void MakePixelPerfect()
 	{
 	}
 }

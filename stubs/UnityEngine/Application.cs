@@ -22,11 +22,6 @@ namespace UnityEngine
 			EngineLoop.RequestQuit();
 		}
 
-		public static bool isPlaying
-		{
-			get { return true; }
-		}
-
 		// The folder of the environment variable GAME_DATA_DIR, else ~/.game_data.
 		public static string persistentDataPath
 		{

@@ -6,11 +6,6 @@ namespace UnityEngine
 		internal AudioClip()
 		{
 		}
-
-		public float length
-		{
-			get { return 0f; }
-		}
 	}
 
 	public sealed class AudioSource : Behaviour
@@ -20,11 +15,7 @@ namespace UnityEngine
 		public bool mute;
 		public bool playOnAwake = true;
 		public float volume = 1f;
-		public float pitch = 1f;
 		private bool playing;
-
-		// The last clip this source played (Play or PlayOneShot).
-		internal AudioClip lastPlayed;
 
 		public bool isPlaying
 		{
@@ -43,13 +34,7 @@ namespace UnityEngine
 				return;
 			}
 			playing = true;
-			lastPlayed = clip;
 			EngineLoop.WriteLog("[audio] " + clip.name);
-		}
-
-		public void PlayOneShot(AudioClip clip)
-		{
-			PlayOneShot(clip, 1f);
 		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale)
@@ -58,16 +43,10 @@ namespace UnityEngine
 			{
 				return;
 			}
-			lastPlayed = clip;
 			EngineLoop.WriteLog("[audio] " + clip.name);
 		}
 
 		public void Stop()
-		{
-			playing = false;
-		}
-
-		public void Pause()
 		{
 			playing = false;
 		}
@@ -88,6 +67,5 @@ namespace UnityEngine
 
 	public sealed class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
 	}
 }

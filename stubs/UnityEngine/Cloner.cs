@@ -14,13 +14,6 @@ namespace UnityEngine
 			}
 			GameObject go = original as GameObject;
 			Component component = original as Component;
-			if (go == null && component == null)
-			{
-				Object copy = (Object)Serializer.CreateInstance(original.GetType());
-				Serializer.CopyFields(original, copy, new Dictionary<Object, Object>());
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			GameObject source = go ?? component.gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
@@ -48,7 +41,6 @@ namespace UnityEngine
 			GameObject clone = new GameObject(source.name);
 			clone.activeSelfValue = source.activeSelfValue;
 			clone.tag = source.tag;
-			clone.layer = source.layer;
 			if (parent != null)
 			{
 				clone.transform.parentValue = parent;
@@ -58,15 +50,15 @@ namespace UnityEngine
 			clone.transform.localScaleValue = source.transform.localScaleValue;
 			map[source] = clone;
 			map[source.transform] = clone.transform;
-			foreach (Component c in source.components.ToArray())
+			foreach (Component component in source.components.ToArray())
 			{
-				if (c is Transform)
+				if (component is Transform)
 				{
 					continue;
 				}
-				Component copy = EngineLoop.AddComponent(clone, c.GetType(), false);
-				map[c] = copy;
-				pairs.Add(new KeyValuePair<Component, Component>(c, copy));
+				Component copy = EngineLoop.AddComponent(clone, component.GetType(), false);
+				map[component] = copy;
+				pairs.Add(new KeyValuePair<Component, Component>(component, copy));
 			}
 			foreach (Transform child in source.transform.children.ToArray())
 			{

@@ -24,13 +24,8 @@ namespace UnityEngine
 			get { return center + size * 0.5f; }
 		}
 
-		public bool Intersects(Bounds other)
-		{
-			return Overlaps(other);
-		}
-
 		// Touching faces do not count.
-		internal bool Overlaps(Bounds other)
+		public bool Intersects(Bounds other)
 		{
 			Vector3 aMin = min, aMax = max, bMin = other.min, bMax = other.max;
 			return aMin.x < bMax.x && bMin.x < aMax.x && aMin.y < bMax.y && bMin.y < aMax.y && aMin.z < bMax.z && bMin.z < aMax.z;
@@ -70,8 +65,8 @@ namespace UnityEngine
 			get
 			{
 				Vector3 scale = transform.lossyScale;
-				Vector3 absScale = new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), Math.Abs(scale.z));
-				return new Bounds(transform.position + Vector3.Scale(scale, LocalCenter), Vector3.Scale(absScale, LocalSize));
+				Vector3 absoluteScale = new Vector3(Math.Abs(scale.x), Math.Abs(scale.y), Math.Abs(scale.z));
+				return new Bounds(transform.TransformPoint(LocalCenter), Vector3.Scale(absoluteScale, LocalSize));
 			}
 		}
 	}
@@ -92,14 +87,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CollisionFlags
-	{
-		None = 0,
-		Sides = 1,
-		Above = 2,
-		Below = 4
-	}
-
 	public class CharacterController : Collider
 	{
 		public Vector3 center;
@@ -117,10 +104,9 @@ namespace UnityEngine
 		}
 
 		// No obstacles here: the move is applied as it is.
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
 			transform.position = transform.position + motion;
-			return CollisionFlags.None;
 		}
 	}
 }

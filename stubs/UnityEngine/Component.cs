@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component and Behaviour (Unity does not run here): only the members the game calls.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -10,7 +8,6 @@ namespace UnityEngine
 		internal bool awoken;
 		internal bool enabledState;
 		internal bool started;
-		internal int creationIndex;
 
 		public GameObject gameObject
 		{
@@ -34,24 +31,9 @@ namespace UnityEngine
 			set { owner.name = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return owner.CompareTag(tag);
-		}
-
 		public T GetComponent<T>()
 		{
 			return owner.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return owner.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return owner.GetComponents<T>();
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -73,11 +55,6 @@ namespace UnityEngine
 		{
 			owner.SendMessage(methodName);
 		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			owner.SendMessage(methodName, value, options);
-		}
 	}
 
 	public class Behaviour : Component
@@ -96,11 +73,6 @@ namespace UnityEngine
 				m_Enabled = value;
 				EngineLoop.EnabledChanged(this);
 			}
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return enabledState; }
 		}
 
 		// Hooks for the stand-in's own components (AudioSource play on awake).

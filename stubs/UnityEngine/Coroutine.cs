@@ -1,4 +1,4 @@
-// Stand-in for Unity's Coroutine, YieldInstruction and WaitForSeconds (Unity does not run here), and the coroutine scheduler.
+// Stand-in for Unity's Coroutine and WaitForSeconds (Unity does not run here), and the coroutine scheduler.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,11 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 
@@ -20,7 +16,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -48,13 +44,13 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine();
-			c.owner = owner;
-			c.routine = routine;
-			c.methodName = methodName;
-			running.Add(c);
-			Advance(c);
-			return c;
+			Coroutine coroutine = new Coroutine();
+			coroutine.owner = owner;
+			coroutine.routine = routine;
+			coroutine.methodName = methodName;
+			running.Add(coroutine);
+			Advance(coroutine);
+			return coroutine;
 		}
 
 		internal static Coroutine StartByName(MonoBehaviour owner, string methodName, object value)
@@ -72,79 +68,74 @@ namespace UnityEngine
 
 		internal static void Stop(MonoBehaviour owner, Predicate<Coroutine> match)
 		{
-			foreach (Coroutine c in running.ToArray())
+			foreach (Coroutine coroutine in running.ToArray())
 			{
-				if (c.owner == (object)owner && !c.finished && match(c))
+				if (coroutine.owner == (object)owner && !coroutine.finished && match(coroutine))
 				{
-					c.finished = true;
-					running.Remove(c);
+					coroutine.finished = true;
+					running.Remove(coroutine);
 				}
 			}
 		}
 
 		internal static void StopAllOn(MonoBehaviour owner)
 		{
-			Stop(owner, c => true);
+			Stop(owner, coroutine => true);
 		}
 
 		// Runs the routine up to its next yield and records what it waits for.
-		internal static void Advance(Coroutine c)
+		internal static void Advance(Coroutine coroutine)
 		{
 			while (true)
 			{
 				bool more;
-				c.lastRunFrame = EngineLoop.frameCount;
+				coroutine.lastRunFrame = EngineLoop.frameCount;
 				try
 				{
-					more = c.routine.MoveNext();
+					more = coroutine.routine.MoveNext();
 				}
-				catch (Exception e)
+				catch (Exception exception)
 				{
-					EngineLoop.ReportException(e);
+					EngineLoop.ReportException(exception);
 					more = false;
 				}
-				if (c.finished)
+				if (coroutine.finished)
 				{
 					return;
 				}
 				if (!more)
 				{
-					Finish(c);
+					Finish(coroutine);
 					return;
 				}
-				object current = c.routine.Current;
+				object current = coroutine.routine.Current;
 				WaitForSeconds wait = current as WaitForSeconds;
 				if (wait != null)
 				{
-					c.resumeTime = EngineLoop.time + wait.seconds;
+					coroutine.resumeTime = EngineLoop.time + wait.seconds;
 					return;
 				}
 				Coroutine child = current as Coroutine;
-				IEnumerator nested = current as IEnumerator;
-				if (nested != null)
-				{
-					child = Start(c.owner, nested, null);
-				}
 				if (child != null)
 				{
 					if (child.finished)
 					{
 						continue;
 					}
-					c.waitingFor = child;
-					child.waiters.Add(c);
+					coroutine.waitingFor = child;
+					child.waiters.Add(coroutine);
 				}
 				return;
 			}
 		}
 
-		private static void Finish(Coroutine c)
+		private static void Finish(Coroutine coroutine)
 		{
-			c.finished = true;
-			running.Remove(c);
-			foreach (Coroutine waiter in c.waiters)
+			coroutine.finished = true;
+			running.Remove(coroutine);
+			foreach (Coroutine waiter in coroutine.waiters)
 			{
-				if (!waiter.finished && waiter.waitingFor == c)
+				if (!waiter.finished && waiter.waitingFor == coroutine)
 				{
 					waiter.waitingFor = null;
 					Advance(waiter);
@@ -155,18 +146,18 @@ namespace UnityEngine
 		// One resume for every coroutine whose wait is over (not the ones already run this frame).
 		internal static void RunFrame()
 		{
-			foreach (Coroutine c in running.ToArray())
+			foreach (Coroutine coroutine in running.ToArray())
 			{
-				if (c.finished || c.waitingFor != null || c.lastRunFrame == EngineLoop.frameCount)
+				if (coroutine.finished || coroutine.waitingFor != null || coroutine.lastRunFrame == EngineLoop.frameCount)
 				{
 					continue;
 				}
-				if (c.resumeTime >= 0 && EngineLoop.time + 1e-6 < c.resumeTime)
+				if (coroutine.resumeTime >= 0 && EngineLoop.time + 1e-6 < coroutine.resumeTime)
 				{
 					continue;
 				}
-				c.resumeTime = -1;
-				Advance(c);
+				coroutine.resumeTime = -1;
+				Advance(coroutine);
 			}
 		}
 	}

@@ -15,34 +15,26 @@ namespace UnityEngine
 			internal double due;
 		}
 
-		private class PendingDestroy
-		{
-			internal Object target;
-			internal double due;
-		}
-
 		private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		private static readonly List<GameObject> sceneObjects = new List<GameObject>();
 		private static readonly List<Component> sceneComponents = new List<Component>();
 		private static readonly List<Component> pendingActivation = new List<Component>();
 		private static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
-		private static readonly List<PendingDestroy> destroys = new List<PendingDestroy>();
+		private static readonly List<Object> destroys = new List<Object>();
 		private static readonly List<Action> hostEvents = new List<Action>();
 		private static int deferDepth;
 		private static int assetDepth;
-		private static int nextCreationIndex;
 		private static string pendingLevel;
 		private static bool objectsDestroyed;
 
 		internal static double time;
-		internal static double unscaledTime;
 		internal static int frameCount;
 		internal static float timeScale = 1f;
 		internal static string loadedLevelName = "";
 		internal static string clickedGuiLabel;
 
-		/// <summary>Unscaled length of one frame in seconds (Time.deltaTime = FrameTime * Time.timeScale).</summary>
-		public static float FrameTime = 1f / 60f;
+		// Unscaled length of one frame in seconds (Time.deltaTime = FrameTime * Time.timeScale).
+		internal const float FrameTime = 1f / 60f;
 
 		/// <summary>Set by Application.Quit: the host stops its loop.</summary>
 		public static bool QuitRequested { get; private set; }
@@ -50,14 +42,11 @@ namespace UnityEngine
 		/// <summary>Every Debug line and audio line, in order (also written to standard output).</summary>
 		public static readonly List<string> LogLines = new List<string>();
 
-		/// <summary>Exceptions thrown by game messages and coroutines (logged and caught, as Unity does).</summary>
-		public static readonly List<Exception> Exceptions = new List<Exception>();
-
 		/// <summary>GUI.Button labels drawn in the last frame's OnGUI.</summary>
 		public static readonly List<string> GuiButtons = new List<string>();
 
-		/// <summary>Folder Resources.Load reads.</summary>
-		public static string ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+		// Folder Resources.Load reads.
+		internal static readonly string ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		/// <summary>Registers a scene builder for Application.LoadLevel(name). Kept across Reset.</summary>
 		public static void RegisterScene(string name, Action builder)
@@ -68,14 +57,37 @@ namespace UnityEngine
 		/// <summary>Loads a scene now: destroys what is not kept, runs the builder, then Awake/OnEnable in creation order.</summary>
 		public static void LoadScene(string name)
 		{
-			DoLoad(name);
+			Action builder;
+			if (!scenes.TryGetValue(name, out builder))
+			{
+				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+				return;
+			}
+			foreach (GameObject go in sceneObjects.ToArray())
+			{
+				if (!go.isDestroyed && go.transform.parentValue == null && !go.keepOnLoad)
+				{
+					DestroyGameObject(go);
+				}
+			}
+			sceneObjects.RemoveAll(go => go.isDestroyed);
+			sceneComponents.RemoveAll(component => component.isDestroyed);
+			loadedLevelName = name;
+			BeginDefer();
+			try
+			{
+				builder();
+			}
+			finally
+			{
+				EndDefer();
+			}
 		}
 
 		/// <summary>Runs one frame.</summary>
 		public static void Step()
 		{
 			frameCount++;
-			unscaledTime += FrameTime;
 			time += FrameTime * timeScale;
 			Input.BeginFrame();
 			RunStarts();
@@ -98,7 +110,7 @@ namespace UnityEngine
 			{
 				string level = pendingLevel;
 				pendingLevel = null;
-				DoLoad(level);
+				LoadScene(level);
 			}
 			Input.EndFrame();
 		}
@@ -128,11 +140,6 @@ namespace UnityEngine
 		public static void HoldKey(KeyCode key, bool held)
 		{
 			Input.Hold(key, held);
-		}
-
-		public static void SetMousePosition(Vector3 position)
-		{
-			Input.mousePositionValue = position;
 		}
 
 		/// <summary>NGUI click on the active object at that path (GameObject.Find path), delivered in the next frame before Update:
@@ -232,15 +239,12 @@ namespace UnityEngine
 			pendingLevel = null;
 			objectsDestroyed = false;
 			time = 0;
-			unscaledTime = 0;
 			frameCount = 0;
 			timeScale = 1f;
-			FrameTime = 1f / 60f;
 			loadedLevelName = "";
 			clickedGuiLabel = null;
 			QuitRequested = false;
 			LogLines.Clear();
-			Exceptions.Clear();
 			GuiButtons.Clear();
 		}
 
@@ -262,10 +266,9 @@ namespace UnityEngine
 			Console.WriteLine(line);
 		}
 
-		internal static void ReportException(Exception e)
+		internal static void ReportException(Exception exception)
 		{
-			Exceptions.Add(e);
-			WriteLog("[exception] " + e);
+			WriteLog("[exception] " + exception);
 		}
 
 		internal static IEnumerable<GameObject> SceneObjects()
@@ -279,32 +282,20 @@ namespace UnityEngine
 			}
 		}
 
-		// Components (or GameObjects) of that type on active scene objects.
+		// Components of that type on active scene objects.
 		internal static IEnumerable<Object> FindObjects(Type type)
 		{
-			if (type == typeof(GameObject))
+			foreach (Component component in sceneComponents.ToArray())
 			{
-				foreach (GameObject go in SceneObjects())
+				if (!component.isDestroyed && type.IsInstanceOfType(component) && component.owner.activeInHierarchy)
 				{
-					if (go.activeInHierarchy)
-					{
-						yield return go;
-					}
-				}
-				yield break;
-			}
-			foreach (Component c in sceneComponents.ToArray())
-			{
-				if (!c.isDestroyed && type.IsInstanceOfType(c) && c.owner.activeInHierarchy)
-				{
-					yield return c;
+					yield return component;
 				}
 			}
 		}
 
 		internal static void RegisterGameObject(GameObject go)
 		{
-			go.creationIndex = nextCreationIndex++;
 			if (assetDepth > 0)
 			{
 				go.isAsset = true;
@@ -340,85 +331,72 @@ namespace UnityEngine
 			{
 				Component[] pending = pendingActivation.ToArray();
 				pendingActivation.Clear();
-				foreach (Component c in pending)
+				foreach (Component component in pending)
 				{
-					ActivateComponent(c);
+					ActivateComponent(component);
 				}
 			}
 		}
 
 		internal static Component AddComponent(GameObject go, Type type, bool addRequired)
 		{
-			if (type == typeof(Transform) || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
-			{
-				Debug.LogError("AddComponent: cannot add " + type.Name + " to " + go.name);
-				return null;
-			}
 			if (addRequired)
 			{
 				foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
 				{
-					foreach (Type required in new Type[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+					if (go.GetComponent(require.m_Type0) == null)
 					{
-						if (required != null && go.GetComponent(required) == null)
-						{
-							Component added = AddComponent(go, required, true);
-							if (added != null)
-							{
-								added.autoAdded = true;
-							}
-						}
+						AddComponent(go, require.m_Type0, true).autoAdded = true;
 					}
 				}
 			}
-			Component c = (Component)Activator.CreateInstance(type, true);
-			c.owner = go;
-			c.creationIndex = nextCreationIndex++;
-			if (c is MonoBehaviour)
+			Component component = (Component)Activator.CreateInstance(type, true);
+			component.owner = go;
+			if (component is MonoBehaviour)
 			{
-				Serializer.FillDefaults(c);
+				Serializer.FillDefaults(component);
 			}
-			go.components.Add(c);
+			go.components.Add(component);
 			if (!go.isAsset)
 			{
-				sceneComponents.Add(c);
+				sceneComponents.Add(component);
 				if (deferDepth > 0)
 				{
-					pendingActivation.Add(c);
+					pendingActivation.Add(component);
 				}
 				else
 				{
-					ActivateComponent(c);
+					ActivateComponent(component);
 				}
 			}
-			return c;
+			return component;
 		}
 
-		private static void ActivateComponent(Component c)
+		private static void ActivateComponent(Component component)
 		{
-			if (c.isDestroyed || c.owner.isAsset || !c.owner.activeInHierarchy)
+			if (component.isDestroyed || component.owner.isAsset || !component.owner.activeInHierarchy)
 			{
 				return;
 			}
-			if (!c.awoken)
+			if (!component.awoken)
 			{
 				if (deferDepth > 0)
 				{
 					return;
 				}
-				c.awoken = true;
-				Messages.Send(c, "Awake");
-				if (c.isDestroyed || !c.owner.activeInHierarchy)
+				component.awoken = true;
+				Messages.Send(component, "Awake");
+				if (component.isDestroyed || !component.owner.activeInHierarchy)
 				{
 					return;
 				}
 			}
-			Behaviour behaviour = c as Behaviour;
+			Behaviour behaviour = component as Behaviour;
 			if (behaviour != null && behaviour.enabled && !behaviour.enabledState)
 			{
 				behaviour.enabledState = true;
 				behaviour.OnEngineEnable();
-				Messages.Send(c, "OnEnable");
+				Messages.Send(component, "OnEnable");
 			}
 		}
 
@@ -428,9 +406,9 @@ namespace UnityEngine
 			{
 				return;
 			}
-			foreach (Component c in go.components.ToArray())
+			foreach (Component component in go.components.ToArray())
 			{
-				ActivateComponent(c);
+				ActivateComponent(component);
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 			{
@@ -438,26 +416,26 @@ namespace UnityEngine
 			}
 		}
 
-		private static void DisableComponent(Component c)
+		private static void DisableComponent(Component component)
 		{
-			Behaviour behaviour = c as Behaviour;
+			Behaviour behaviour = component as Behaviour;
 			if (behaviour != null && behaviour.enabledState)
 			{
 				behaviour.enabledState = false;
 				behaviour.OnEngineDisable();
-				Messages.Send(c, "OnDisable");
+				Messages.Send(component, "OnDisable");
 			}
 		}
 
 		// The object left the active hierarchy: OnDisable, and its coroutines stop (as in Unity).
 		private static void DeactivateTree(GameObject go)
 		{
-			foreach (Component c in go.components.ToArray())
+			foreach (Component component in go.components.ToArray())
 			{
-				DisableComponent(c);
-				if (c is MonoBehaviour)
+				DisableComponent(component);
+				if (component is MonoBehaviour)
 				{
-					Coroutines.StopAllOn((MonoBehaviour)c);
+					Coroutines.StopAllOn((MonoBehaviour)component);
 				}
 			}
 			foreach (Transform child in go.transform.children.ToArray())
@@ -505,54 +483,46 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void ScheduleDestroy(Object target, float delay)
+		internal static void ScheduleDestroy(Object target)
 		{
 			if (target == null)
 			{
 				return;
 			}
-			PendingDestroy entry = new PendingDestroy();
-			entry.target = target;
-			entry.due = time + delay;
-			destroys.Add(entry);
+			destroys.Add(target);
 		}
 
+		// Destroys asked for while these run wait for the next frame's end.
 		private static void ProcessDestroys()
 		{
-			foreach (PendingDestroy entry in destroys.ToArray())
+			Object[] due = destroys.ToArray();
+			destroys.Clear();
+			foreach (Object target in due)
 			{
-				if (entry.due <= time + 1e-6)
-				{
-					destroys.Remove(entry);
-					DestroyNow(entry.target);
-				}
+				DestroyNow(target);
 			}
 			if (objectsDestroyed)
 			{
 				objectsDestroyed = false;
 				sceneObjects.RemoveAll(go => go.isDestroyed);
-				sceneComponents.RemoveAll(c => c.isDestroyed);
+				sceneComponents.RemoveAll(component => component.isDestroyed);
 			}
 		}
 
-		internal static void DestroyNow(Object target)
+		private static void DestroyNow(Object target)
 		{
 			if (target == null)
 			{
 				return;
 			}
 			GameObject go = target as GameObject;
-			Component component = target as Component;
 			if (go != null)
 			{
 				DestroyGameObject(go);
 			}
-			else if (component is Transform)
+			else
 			{
-				Debug.LogError("Can't destroy Transform component of '" + component.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
-			}
-			else if (component != null)
-			{
+				Component component = (Component)target;
 				DisableComponent(component);
 				if (component.awoken)
 				{
@@ -560,10 +530,6 @@ namespace UnityEngine
 				}
 				component.owner.components.Remove(component);
 				MarkDestroyed(component);
-			}
-			else
-			{
-				target.isDestroyed = true;
 			}
 		}
 
@@ -588,81 +554,35 @@ namespace UnityEngine
 
 		private static void SendDestroy(GameObject go)
 		{
-			foreach (Component c in go.components.ToArray())
+			foreach (Component component in go.components.ToArray())
 			{
-				if (c.awoken)
+				if (component.awoken)
 				{
-					Messages.Send(c, "OnDestroy");
+					Messages.Send(component, "OnDestroy");
 				}
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 			{
 				SendDestroy(child.gameObject);
 			}
-			foreach (Component c in go.components)
+			foreach (Component component in go.components)
 			{
-				MarkDestroyed(c);
+				MarkDestroyed(component);
 			}
 			go.isDestroyed = true;
 			objectsDestroyed = true;
 		}
 
-		private static void MarkDestroyed(Component c)
+		private static void MarkDestroyed(Component component)
 		{
-			c.isDestroyed = true;
+			component.isDestroyed = true;
 			objectsDestroyed = true;
-			MonoBehaviour behaviour = c as MonoBehaviour;
+			MonoBehaviour behaviour = component as MonoBehaviour;
 			if (behaviour != null)
 			{
 				Coroutines.StopAllOn(behaviour);
-				invokes.RemoveAll(i => i.target == (object)behaviour);
+				invokes.RemoveAll(invoke => invoke.target == (object)behaviour);
 			}
-		}
-
-		private static void DoLoad(string name)
-		{
-			Action builder;
-			if (!scenes.TryGetValue(name, out builder))
-			{
-				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-				return;
-			}
-			foreach (GameObject go in sceneObjects.ToArray())
-			{
-				if (!go.isDestroyed && go.transform.parentValue == null && !IsKept(go))
-				{
-					DestroyGameObject(go);
-				}
-			}
-			sceneObjects.RemoveAll(go => go.isDestroyed);
-			sceneComponents.RemoveAll(c => c.isDestroyed);
-			loadedLevelName = name;
-			BeginDefer();
-			try
-			{
-				builder();
-			}
-			finally
-			{
-				EndDefer();
-			}
-		}
-
-		// A root survives a load when it, or an object under it, was given to DontDestroyOnLoad.
-		private static bool IsKept(GameObject go)
-		{
-			if (go.keepOnLoad)
-			{
-				return true;
-			}
-			foreach (Transform child in go.transform.children)
-			{
-				if (IsKept(child.gameObject))
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		private static void RunStarts()
@@ -670,13 +590,13 @@ namespace UnityEngine
 			for (int pass = 0; pass < 16; pass++)
 			{
 				bool any = false;
-				foreach (Component c in sceneComponents.ToArray())
+				foreach (Component component in sceneComponents.ToArray())
 				{
-					if (c is MonoBehaviour && c.enabledState && !c.started && !c.isDestroyed)
+					if (component is MonoBehaviour && component.enabledState && !component.started && !component.isDestroyed)
 					{
-						c.started = true;
+						component.started = true;
 						any = true;
-						Messages.Send(c, "Start");
+						Messages.Send(component, "Start");
 					}
 				}
 				if (!any)
@@ -688,11 +608,11 @@ namespace UnityEngine
 
 		private static void Broadcast(string message)
 		{
-			foreach (Component c in sceneComponents.ToArray())
+			foreach (Component component in sceneComponents.ToArray())
 			{
-				if (c.enabledState && c.started && !c.isDestroyed && c is MonoBehaviour)
+				if (component.enabledState && component.started && !component.isDestroyed && component is MonoBehaviour)
 				{
-					Messages.Send(c, message);
+					Messages.Send(component, message);
 				}
 			}
 		}
@@ -706,19 +626,9 @@ namespace UnityEngine
 			invokes.Add(entry);
 		}
 
-		internal static void CancelInvoke(MonoBehaviour target, string methodName)
-		{
-			invokes.RemoveAll(i => i.target == (object)target && (methodName == null || i.methodName == methodName));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string methodName)
-		{
-			return invokes.Any(i => i.target == (object)target && i.methodName == methodName);
-		}
-
 		private static void RunInvokes()
 		{
-			foreach (PendingInvoke entry in invokes.OrderBy(i => i.due).ToArray())
+			foreach (PendingInvoke entry in invokes.OrderBy(invoke => invoke.due).ToArray())
 			{
 				if (entry.due > time + 1e-6 || !invokes.Contains(entry))
 				{

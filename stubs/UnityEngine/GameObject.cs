@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal bool activeSelfValue = true;
 		internal bool isAsset;
 		internal bool keepOnLoad;
-		internal int creationIndex;
 		private readonly Transform transformValue;
 		private string tagValue = "Untagged";
 
@@ -27,14 +26,6 @@ namespace UnityEngine
 			EngineLoop.RegisterGameObject(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type type in components)
-			{
-				AddComponent(type);
-			}
-		}
-
 		public Transform transform
 		{
 			get { return transformValue; }
@@ -49,13 +40,6 @@ namespace UnityEngine
 		{
 			get { return tagValue; }
 			set { tagValue = string.IsNullOrEmpty(value) ? "Untagged" : value; }
-		}
-
-		public int layer { get; set; }
-
-		public bool CompareTag(string tag)
-		{
-			return tagValue == tag;
 		}
 
 		public bool activeSelf
@@ -100,11 +84,11 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type)
 		{
-			foreach (Component c in components)
+			foreach (Component component in components)
 			{
-				if (type.IsInstanceOfType(c))
+				if (type.IsInstanceOfType(component))
 				{
-					return c;
+					return component;
 				}
 			}
 			return null;
@@ -113,11 +97,11 @@ namespace UnityEngine
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
-			foreach (Component c in components)
+			foreach (Component component in components)
 			{
-				if (c is T)
+				if (component is T)
 				{
-					list.Add((T)(object)c);
+					list.Add((T)(object)component);
 				}
 			}
 			return list.ToArray();
@@ -163,13 +147,7 @@ namespace UnityEngine
 			{
 				return;
 			}
-			foreach (Component c in go.components)
-			{
-				if (c is T)
-				{
-					list.Add((T)(object)c);
-				}
-			}
+			list.AddRange(go.GetComponents<T>());
 			foreach (Transform child in go.transformValue.children)
 			{
 				CollectInChildren(child.gameObject, includeInactive, list);
@@ -178,11 +156,11 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>()
 		{
-			for (Transform t = transformValue; t != null; t = t.parentValue)
+			for (Transform current = transformValue; current != null; current = current.parentValue)
 			{
-				if (t.gameObject.activeInHierarchy)
+				if (current.gameObject.activeInHierarchy)
 				{
-					Component found = t.gameObject.GetComponent(typeof(T));
+					Component found = current.gameObject.GetComponent(typeof(T));
 					if (found != null)
 					{
 						return (T)(object)found;
@@ -197,17 +175,12 @@ namespace UnityEngine
 			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool received = false;
-			foreach (Component c in components.ToArray())
+			foreach (Component component in components.ToArray())
 			{
-				MonoBehaviour behaviour = c as MonoBehaviour;
+				MonoBehaviour behaviour = component as MonoBehaviour;
 				if (behaviour != null && !behaviour.isDestroyed && Messages.SendWithValue(behaviour, methodName, value))
 				{
 					received = true;
@@ -219,26 +192,13 @@ namespace UnityEngine
 			}
 		}
 
-		// "a/b" paths are matched from the end, as Unity does; a leading "/" anchors at a root. Active objects only.
+		// "a/b" paths are matched from the end, as Unity does. Active objects only.
 		public static GameObject Find(string name)
 		{
-			string[] parts = name.Split('/');
-			bool anchored = name.StartsWith("/");
-			List<string> segments = new List<string>();
-			foreach (string part in parts)
-			{
-				if (part.Length > 0)
-				{
-					segments.Add(part);
-				}
-			}
-			if (segments.Count == 0)
-			{
-				return null;
-			}
+			string[] segments = name.Split('/');
 			foreach (GameObject go in EngineLoop.SceneObjects())
 			{
-				if (go.name == segments[segments.Count - 1] && go.activeInHierarchy && MatchesPath(go, segments, anchored))
+				if (go.activeInHierarchy && MatchesPath(go, segments))
 				{
 					return go;
 				}
@@ -246,18 +206,18 @@ namespace UnityEngine
 			return null;
 		}
 
-		private static bool MatchesPath(GameObject go, List<string> segments, bool anchored)
+		private static bool MatchesPath(GameObject go, string[] segments)
 		{
-			Transform t = go.transformValue;
-			for (int i = segments.Count - 1; i >= 0; i--)
+			Transform current = go.transformValue;
+			for (int i = segments.Length - 1; i >= 0; i--)
 			{
-				if (t == null || t.gameObject.name != segments[i])
+				if (current == null || current.gameObject.name != segments[i])
 				{
 					return false;
 				}
-				t = t.parentValue;
+				current = current.parentValue;
 			}
-			return !anchored || t == null;
+			return true;
 		}
 
 		public static GameObject FindWithTag(string tag)

@@ -12,7 +12,6 @@ namespace UnityEngine
 		private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 		private static bool resetThisFrame;
-		internal static Vector3 mousePositionValue;
 
 		internal static void Tap(KeyCode[] keys)
 		{
@@ -72,7 +71,6 @@ namespace UnityEngine
 			current.Clear();
 			previous.Clear();
 			EndFrame();
-			mousePositionValue = Vector3.zero;
 		}
 
 		public static bool GetKey(KeyCode key)
@@ -90,11 +88,6 @@ namespace UnityEngine
 			return !resetThisFrame && up.Contains(key);
 		}
 
-		public static bool GetMouseButton(int button)
-		{
-			return GetKey(KeyCode.Mouse0 + button);
-		}
-
 		public static bool GetMouseButtonDown(int button)
 		{
 			return GetKeyDown(KeyCode.Mouse0 + button);
@@ -105,9 +98,10 @@ namespace UnityEngine
 			return GetKeyUp(KeyCode.Mouse0 + button);
 		}
 
+		// No pointer here: the host clicks objects by name instead.
 		public static Vector3 mousePosition
 		{
-			get { return mousePositionValue; }
+			get { return Vector3.zero; }
 		}
 
 		// Every key and button reads as released for the rest of the frame.

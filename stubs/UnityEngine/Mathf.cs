@@ -5,14 +5,8 @@ namespace UnityEngine
 {
 	public static class Mathf
 	{
-		public const float PI = 3.14159274f;
-
-		public static float Abs(float f) { return Math.Abs(f); }
+		public static float Abs(float value) { return Math.Abs(value); }
 		public static int Abs(int value) { return Math.Abs(value); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
-		public static int Max(int a, int b) { return a > b ? a : b; }
 
 		public static float Clamp(float value, float min, float max)
 		{
@@ -45,7 +39,7 @@ namespace UnityEngine
 			generator = new System.Random(0);
 		}
 
-		// Max exclusive for ints, inclusive for floats (as Unity).
+		// Max exclusive for ints (as Unity).
 		public static int Range(int min, int max)
 		{
 			return max <= min ? min : generator.Next(min, max);
@@ -54,11 +48,6 @@ namespace UnityEngine
 		public static float Range(float min, float max)
 		{
 			return min + (float)generator.NextDouble() * (max - min);
-		}
-
-		public static float value
-		{
-			get { return (float)generator.NextDouble(); }
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in engine internals (Unity does not run here): Unity's messages (Awake, Update, OnTriggerEnter...) found by reflection whatever their access.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -10,7 +9,7 @@ namespace UnityEngine
 	{
 		private static readonly Dictionary<(Type, string, int), MethodInfo> cache = new Dictionary<(Type, string, int), MethodInfo>();
 
-		// The most derived method of that name with argCount parameters (0 or 1 accepted when argCount < 0).
+		// The most derived method of that name with argCount parameters, else with the other count (0 or 1).
 		internal static MethodInfo FindMethod(Type type, string name, int argCount)
 		{
 			(Type, string, int) key = (type, name, argCount);
@@ -20,7 +19,7 @@ namespace UnityEngine
 				return found;
 			}
 			found = Search(type, name, argCount);
-			if (found == null && argCount >= 0)
+			if (found == null)
 			{
 				found = Search(type, name, argCount == 0 ? 1 : 0);
 			}
@@ -30,25 +29,20 @@ namespace UnityEngine
 
 		private static MethodInfo Search(Type type, string name, int argCount)
 		{
-			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			for (Type current = type; current != null && current != typeof(MonoBehaviour); current = current.BaseType)
 			{
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				foreach (MethodInfo method in current.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (m.Name != name || m.IsGenericMethodDefinition)
+					if (method.Name == name && !method.IsGenericMethodDefinition && method.GetParameters().Length == argCount)
 					{
-						continue;
-					}
-					int count = m.GetParameters().Length;
-					if (argCount < 0 ? count <= 1 : count == argCount)
-					{
-						return m;
+						return method;
 					}
 				}
 			}
 			return null;
 		}
 
-		// Calls the message if the component has it; an IEnumerator result runs as a coroutine (IEnumerator Start).
+		// Calls the message if the component has it.
 		internal static bool Send(Component target, string name, params object[] args)
 		{
 			MonoBehaviour behaviour = target as MonoBehaviour;
@@ -73,24 +67,7 @@ namespace UnityEngine
 			{
 				return false;
 			}
-			ParameterInfo[] parameters = method.GetParameters();
-			object[] args = null;
-			if (parameters.Length == 1)
-			{
-				Type parameterType = parameters[0].ParameterType;
-				object arg = value;
-				if (arg == null && parameterType.IsValueType)
-				{
-					arg = Activator.CreateInstance(parameterType);
-				}
-				if (arg != null && !parameterType.IsInstanceOfType(arg))
-				{
-					Debug.LogError("Failed to call function " + name + " of class " + target.GetType().Name + ": wrong argument type");
-					return true;
-				}
-				args = new object[] { arg };
-			}
-			Call(target, method, args);
+			Call(target, method, method.GetParameters().Length == 1 ? new object[] { value } : null);
 			return true;
 		}
 
@@ -98,16 +75,11 @@ namespace UnityEngine
 		{
 			try
 			{
-				object result = method.Invoke(target, args);
-				IEnumerator routine = result as IEnumerator;
-				if (routine != null)
-				{
-					target.StartCoroutine(routine);
-				}
+				method.Invoke(target, args);
 			}
-			catch (TargetInvocationException e)
+			catch (TargetInvocationException exception)
 			{
-				EngineLoop.ReportException(e.InnerException ?? e);
+				EngineLoop.ReportException(exception.InnerException ?? exception);
 			}
 		}
 	}

@@ -22,47 +22,17 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName)
 		{
-			Coroutines.Stop(this, c => c.methodName == methodName);
+			Coroutines.Stop(this, coroutine => coroutine.methodName == methodName);
 		}
 
 		public void StopCoroutine(IEnumerator routine)
 		{
-			Coroutines.Stop(this, c => c.routine == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			Coroutines.Stop(this, c => c == routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Coroutines.Stop(this, c => true);
+			Coroutines.Stop(this, coroutine => coroutine.routine == routine);
 		}
 
 		public void Invoke(string methodName, float time)
 		{
 			EngineLoop.AddInvoke(this, methodName, time);
-		}
-
-		public void CancelInvoke()
-		{
-			EngineLoop.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			EngineLoop.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return EngineLoop.IsInvoking(this, methodName);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 }

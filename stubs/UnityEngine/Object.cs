@@ -1,5 +1,4 @@
 // Stand-in for Unity's Object (Unity does not run here): only the members the game calls.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,15 +16,10 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return instanceId;
-		}
-
 		// Unity's rule: a destroyed object compares equal to null.
-		private static bool IsNull(Object o)
+		private static bool IsNull(Object target)
 		{
-			return ReferenceEquals(o, null) || o.isDestroyed;
+			return ReferenceEquals(target, null) || target.isDestroyed;
 		}
 
 		public static bool operator ==(Object a, Object b)
@@ -42,11 +36,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b)
 		{
 			return !(a == b);
-		}
-
-		public static implicit operator bool(Object o)
-		{
-			return !IsNull(o);
 		}
 
 		public override bool Equals(object other)
@@ -68,28 +57,16 @@ namespace UnityEngine
 			return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
 		}
 
-		// Destroyed at the end of the frame (or after t seconds of scaled time).
-		public static void Destroy(Object obj, float t = 0f)
+		// Destroyed at the end of the frame.
+		public static void Destroy(Object obj)
 		{
-			EngineLoop.ScheduleDestroy(obj, t);
+			EngineLoop.ScheduleDestroy(obj);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			EngineLoop.DestroyNow(obj);
-		}
-
+		// The game keeps root objects: a kept root survives a level load.
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject;
-			if (go == null && target is Component)
-			{
-				go = ((Component)target).gameObject;
-			}
-			if (go != null)
-			{
-				go.keepOnLoad = true;
-			}
+			((GameObject)target).keepOnLoad = true;
 		}
 
 		public static Object Instantiate(Object original)
@@ -104,14 +81,9 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			foreach (Object o in EngineLoop.FindObjects(type))
+			foreach (Object found in EngineLoop.FindObjects(typeof(T)))
 			{
-				return o;
+				return (T)found;
 			}
 			return null;
 		}
@@ -119,16 +91,11 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			List<T> list = new List<T>();
-			foreach (Object o in EngineLoop.FindObjects(typeof(T)))
+			foreach (Object found in EngineLoop.FindObjects(typeof(T)))
 			{
-				list.Add((T)o);
+				list.Add((T)found);
 			}
 			return list.ToArray();
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return new List<Object>(EngineLoop.FindObjects(type)).ToArray();
 		}
 	}
 }

@@ -25,9 +25,9 @@ namespace UnityEngine
 			{
 				document = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip });
 			}
-			catch (JsonException e)
+			catch (JsonException exception)
 			{
-				Debug.LogError("[prefab] " + file + ": " + e.Message);
+				Debug.LogError("[prefab] " + file + ": " + exception.Message);
 				return null;
 			}
 			Context context = new Context();
@@ -53,35 +53,35 @@ namespace UnityEngine
 			return context.root;
 		}
 
-		private static GameObject BuildObject(JsonElement e, Transform parent, List<KeyValuePair<Component, JsonElement>> fields, Context context)
+		private static GameObject BuildObject(JsonElement element, Transform parent, List<KeyValuePair<Component, JsonElement>> fields, Context context)
 		{
 			JsonElement value;
-			GameObject go = new GameObject(e.TryGetProperty("name", out value) ? value.GetString() : "GameObject");
+			GameObject go = new GameObject(element.TryGetProperty("name", out value) ? value.GetString() : "GameObject");
 			if (parent != null)
 			{
 				go.transform.SetParent(parent, false);
 			}
-			if (e.TryGetProperty("active", out value))
+			if (element.TryGetProperty("active", out value))
 			{
 				go.activeSelfValue = value.GetBoolean();
 			}
-			if (e.TryGetProperty("tag", out value))
+			if (element.TryGetProperty("tag", out value))
 			{
 				go.tag = value.GetString();
 			}
-			if (e.TryGetProperty("localPosition", out value))
+			if (element.TryGetProperty("localPosition", out value))
 			{
 				go.transform.localPosition = (Vector3)FromJson(value, typeof(Vector3), context);
 			}
-			if (e.TryGetProperty("position", out value))
+			if (element.TryGetProperty("position", out value))
 			{
 				go.transform.position = (Vector3)FromJson(value, typeof(Vector3), context);
 			}
-			if (e.TryGetProperty("scale", out value))
+			if (element.TryGetProperty("scale", out value))
 			{
 				go.transform.localScale = (Vector3)FromJson(value, typeof(Vector3), context);
 			}
-			if (e.TryGetProperty("components", out value))
+			if (element.TryGetProperty("components", out value))
 			{
 				foreach (JsonElement entry in value.EnumerateArray())
 				{
@@ -92,20 +92,7 @@ namespace UnityEngine
 						Debug.LogError("[prefab] " + context.file + ": no component type " + typeName);
 						continue;
 					}
-					Component component = ClaimRequired(go, type);
-					if (component == null)
-					{
-						component = type == typeof(Transform) ? go.transform : go.AddComponent(type);
-					}
-					if (component == null)
-					{
-						continue;
-					}
-					JsonElement enabled;
-					if (entry.TryGetProperty("enabled", out enabled))
-					{
-						Serializer.SetMember(component, "enabled", enabled.GetBoolean());
-					}
+					Component component = ClaimRequired(go, type) ?? go.AddComponent(type);
 					JsonElement componentFields;
 					if (entry.TryGetProperty("fields", out componentFields))
 					{
@@ -113,7 +100,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			if (e.TryGetProperty("children", out value))
+			if (element.TryGetProperty("children", out value))
 			{
 				foreach (JsonElement child in value.EnumerateArray())
 				{
@@ -126,19 +113,19 @@ namespace UnityEngine
 		// A component that RequireComponent already added stands for the prefab's own entry of that type.
 		private static Component ClaimRequired(GameObject go, Type type)
 		{
-			foreach (Component c in go.components)
+			foreach (Component component in go.components)
 			{
-				if (c.autoAdded && c.GetType() == type)
+				if (component.autoAdded && component.GetType() == type)
 				{
-					c.autoAdded = false;
-					return c;
+					component.autoAdded = false;
+					return component;
 				}
 			}
 			return null;
 		}
 
 		// "MonSpawn" or "GoogleFu.DialogueText": a type of any loaded assembly.
-		internal static Type ResolveType(string name)
+		private static Type ResolveType(string name)
 		{
 			Type found;
 			if (typeCache.TryGetValue(name, out found))
@@ -152,19 +139,19 @@ namespace UnityEngine
 				{
 					types = assembly.GetTypes();
 				}
-				catch (ReflectionTypeLoadException e)
+				catch (ReflectionTypeLoadException exception)
 				{
-					types = e.Types;
+					types = exception.Types;
 				}
-				foreach (Type t in types)
+				foreach (Type candidate in types)
 				{
-					if (t == null || !typeof(Component).IsAssignableFrom(t) || (t.FullName != name && t.Name != name))
+					if (candidate == null || !typeof(Component).IsAssignableFrom(candidate) || (candidate.FullName != name && candidate.Name != name))
 					{
 						continue;
 					}
-					if (found == null || t.FullName == name)
+					if (found == null || candidate.FullName == name)
 					{
-						found = t;
+						found = candidate;
 					}
 				}
 			}
@@ -187,24 +174,20 @@ namespace UnityEngine
 			{
 				Serializer.SetMember(target, name, FromJson(value, memberType, context));
 			}
-			catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidOperationException || e is OverflowException || e is InvalidCastException)
+			catch (Exception exception) when (exception is ArgumentException || exception is FormatException || exception is InvalidOperationException || exception is OverflowException || exception is InvalidCastException)
 			{
-				Debug.LogError("[prefab] " + context.file + ": field " + name + " on " + target.GetType().Name + ": " + e.Message);
+				Debug.LogError("[prefab] " + context.file + ": field " + name + " on " + target.GetType().Name + ": " + exception.Message);
 			}
 		}
 
-		private static object FromJson(JsonElement e, Type type, Context context)
+		private static object FromJson(JsonElement element, Type type, Context context)
 		{
-			if (e.ValueKind == JsonValueKind.Null)
-			{
-				return null;
-			}
 			JsonElement path;
-			if (e.ValueKind == JsonValueKind.Object && e.TryGetProperty("ref", out path))
+			if (element.ValueKind == JsonValueKind.Object && element.TryGetProperty("ref", out path))
 			{
 				return ResolveRef(path.GetString(), type, context);
 			}
-			if (e.ValueKind == JsonValueKind.Object && e.TryGetProperty("asset", out path))
+			if (element.ValueKind == JsonValueKind.Object && element.TryGetProperty("asset", out path))
 			{
 				string assetPath = path.GetString();
 				if (assetPath.StartsWith("Resources/"))
@@ -220,79 +203,65 @@ namespace UnityEngine
 			}
 			if (type == typeof(string))
 			{
-				return e.ValueKind == JsonValueKind.String ? e.GetString() : e.GetRawText();
+				return element.GetString();
 			}
 			if (type == typeof(bool))
 			{
-				return e.GetBoolean();
+				return element.GetBoolean();
 			}
 			if (type.IsEnum)
 			{
-				return e.ValueKind == JsonValueKind.String ? Enum.Parse(type, e.GetString()) : Enum.ToObject(type, e.GetInt64());
+				return Enum.Parse(type, element.GetString());
 			}
-			if (type.IsPrimitive || type == typeof(decimal))
+			if (type.IsPrimitive)
 			{
-				double number = e.ValueKind == JsonValueKind.String ? double.Parse(e.GetString(), CultureInfo.InvariantCulture) : e.GetDouble();
-				return System.Convert.ChangeType(number, type, CultureInfo.InvariantCulture);
+				return System.Convert.ChangeType(element.GetDouble(), type, CultureInfo.InvariantCulture);
 			}
 			if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
 			{
 				Type elementType = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
 				List<object> items = new List<object>();
-				foreach (JsonElement item in e.EnumerateArray())
+				foreach (JsonElement item in element.EnumerateArray())
 				{
 					items.Add(FromJson(item, elementType, context));
 				}
 				return Serializer.Convert(items, type);
 			}
-			if (e.ValueKind == JsonValueKind.Array && type.IsValueType)
+			if (element.ValueKind == JsonValueKind.Array && type.IsValueType)
 			{
-				return StructFromArray(e, type);
+				return StructFromArray(element, type);
 			}
-			if (e.ValueKind == JsonValueKind.Object && !typeof(Object).IsAssignableFrom(type))
+			if (element.ValueKind == JsonValueKind.Object && !typeof(Object).IsAssignableFrom(type))
 			{
-				object instance = Serializer.CreateInstance(type);
+				object instance = Activator.CreateInstance(type, true);
 				if (!type.IsValueType)
 				{
 					Serializer.FillDefaults(instance);
 				}
-				foreach (JsonProperty property in e.EnumerateObject())
+				foreach (JsonProperty property in element.EnumerateObject())
 				{
 					SetJsonMember(instance, property.Name, property.Value, context);
 				}
 				return instance;
 			}
-			throw new ArgumentException("cannot read " + e.ValueKind + " as " + type.Name);
+			throw new ArgumentException("cannot read " + element.ValueKind + " as " + type.Name);
 		}
 
-		// [x, y, z] for vectors, [r, g, b(, a)] for colours, [x, y, width, height] for rects.
-		private static object StructFromArray(JsonElement e, Type type)
+		// [x, y, z] for vectors, [r, g, b, a] for colours: the struct's fields in order.
+		private static object StructFromArray(JsonElement element, Type type)
 		{
 			List<float> numbers = new List<float>();
-			foreach (JsonElement item in e.EnumerateArray())
+			foreach (JsonElement item in element.EnumerateArray())
 			{
 				numbers.Add((float)item.GetDouble());
 			}
 			object instance = Activator.CreateInstance(type);
-			if (type == typeof(Color) && numbers.Count == 3)
-			{
-				numbers.Add(1f);
-			}
-			if (type == typeof(Rect))
-			{
-				return new Rect(Get(numbers, 0), Get(numbers, 1), Get(numbers, 2), Get(numbers, 3));
-			}
 			FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public);
 			for (int i = 0; i < fields.Length && i < numbers.Count; i++)
 			{
-				fields[i].SetValue(instance, System.Convert.ChangeType(numbers[i], fields[i].FieldType, CultureInfo.InvariantCulture));
+				fields[i].SetValue(instance, numbers[i]);
 			}
 			return instance;
-		}
-
-		private static float Get(List<float> numbers, int index)
-		{
-			return index < numbers.Count ? numbers[index] : 0f;
 		}
 
 		// { "ref": "a/b" }: the object at that path under the prefab root ("" is the root), or its component of the field's type.
@@ -304,7 +273,7 @@ namespace UnityEngine
 				Debug.LogError("[prefab] " + context.file + ": no object at ref " + path);
 				return null;
 			}
-			if (type == typeof(GameObject) || type == typeof(Object))
+			if (type == typeof(GameObject))
 			{
 				return target.gameObject;
 			}

@@ -4,18 +4,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
-
-		public Material()
-		{
-		}
-
-		public Material(Material source)
-		{
-			color = source.color;
-			mainTexture = source.mainTexture;
-			name = source.name;
-		}
 	}
 
 	public class Renderer : Component
@@ -50,26 +38,14 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
 	}
 
 	public sealed class Camera : Behaviour
 	{
-		public static Camera main
-		{
-			get { return (Camera)Object.FindObjectOfType(typeof(Camera)); }
-		}
-
 		// No projection here: the point comes back as it is.
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+		private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
 		internal static void ClearCache()
 		{
@@ -46,73 +46,31 @@ namespace UnityEngine
 
 		private static Object LoadAsset(string path)
 		{
-			path = path.Replace('\\', '/').Trim('/');
 			Object asset;
 			if (cache.TryGetValue(path, out asset))
 			{
 				return asset;
 			}
-			string file = ResolveFile(path + ".prefab.json");
-			if (file != null)
+			string file = Path.Combine(EngineLoop.ResourcesRoot, path);
+			if (File.Exists(file + ".prefab.json"))
 			{
-				return PrefabLoader.Load(file, path, cache);
+				return PrefabLoader.Load(file + ".prefab.json", path, cache);
 			}
-			file = ResolveFile(path + ".png");
-			if (file != null)
+			if (File.Exists(file + ".png"))
 			{
-				asset = new Texture2D(4, 4);
+				asset = new Texture2D();
+			}
+			else if (File.Exists(file + ".wav"))
+			{
+				asset = new AudioClip();
 			}
 			else
-			{
-				file = ResolveFile(path + ".wav");
-				if (file != null)
-				{
-					asset = new AudioClip();
-				}
-			}
-			if (asset == null)
 			{
 				return null;
 			}
 			asset.name = Path.GetFileName(path);
 			cache[path] = asset;
 			return asset;
-		}
-
-		// Unity's Resources paths are not case sensitive.
-		private static string ResolveFile(string relativePath)
-		{
-			string current = EngineLoop.ResourcesRoot;
-			string[] parts = relativePath.Split('/');
-			for (int i = 0; i < parts.Length; i++)
-			{
-				string exact = Path.Combine(current, parts[i]);
-				bool last = i == parts.Length - 1;
-				if (last ? File.Exists(exact) : Directory.Exists(exact))
-				{
-					current = exact;
-					continue;
-				}
-				if (!Directory.Exists(current))
-				{
-					return null;
-				}
-				string match = null;
-				foreach (string entry in last ? Directory.GetFiles(current) : Directory.GetDirectories(current))
-				{
-					if (string.Equals(Path.GetFileName(entry), parts[i], StringComparison.OrdinalIgnoreCase))
-					{
-						match = entry;
-						break;
-					}
-				}
-				if (match == null)
-				{
-					return null;
-				}
-				current = match;
-			}
-			return current;
 		}
 	}
 }

@@ -18,25 +18,10 @@ namespace UnityEngine
 			get { return EngineLoop.FrameTime; }
 		}
 
-		public static float unscaledTime
-		{
-			get { return (float)EngineLoop.unscaledTime; }
-		}
-
-		public static float realtimeSinceStartup
-		{
-			get { return (float)EngineLoop.unscaledTime; }
-		}
-
 		public static float timeScale
 		{
 			get { return EngineLoop.timeScale; }
 			set { EngineLoop.timeScale = value; }
-		}
-
-		public static int frameCount
-		{
-			get { return EngineLoop.frameCount; }
 		}
 	}
 }

@@ -1,10 +1,9 @@
 // Stand-in for Unity's Transform (Unity does not run here): only the members the game calls. No rotation.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentValue;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -31,13 +30,19 @@ namespace UnityEngine
 		// World = parent world + local * parent's world scale.
 		public Vector3 position
 		{
-			get { return parentValue == null ? localPositionValue : parentValue.position + Vector3.Scale(parentValue.lossyScale, localPositionValue); }
+			get { return parentValue == null ? localPositionValue : parentValue.TransformPoint(localPositionValue); }
 			set { localPositionValue = parentValue == null ? value : Divide(value - parentValue.position, parentValue.lossyScale); }
 		}
 
-		private static Vector3 Divide(Vector3 a, Vector3 b)
+		// A point given in this transform's space, in world space.
+		internal Vector3 TransformPoint(Vector3 point)
 		{
-			return new Vector3(b.x == 0f ? 0f : a.x / b.x, b.y == 0f ? 0f : a.y / b.y, b.z == 0f ? 0f : a.z / b.z);
+			return position + Vector3.Scale(lossyScale, point);
+		}
+
+		private static Vector3 Divide(Vector3 value, Vector3 divisor)
+		{
+			return new Vector3(divisor.x == 0f ? 0f : value.x / divisor.x, divisor.y == 0f ? 0f : value.y / divisor.y, divisor.z == 0f ? 0f : value.z / divisor.z);
 		}
 
 		public Transform parent
@@ -123,9 +128,9 @@ namespace UnityEngine
 
 		public bool IsChildOf(Transform other)
 		{
-			for (Transform t = this; t != null; t = t.parentValue)
+			for (Transform current = this; current != null; current = current.parentValue)
 			{
-				if (t == other)
+				if (current == other)
 				{
 					return true;
 				}
@@ -133,19 +138,9 @@ namespace UnityEngine
 			return false;
 		}
 
-		public void Translate(Vector3 translation)
-		{
-			position = position + translation;
-		}
-
 		public void Translate(float x, float y, float z)
 		{
-			Translate(new Vector3(x, y, z));
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new List<Transform>(children).GetEnumerator();
+			position = position + new Vector3(x, y, z);
 		}
 	}
 }

@@ -12,9 +12,9 @@ namespace UnityEngine
 			previous.Clear();
 		}
 
-		private static bool IsLive(Collider c)
+		private static bool IsLive(Collider collider)
 		{
-			return !c.isDestroyed && c.enabled && c.owner.activeInHierarchy;
+			return !collider.isDestroyed && collider.enabled && collider.owner.activeInHierarchy;
 		}
 
 		// Enabled colliders on active objects; a pair counts when one of the two is a trigger and the boxes overlap.
@@ -22,9 +22,9 @@ namespace UnityEngine
 		internal static void RunFrame(List<Component> components)
 		{
 			List<Collider> live = new List<Collider>();
-			foreach (Component c in components.ToArray())
+			foreach (Component component in components)
 			{
-				Collider collider = c as Collider;
+				Collider collider = component as Collider;
 				if (collider != null && IsLive(collider))
 				{
 					live.Add(collider);
@@ -41,13 +41,13 @@ namespace UnityEngine
 			{
 				for (int j = i + 1; j < live.Count; j++)
 				{
-					Collider a = live[i];
-					Collider b = live[j];
-					if (a.owner == (object)b.owner || !(a.isTrigger || b.isTrigger) || !bounds[i].Overlaps(bounds[j]))
+					Collider first = live[i];
+					Collider second = live[j];
+					if (first.owner == (object)second.owner || !(first.isTrigger || second.isTrigger) || !bounds[i].Intersects(bounds[j]))
 					{
 						continue;
 					}
-					(Collider, Collider) pair = (a, b);
+					(Collider, Collider) pair = (first, second);
 					current.Add(pair);
 					currentSet.Add(pair);
 				}
@@ -90,11 +90,11 @@ namespace UnityEngine
 			{
 				return;
 			}
-			foreach (Component c in target.owner.components.ToArray())
+			foreach (Component component in target.owner.components.ToArray())
 			{
-				if (!c.isDestroyed && c.awoken)
+				if (!component.isDestroyed && component.awoken)
 				{
-					Messages.Send(c, message, other);
+					Messages.Send(component, message, other);
 				}
 			}
 		}

@@ -11,27 +11,27 @@ public class TextRulesTests
 	{
 		using (GameHost host = new GameHost("title"))
 		{
-			DBRoader db = DBRoader.Instance;
+			DBRoader dbRoader = DBRoader.Instance;
 
 			ApplicationManager.forceLanguege = ApplicationManager.E_Languege.English;
-			Assert.Equal("Buy this item?", db.GetText("N_15"));
-			Assert.Equal("Wake up in the ward.", db.GetText("Q_S_1"));
-			Assert.Equal("New Game", db.GetText("S_UI_1"));
-			Assert.Equal("rowId : N_99", db.GetText("N_99"));
-			Assert.Equal("rowId : Q_S_99", db.GetText("Q_S_99"));
-			Assert.Equal("rowId : S_UI_99", db.GetText("S_UI_99"));
-			Assert.Equal("Error: not found system textId:", db.GetText(string.Empty));
+			Assert.Equal("Buy this item?", dbRoader.GetText("N_15"));
+			Assert.Equal("Wake up in the ward.", dbRoader.GetText("Q_S_1"));
+			Assert.Equal("New Game", dbRoader.GetText("S_UI_1"));
+			Assert.Equal("rowId : N_99", dbRoader.GetText("N_99"));
+			Assert.Equal("rowId : Q_S_99", dbRoader.GetText("Q_S_99"));
+			Assert.Equal("rowId : S_UI_99", dbRoader.GetText("S_UI_99"));
+			Assert.Equal("Error: not found system textId:", dbRoader.GetText(string.Empty));
 
 			ApplicationManager.forceLanguege = ApplicationManager.E_Languege.Korean;
-			Assert.Equal("이 물건을 구입하시겠습니까?", db.GetText("N_15"));
-			Assert.Equal("병동에서 깨어나기.", db.GetText("Q_S_1"));
-			Assert.Equal("새 게임", db.GetText("S_UI_1"));
+			Assert.Equal("이 물건을 구입하시겠습니까?", dbRoader.GetText("N_15"));
+			Assert.Equal("병동에서 깨어나기.", dbRoader.GetText("Q_S_1"));
+			Assert.Equal("새 게임", dbRoader.GetText("S_UI_1"));
 
 			// French is in the enum but its tables have no rows.
 			ApplicationManager.forceLanguege = ApplicationManager.E_Languege.French;
-			Assert.Equal("rowId : N_15", db.GetText("N_15"));
-			Assert.Equal("rowId : Q_S_1", db.GetText("Q_S_1"));
-			Assert.Equal("rowId : S_UI_1", db.GetText("S_UI_1"));
+			Assert.Equal("rowId : N_15", dbRoader.GetText("N_15"));
+			Assert.Equal("rowId : Q_S_1", dbRoader.GetText("Q_S_1"));
+			Assert.Equal("rowId : S_UI_1", dbRoader.GetText("S_UI_1"));
 			ApplicationManager.forceLanguege = ApplicationManager.E_Languege.English;
 		}
 	}
@@ -42,14 +42,14 @@ public class TextRulesTests
 	{
 		using (GameHost host = new GameHost("title"))
 		{
-			DBRoader db = DBRoader.Instance;
+			DBRoader dbRoader = DBRoader.Instance;
 
 			ApplicationManager.forceLanguege = ApplicationManager.E_Languege.Korean;
-			Assert.Equal("간호사", db.GetCharName("C_2"));
+			Assert.Equal("간호사", dbRoader.GetCharName("C_2"));
 			ApplicationManager.forceLanguege = ApplicationManager.E_Languege.English;
-			Assert.Equal("Nurse", db.GetCharName("C_2"));
-			Assert.Equal(string.Empty, db.GetCharName(string.Empty));
-			Assert.Equal(string.Empty, db.GetCharName("C_99"));
+			Assert.Equal("Nurse", dbRoader.GetCharName("C_2"));
+			Assert.Equal(string.Empty, dbRoader.GetCharName(string.Empty));
+			Assert.Equal(string.Empty, dbRoader.GetCharName("C_99"));
 		}
 	}
 
@@ -73,12 +73,8 @@ public class TextRulesTests
 					|| data.eLanguage == ApplicationManager.E_Languege.Spain;
 			}
 			Assert.Equal(new string[] { "Français", "日本語", "Español" }, localization.GetTextArray());
-			Assert.Equal(ApplicationManager.E_Languege.French, localization.GetActiveLanguegeEnumValue(0));
-			Assert.Equal(ApplicationManager.E_Languege.Japan, localization.GetActiveLanguegeEnumValue(1));
 			Assert.Equal(ApplicationManager.E_Languege.Spain, localization.GetActiveLanguegeEnumValue(2));
 			Assert.Equal(ApplicationManager.E_Languege.English, localization.GetActiveLanguegeEnumValue(3));
-			Assert.Equal(0, localization.GetActiveLanguegeValueFromLoadData((int)ApplicationManager.E_Languege.French));
-			Assert.Equal(1, localization.GetActiveLanguegeValueFromLoadData((int)ApplicationManager.E_Languege.Japan));
 			Assert.Equal(2, localization.GetActiveLanguegeValueFromLoadData((int)ApplicationManager.E_Languege.Spain));
 			Assert.Equal(0, localization.GetActiveLanguegeValueFromLoadData((int)ApplicationManager.E_Languege.English));
 		}

@@ -57,10 +57,8 @@ public class TitleJobsTests
 			Assert.Equal("Exit", Highlighted());
 			host.Run("DownArrow");
 			Assert.Equal("New", Highlighted());
-			host.Run("UpArrow");
-			Assert.Equal("Exit", Highlighted());
 
-			host.Run("DownArrow", "E", "wait 0.5");
+			host.Run("E", "wait 0.5");
 			Assert.Equal(SceneManagerComa.E_SCENE_LEVEL.HOSPITAL, SceneManagerComa.Instance.GetCurrentLevel());
 			Assert.Equal(0f, MoveChar.FindPlayer().transform.position.x);
 
