@@ -87,8 +87,8 @@ public class MiniMapManger : UiBase
 			{
 				scripts[j].Init();
 
-				// Both numbers are equal right after LoadDB, so every map's markers are collected,
-				// not only the current scene's.
+				// Both numbers are equal right after LoadDB, so every page's markers are collected;
+				// ResetPlayerPosition searches those of the page on screen.
 				if ( currentViewMiniMapNum == currentSceneMiniMapNum )
 					currentMiniMapCheckList.Add( scripts[j] );
 			}
@@ -173,15 +173,15 @@ public class MiniMapManger : UiBase
 	{
 		goPlayerPos.SetActive( false );
 
-		if ( currentViewMiniMapNum == currentSceneMiniMapNum )
+		if ( openMiniMapRowList[currentViewMiniMapNum].row._usescenename.Equals( currentSceneName ) )
 		{
 			// Needs an object tagged Player with a MapCheckManager below it.
 			var goPlayer = GameObject.FindGameObjectWithTag( "Player" );
 			var mapChecker = goPlayer.GetComponentInChildren<MapCheckManager>();
 
-			// The marker goes to the first check point whose name matches the player's current
-			// area; no match leaves it hidden.
-			var targetPos = currentMiniMapCheckList.FirstOrDefault( t => t.GetMapName().Equals( mapChecker.currentMapName ) );
+			// The marker goes to the first check point of the page on screen whose name matches the
+			// player's current area; no match leaves it hidden.
+			var targetPos = currentMiniMapCheckList.FirstOrDefault( t => t.transform.IsChildOf( openMiniMapRowList[currentViewMiniMapNum].go.transform ) && t.GetMapName().Equals( mapChecker.currentMapName ) );
 
 			if ( null != targetPos )
 			{

@@ -169,7 +169,7 @@ public class WindowJobsTests
 		}
 	}
 
-	// Job 14: M after Q_15: the open floors, the marker on the player's map (Corridor), A/D page, M closes.
+	// Job 14: M after Q_15: the open floors, the marker on the player's map and page (Corridor on 1F, Basement on B1), A/D page, M closes.
 	[Fact]
 	public void Job14_Map()
 	{
@@ -195,6 +195,12 @@ public class WindowJobsTests
 			Assert.Contains("PlayerMarker: PlayerPos (at UIRoot/EtcUI/MiniMap/Maps/MiniMap_1F(Clone)/MapGroup/Corridor)", host.Screen());
 			host.Run("M", "wait 0.3");
 			Assert.DoesNotContain("EtcUI/MiniMap", host.Screen());
+
+			// Down in the Basement the marker is on page B1 alone.
+			host.Run("hold D 1.6", "E", "wait 1.5", "M", "wait 0.3");
+			Assert.DoesNotContain("PlayerMarker", host.Screen());
+			host.Run("D", "wait 0.3");
+			Assert.Contains("PlayerMarker: PlayerPos (at UIRoot/EtcUI/MiniMap/Maps/MiniMap_B1(Clone)/MapGroup/Basement)", host.Screen());
 		}
 	}
 
