@@ -56,7 +56,7 @@ public static class TitleScene
 			GameObject arrow = SceneParts.Make(menuNames[i] + "Arrow", arrowRoot, position + new Vector3(-140f, 0f, 0f));
 			SceneParts.Sprite(arrow, "arrow");
 
-			// A mouse over the button highlights it, a click selects the highlighted one.
+			// A mouse over the button highlights it, a click selects it.
 			GameObject button = SceneParts.Make(menuNames[i] + "Button", buttonRoot, position);
 			SceneParts.Sprite(button, "btn_menu");
 			SceneParts.Box(button, new Vector3(200f, 50f, 1f), false);

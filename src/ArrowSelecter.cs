@@ -389,12 +389,12 @@ public class ArrowSelecter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A repeated hover on the same object is ignored. An object that is not an arrow leaves
-	/// SelectedArrow unchanged but still re-applies its highlight.
+	/// A repeated hover on the same object is ignored while it is still lit. An object that is not
+	/// an arrow leaves SelectedArrow unchanged but still re-applies its highlight.
 	/// </summary>
 	public void ArrowHover(GameObject gameobject)
 	{
-		if (goSelectHoverBtn == gameobject)
+		if (goSelectHoverBtn == gameobject && gameobject.activeSelf)
 		{
 			return;
 		}

@@ -30,11 +30,14 @@ public class MainPageMouseHander : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Selects whichever arrow is active, not necessarily this button's arrow.
+	/// Lights this button's own arrow, then selects it.
 	/// </summary>
 	void onMouseClicked()
 	{
 		if(null != arrowSelecter)
+		{
+			arrowSelecter.ArrowHover(arrowObject);
 		            arrowSelecter.ArrowSelect();
+		}
 	}
 }

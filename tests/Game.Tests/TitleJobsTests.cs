@@ -62,9 +62,13 @@ public class TitleJobsTests
 			Assert.Equal(SceneManagerComa.E_SCENE_LEVEL.HOSPITAL, SceneManagerComa.Instance.GetCurrentLevel());
 			Assert.Equal(0f, MoveChar.FindPlayer().transform.position.x);
 
-			// A new launch: the mouse goes over Exit (New is highlighted) and clicks it: the program ends.
+			// A new launch: a click selects its own button, whatever the keys lit (S lights Exit before the second
+			// click on Option); a click on Exit ends the program.
 			host.Restart("title");
-			host.Run("wait 7", "E", "wait 0.6");
+			host.Run("wait 7", "E", "wait 0.6", "click OptionButton", "wait 0.5", "Q", "wait 0.5", "S", "click OptionButton");
+			Assert.False(host.Logged("eExitArrow ArrowSelect"));
+			Assert.Contains("OptionUI/Title", host.Screen());
+			host.Run("Q", "wait 0.5");
 			Assert.False(HostCommands.Run("click ExitButton", TextWriter.Null));
 			Assert.True(host.Logged("eExitArrow ArrowSelect"));
 		}
