@@ -67,7 +67,8 @@ public class OptionUiManager : UiBase
 	}
 
 	/// <summary>
-	/// A click on a row title (or on an unselected row's bar) selects that row.
+	/// A click on a row title (or on an unselected row's bar) selects that row once the click is
+	/// over, so the click that selects a row changes no value.
 	/// </summary>
 	public void ClickBtn(GameObject go)
 	{
@@ -75,10 +76,16 @@ public class OptionUiManager : UiBase
 		{
 			if (goRowTitleArray[i] == go)
 			{
-				SelectRow(i);
+				selectRowNum = i;
+				Invoke("SelectClickedRow", 0f);
 				return;
 			}
 		}
+	}
+
+	private void SelectClickedRow()
+	{
+		SelectRow(selectRowNum);
 	}
 
 	private void Update()

@@ -74,7 +74,8 @@ public class TitleJobsTests
 		}
 	}
 
-	// Job 2: the option window's language and volume rows; Left/Right change the selected row; the language relabels; Q closes; kept across a launch.
+	// Job 2: the option window's language and volume rows; a click on a value (once its row is selected) and Left/Right
+	// change it; the language relabels; Q closes; kept across a launch.
 	[Fact]
 	public void Job02_Options()
 	{
@@ -90,7 +91,12 @@ public class TitleJobsTests
 			Assert.Null(GameObject.Find("MainPage/Buttons"));
 			Assert.Null(GameObject.Find("MainPage/Arrows"));
 
-			host.Run("D", "wait 0.3");
+			// With the music row selected, the first click on the language value only selects its row; the next one
+			// changes it.
+			host.Run("S", "click UIRoot/EtcUI/OptionUI/Rows/Languege/Bar/SelectText", "wait 0.3");
+			Assert.Contains("SelectArrow: Arrow (at UIRoot/EtcUI/OptionUI/Rows/Languege/Title)", host.Screen());
+			Assert.Equal(ApplicationManager.E_Languege.English, ApplicationManager.forceLanguege);
+			host.Run("click UIRoot/EtcUI/OptionUI/Rows/Languege/Bar/SelectText", "wait 0.3");
 			Assert.Equal(ApplicationManager.E_Languege.Korean, ApplicationManager.forceLanguege);
 			screen = host.Screen();
 			Assert.Contains("OptionUI/Rows/Languege/Bar/SelectText: \"한국어\"", screen);
