@@ -11,6 +11,7 @@ using UnityEngine;
 ///   hold &lt;Key&gt; [&lt;Key&gt;...] &lt;s&gt;   keys held down for s seconds while frames run
 ///   wait &lt;s&gt;                   frames for s seconds
 ///   click &lt;object path&gt;        the mouse goes over that object and clicks it (NGUI hover, press, click)
+///   drag &lt;object path&gt; &lt;dx&gt; &lt;dy&gt; &lt;s&gt;  the mouse goes over that object, presses it, moves by dx, dy for s seconds, lets go
 ///   gui &lt;button label&gt;         clicks that OnGUI button
 ///   screen                     prints what the player sees (ScreenText)
 /// Every command but wait and screen runs one more frame after its own, so its effect shows.
@@ -92,6 +93,10 @@ public static class HostCommands
 
 			case "click":
 				Click(rest, output);
+				break;
+
+			case "drag":
+				Drag(words, output);
 				break;
 
 			case "gui":
@@ -180,18 +185,59 @@ public static class HostCommands
 	}
 
 	/// <summary>
-	/// As a mouse does it: the pointer leaves the object it was over, goes over this one (OnHover),
-	/// then presses and clicks it. NGUI only reaches an active object whose collider is enabled.
+	/// As a mouse does it: the pointer goes over the object (PointAt), then presses and clicks it.
 	/// </summary>
 	private static void Click(string path, TextWriter output)
+	{
+		if (PointAt(path, "click", output))
+		{
+			EngineLoop.Click(path);
+			StepAfter();
+		}
+	}
+
+	/// <summary>
+	/// As a mouse drags: the pointer goes over the object (PointAt), presses it (NGUI OnPress, left
+	/// button down), moves by dx, dy while the frames run, then lets go (OnPress false, button up).
+	/// </summary>
+	private static void Drag(string[] words, TextWriter output)
+	{
+		float dx;
+		float dy;
+		float seconds;
+		if (words.Length != 5 || TryParseNumber(words[2], out dx) == false || TryParseNumber(words[3], out dy) == false
+			|| TryParseSeconds(words[4], out seconds) == false)
+		{
+			output.WriteLine("? drag <object path> <dx> <dy> <seconds>");
+			return;
+		}
+		if (PointAt(words[1], "drag", output) == false)
+		{
+			return;
+		}
+
+		EngineLoop.Press(words[1], true);
+		EngineLoop.HoldKey(KeyCode.Mouse0, true);
+		EngineLoop.Step();
+		EngineLoop.DragPointer(new Vector3(dx, dy, 0f), seconds);
+		EngineLoop.Press(words[1], false);
+		EngineLoop.HoldKey(KeyCode.Mouse0, false);
+		StepAfter();
+	}
+
+	/// <summary>
+	/// The pointer leaves the object it was over and goes over this one (OnHover), at its world
+	/// position. NGUI only reaches an active object whose collider is enabled: false otherwise.
+	/// </summary>
+	private static bool PointAt(string path, string verb, TextWriter output)
 	{
 		GameObject go = path.Length == 0 ? null : GameObject.Find(path);
 		Collider collider = go == null ? null : go.GetComponent<Collider>();
 		if (go == null || (collider != null && collider.enabled == false))
 		{
-			output.WriteLine("? nothing to click at " + path);
+			output.WriteLine("? nothing to " + verb + " at " + path);
 			EngineLoop.Step();
-			return;
+			return false;
 		}
 
 		if (hoveredPath != null && hoveredPath != path)
@@ -200,8 +246,8 @@ public static class HostCommands
 		}
 		EngineLoop.Hover(path, true);
 		hoveredPath = path;
-		EngineLoop.Click(path);
-		StepAfter();
+		EngineLoop.PointAt(go.transform.position);
+		return true;
 	}
 
 	// The command's own frame, then one more so its effect shows.
@@ -223,6 +269,11 @@ public static class HostCommands
 
 	private static bool TryParseSeconds(string word, out float seconds)
 	{
-		return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds >= 0f;
+		return TryParseNumber(word, out seconds) && seconds >= 0f;
+	}
+
+	private static bool TryParseNumber(string word, out float number)
+	{
+		return float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
 	}
 }

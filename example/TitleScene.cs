@@ -22,6 +22,8 @@ public static class TitleScene
 		// UI far from the world, at scale 1.
 		GameObject uiRoot = SceneParts.Make("UIRoot", null, new Vector3(0f, 5000f, 0f));
 		GameObject etcUiRoot = SceneParts.Make("EtcUI", uiRoot);
+		// NGUI's camera: a dragged option handle reads the pointer through it.
+		SceneParts.Make("UICamera", uiRoot).AddComponent<Camera>();
 
 		GameObject goUiManager = SceneParts.Make("UiManager", null);
 		SceneParts.Add<UiManager>(goUiManager, "etcUIRoot", etcUiRoot.transform);

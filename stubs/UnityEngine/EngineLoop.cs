@@ -127,7 +127,12 @@ namespace UnityEngine
 		/// <summary>Runs as many frames as the seconds of unscaled time need.</summary>
 		public static void StepSeconds(float seconds)
 		{
-			Step(Math.Max(1, (int)Math.Ceiling(seconds / FrameTime - 1e-4)));
+			Step(Frames(seconds));
+		}
+
+		private static int Frames(float seconds)
+		{
+			return Math.Max(1, (int)Math.Ceiling(seconds / FrameTime - 1e-4));
 		}
 
 		/// <summary>Keys (or KeyCode.Mouse0..) down for the next frame only: down that frame, up the frame after.</summary>
@@ -147,6 +152,22 @@ namespace UnityEngine
 		/// (NGUI's camera only hits enabled colliders; an object without any collider is still clicked).</summary>
 		public static bool Click(string path)
 		{
+			return SendPointerEvent(path, "click", go =>
+			{
+				go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+			});
+		}
+
+		/// <summary>NGUI press (OnPress(pressed)) on the object at that path, delivered as Click is.</summary>
+		public static bool Press(string path, bool pressed)
+		{
+			return SendPointerEvent(path, "press", go => go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver));
+		}
+
+		private static bool SendPointerEvent(string path, string what, Action<GameObject> send)
+		{
 			if (!IsClickable(GameObject.Find(path)))
 			{
 				return false;
@@ -156,14 +177,30 @@ namespace UnityEngine
 				GameObject go = GameObject.Find(path);
 				if (!IsClickable(go))
 				{
-					Debug.LogWarning("[host] click: no clickable object " + path);
+					Debug.LogWarning("[host] " + what + ": no clickable object " + path);
 					return;
 				}
-				go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-				go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-				go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+				send(go);
 			});
 			return true;
+		}
+
+		/// <summary>Puts the pointer (Input.mousePosition) at a world point.</summary>
+		public static void PointAt(Vector3 position)
+		{
+			Input.pointer = position;
+		}
+
+		/// <summary>Moves the pointer by offset, evenly over the frames of that many seconds, running them.</summary>
+		public static void DragPointer(Vector3 offset, float seconds)
+		{
+			Vector3 start = Input.pointer;
+			int frames = Frames(seconds);
+			for (int i = 1; i <= frames && !QuitRequested; i++)
+			{
+				Input.pointer = start + offset * ((float)i / frames);
+				Step();
+			}
 		}
 
 		private static bool IsClickable(GameObject go)

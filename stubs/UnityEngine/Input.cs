@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input (Unity does not run here): the host sets the keys of each frame (mouse buttons are KeyCode.Mouse0..).
+// Stand-in for Unity's Input (Unity does not run here): the host sets the keys of each frame (mouse buttons are KeyCode.Mouse0..) and the pointer.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +12,9 @@ namespace UnityEngine
 		private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 		private static bool resetThisFrame;
+
+		// The pointer the host sets, in world units: there is no screen here (Camera.ScreenToWorldPoint keeps it as it is).
+		internal static Vector3 pointer;
 
 		internal static void Tap(KeyCode[] keys)
 		{
@@ -70,6 +73,7 @@ namespace UnityEngine
 			taps.Clear();
 			current.Clear();
 			previous.Clear();
+			pointer = Vector3.zero;
 			EndFrame();
 		}
 
@@ -98,10 +102,9 @@ namespace UnityEngine
 			return GetKeyUp(KeyCode.Mouse0 + button);
 		}
 
-		// No pointer here: the host clicks objects by name instead.
 		public static Vector3 mousePosition
 		{
-			get { return Vector3.zero; }
+			get { return pointer; }
 		}
 
 		// Every key and button reads as released for the rest of the frame.

@@ -70,7 +70,7 @@ public class TitleJobsTests
 		}
 	}
 
-	// Job 2: the option window's language and volume rows; Left/Right change the selected row; the language relabels; Q closes; kept across a launch.
+	// Job 2: the option window's language and volume rows; Left/Right and a handle drag change the selected row; the language relabels; Q closes; kept across a launch.
 	[Fact]
 	public void Job02_Options()
 	{
@@ -99,6 +99,15 @@ public class TitleJobsTests
 			Assert.InRange(musicVolume, 0.6f, 0.8f);
 			Assert.Equal(1f, AudioManager.Instance.GetVolume(AudioManager.E_SoundType.FX));
 			Assert.Equal(ApplicationManager.E_Languege.Korean, ApplicationManager.forceLanguege);
+
+			// Dragging the music handle: fill and volume follow its offset over the 240-unit bar.
+			UISprite fill = GameObject.Find("Bgm/Bar/SelectBar/Fill").GetComponent<UISprite>();
+			host.Run("drag Bgm/Bar/SelectBar/Handle -60 0 0.5");
+			Assert.Equal(musicVolume - 0.25f, fill.fillAmount, 3);
+			host.Run("drag Bgm/Bar/SelectBar/Handle 30 0 0.5");
+			Assert.Equal(musicVolume - 0.125f, fill.fillAmount, 3);
+			musicVolume = AudioManager.Instance.GetVolume(AudioManager.E_SoundType.BGM);
+			Assert.Equal(fill.fillAmount, musicVolume);
 
 			host.Run("Q", "wait 0.3");
 			Assert.DoesNotContain("OptionUI", host.Screen());

@@ -134,7 +134,7 @@ public class WindowJobsTests
 		}
 	}
 
-	// Job 13: N after Q_10: tabs, the found note named, missing ones greyed, its description; D/A change tab; N closes.
+	// Job 13: N after Q_10: tabs, the found note named, missing ones greyed, its description; a list drag moves the selection; D/A change tab; N closes.
 	[Fact]
 	public void Job13_Notes()
 	{
@@ -153,6 +153,12 @@ public class WindowJobsTests
 			Assert.Contains("NoteUi/Grid/Note_1: \"Not found yet\" [gray]", screen);
 			Assert.Contains("NoteUi/DesTitle: \"Patient Chart\"", screen);
 			Assert.Contains("NoteUi/Des1: \"Patient: Javier. Room 301.\"", screen);
+
+			// Dragging the list up moves the selection down, dragging it down moves it back.
+			host.Run("drag NoteUi/ScrollArea 0 100 1");
+			Assert.Contains("NoteUi/Grid/Note_1/Arrow: Arrow", host.Screen());
+			host.Run("drag NoteUi/ScrollArea 0 -100 1");
+			Assert.Contains("NoteUi/Grid/Note_0/Arrow: Arrow", host.Screen());
 
 			host.Run("hold D 0.1", "wait 0.3");
 			screen = host.Screen();
