@@ -158,8 +158,8 @@ public class CharStatus : MonoBehaviour
 
 		int index = 0;
 
-		// A free first slot is reused. Otherwise one None slot is dropped and the new ailment is
-		// inserted, keeping the count equal to the heart count.
+		// A free first slot is reused. Otherwise one None slot (with none free, the last slot) is
+		// dropped and the new ailment is inserted, keeping the count equal to the heart count.
 		if(_status.hpDebuffList[index] == Debuff.E_Debuff.None)
 		{
 			_status.hpDebuffList[index] = eDebuff;
@@ -183,6 +183,9 @@ public class CharStatus : MonoBehaviour
 				_status.hpDebuffList.Insert(index + 1, eDebuff);
 			else
 				_status.hpDebuffList.Insert(0, eDebuff);
+
+			if(_status.hpDebuffList.Count > _status.nCurLife)
+				_status.hpDebuffList.RemoveAt(_status.hpDebuffList.Count - 1);
 		}
 	}
 

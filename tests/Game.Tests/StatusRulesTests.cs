@@ -41,7 +41,8 @@ public class StatusRulesTests
 		return StatusManager.Instance.GetPlayerCurLife();
 	}
 
-	// Life is clamped to 0..max with one heart slot a heart (an ailment keeps its slot, Blighted first); unbeatable mode blocks only losses.
+	// Life is clamped to 0..max with one heart slot a heart (an ailment keeps its slot, Blighted first, never more slots
+	// than hearts); unbeatable mode blocks only losses.
 	[Fact]
 	public void CharStatus_LifeClampsAndHeartSlots()
 	{
@@ -77,6 +78,12 @@ public class StatusRulesTests
 			// The hearts show the slots: poisoned, bleeding (both pulsing), then the plain ones.
 			host.Run("wait 0.6");
 			Assert.Matches(new Regex(@"hearts: 5 \[HP3\S* HP4\S* HP2 HP1 HP2\]"), host.Screen());
+
+			// At one life no slot is free: a new ailment does not outgrow the hearts.
+			status.SetPlayerRemoveDebuff(Bleeding);
+			status.AddPlayerLife(-4);
+			status.SetPlayerAddDebuff(Bleeding);
+			Assert.Equal(new[] { Blighted }, slots);
 
 			status.AddPlayerLife(-9);
 			Assert.Equal(0, Life());
