@@ -988,6 +988,13 @@ public class MoveChar : MonoBehaviour
 	{
 		DontDownKeyForEvent = isValue;
 
+		// A key lock ends a run, as letting go of the run key does.
+		if (isValue == true && IsRun() == true)
+		{
+			SetMoveRun(false);
+			StatusManager.Instance.SetPlayerStaminaCure();
+		}
+
 		if (isValue == false && charStatus != null)
 		{
 			charStatus.SetUnbeatableMode(false);

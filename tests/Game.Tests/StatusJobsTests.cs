@@ -80,6 +80,11 @@ public class StatusJobsTests
 			host.Restart("game");
 			host.Run("hold D 1.6", "E", "wait 1.2", "hold LeftShift A 3.2", "wait 1");
 			Assert.Contains("sprite " + CutScenePath + "SkipBtn: BtnSkip", host.Screen());
+			// Running into it ended the run: the stamina refills while the slides show.
+			Assert.False(MoveChar.FindPlayer().IsRun());
+			int stamina = StatusManager.Instance.GetPlayerCurStamina();
+			host.Run("wait 1");
+			Assert.True(StatusManager.Instance.GetPlayerCurStamina() > stamina);
 			Assert.False(QuestManager.Instance.IsClearQuest("Q_25"));
 			host.Run("X", "wait 0.5");
 			Assert.DoesNotContain(CutScenePath, host.Screen());
