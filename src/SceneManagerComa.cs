@@ -320,7 +320,8 @@ public class SceneManagerComa : MonoBehaviour
 
 	/// <summary>
 	/// Plays the cutscene, then (isMoveLevelAfter) moves to level; ending a cutscene on the title
-	/// counts as a game clear. Without a move the navigator's hidden sprite is shown again.
+	/// counts as a game clear. Without a move the navigator's hidden sprite is shown again and the
+	/// zones are shown or hidden by their active-event rows, now that the cutscene cleared its quests.
 	/// </summary>
 	public void CutScentAfterSceneMove(float fadeTime, bool isFadeOut, bool isFadeIn, E_SCENE_LEVEL level, E_TARGET_POSITION targetPosition, float charDirectionX, bool isMoveLevelAfter, string cutSceneId, MeshRenderer naviRenderer)
 	{
@@ -335,9 +336,13 @@ public class SceneManagerComa : MonoBehaviour
 
 				SceneMove(fadeTime, isFadeOut, isFadeIn, level, targetPosition, charDirectionX);
 			}
-			else if (naviRenderer != null)
+			else
 			{
-				naviRenderer.enabled = true;
+				if (naviRenderer != null)
+				{
+					naviRenderer.enabled = true;
+				}
+				MoveChar.FindPlayer().UpdateActiveNaviEvent(false);
 			}
 		});
 	}

@@ -90,6 +90,8 @@ public class StatusJobsTests
 			Assert.DoesNotContain(CutScenePath, host.Screen());
 			Assert.True(QuestManager.Instance.IsClearQuest("Q_15"));
 			Assert.True(QuestManager.Instance.IsClearQuest("Q_25"));
+			// Its zone (AE_3, off once Q_25 is clear) is gone.
+			Assert.Null(GameObject.Find("NurseCutSceneZone"));
 		}
 	}
 }
