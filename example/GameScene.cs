@@ -67,7 +67,7 @@ public static class GameScene
 		Zone(MakeTile(ward, "Ward_Locker", -2 * Step), "LockerZone", EventNavigator.eEventNaviType.ITEM,
 			"itemID", "I_1", "getCount", 5, "clearQuestID", "Q_4", "activeEventId", "AE_1");
 		Zone(MakeTile(ward, "Ward_Chart", -3 * Step), "ChartZone", EventNavigator.eEventNaviType.ITEM,
-			"itemID", "I_11", "getCount", 1);
+			"itemID", "I_11", "getCount", 1, "clearQuestID", "Q_5", "activeEventId", "AE_5");
 		Zone(MakeTile(ward, "Ward_Bed", -4 * Step), "BedSaveZone", EventNavigator.eEventNaviType.SWITCH_SAVE,
 			"clearQuestID", "SV_1");
 		GameObject lampTile = MakeTile(ward, "Ward_Lamp", -5 * Step);

@@ -10,7 +10,8 @@ using UnityEngine;
 /// <summary>
 /// The "screen" command: the player and the monsters (where, which map, what they do), the hearts
 /// and the stamina bar, the fade, the zones the player stands in, then every visible NGUI label,
-/// sprite and texture (path: text or name, with a colour other than white), and the OnGUI buttons.
+/// sprite and texture (path: text or name, with a colour other than white and the scale of a holder
+/// scaled away from 1), and the OnGUI buttons.
 /// A widget is visible when its object is active, its alpha is above 0 and its scale is not 0.
 /// </summary>
 public static class ScreenText
@@ -221,6 +222,12 @@ public static class ScreenText
 	{
 		string colour = ColorName(widget.color);
 		string suffix = (colour == "white" ? string.Empty : " [" + colour + "]");
+		// A holder scaled away from 1 (a selected save slot, a tween) shows its scale.
+		float holderScale = widget.transform.parent == null ? 1f : widget.transform.parent.lossyScale.x;
+		if (Mathf.Abs(holderScale - 1f) > 0.001f)
+		{
+			suffix += string.Format(CultureInfo.InvariantCulture, " (scale {0:0.##})", holderScale);
+		}
 		Vector3 scale = widget.transform.localScale;
 		UILabel label = widget as UILabel;
 		if (label != null)

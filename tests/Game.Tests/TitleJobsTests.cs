@@ -197,8 +197,10 @@ public class TitleJobsTests
 				Assert.Null(GameObject.Find("LoadUi/Slots/" + slot + "/Data"));
 			}
 
-			// E on an empty slot does nothing; back on slot 1, E loads it.
-			host.Run("D", "E", "wait 0.3");
+			// D selects slot 2 (scaled up); E on an empty slot does nothing; back on slot 1, E loads it.
+			host.Run("D");
+			Assert.Contains("LoadUi/Slots/Slot2/Frame: SaveSlot (scale 1.05)", host.Screen());
+			host.Run("E", "wait 0.3");
 			Assert.Equal(SceneManagerComa.E_SCENE_LEVEL.TITLE, SceneManagerComa.Instance.GetCurrentLevel());
 			host.Run("A", "E", "wait 0.5");
 			Assert.Equal(SceneManagerComa.E_SCENE_LEVEL.HOSPITAL, SceneManagerComa.Instance.GetCurrentLevel());
