@@ -383,10 +383,7 @@ public static class GameScene
 			SceneParts.Add<MonWayPoint>(point, "Tile", tiles[i]);
 		}
 
-		Vector3 tilePosition = firstPointTile.transform.position;
-		GameObject monster = SceneParts.Make("Monster", null, new Vector3(tilePosition.x,
-			tilePosition.y + SettingManager.EtcObjectInstance().monsterPositionBaseY,
-			tilePosition.z + SettingManager.EtcObjectInstance().monsterPositionBaseZ));
+		GameObject monster = SceneParts.Make("Monster", null, MonWayPoint.PositionOnTile(firstPointTile));
 		SceneParts.Add<MonControl>(monster, "PatrolSpeed", 15f, "ChaseSpeed", 40f,
 			"ChaseDelay", 1f, "AttackDelay", 1.5f, "ScoutRunSpeed", 30f);
 		monster.AddComponent<MonCollision>();

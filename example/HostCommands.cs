@@ -49,10 +49,8 @@ public static class HostCommands
 			return false;
 		}
 
-		// A new launch: the engine starts over, and so do the application's per-run statics (the
-		// splash page shows on the first title of a run).
+		// A new launch: the engine starts over.
 		EngineLoop.Reset();
-		ApplicationManager.isFirstViewSiPage = true;
 		hoveredPath = null;
 		RegisterScenes();
 		EngineLoop.LoadScene(scene);

@@ -141,20 +141,26 @@ public class AudioManager : MonoBehaviour
 		return fxVolume;
 	}
 
+	/// <summary>
+	/// A clip under Resources; a missing one is warned of and gives null.
+	/// </summary>
+	private AudioClip LoadClip(string path)
+	{
+		AudioClip clip = Resources.Load<AudioClip>(path);
+		if (clip == null)
+		{
+			Utility.LogWarning("Not Found Sound : " + path);
+		}
+		return clip;
+	}
+
 	// ========================
 	// BGM
 	// ========================
 
 	public void Play2dBGM(string bgmName)
 	{
-		AudioClip clip = Resources.Load<AudioClip>(bgmPath + bgmName);
-		if (clip == null)
-		{
-			Utility.LogWarning("Not Found BGM : " + bgmName);
-			return;
-		}
-
-		Play2dBGM(clip);
+		Play2dBGM(LoadClip(bgmPath + bgmName));
 	}
 
 	/// <summary>
@@ -205,14 +211,7 @@ public class AudioManager : MonoBehaviour
 
 	public void Play2dEffect(string effectName)
 	{
-		AudioClip clip = Resources.Load<AudioClip>(fxPath + effectName);
-		if (clip == null)
-		{
-			Utility.LogWarning("Not Found Effect Sound : " + effectName);
-			return;
-		}
-
-		Play2dEffect(clip);
+		Play2dEffect(LoadClip(fxPath + effectName));
 	}
 
 	public void Play2dEffect(AudioClip clip)
@@ -256,10 +255,9 @@ public class AudioManager : MonoBehaviour
 			return;
 		}
 
-		AudioClip clip = Resources.Load<AudioClip>(fxPath + eFxSound.ToString());
+		AudioClip clip = LoadClip(fxPath + eFxSound.ToString());
 		if (clip == null)
 		{
-			Utility.LogWarning("Not Found Effect Sound : " + eFxSound);
 			return;
 		}
 

@@ -8,9 +8,6 @@ public class Camera2DFollow : MonoBehaviour
 {
 	[SerializeField]
 	private Transform target;
-	// Added to the target's x/y.
-	[SerializeField]
-	private Vector2 followOffset = Vector2.zero;
 	// Full-screen black quad in front of the camera; its material's alpha is faded.
 	[SerializeField]
 	private MeshRenderer blackWindow;
@@ -62,7 +59,7 @@ public class Camera2DFollow : MonoBehaviour
 
 		if (target != null)
 		{
-			position = new Vector3(target.position.x + followOffset.x, target.position.y + followOffset.y, position.z);
+			position = new Vector3(target.position.x, target.position.y, position.z);
 		}
 
 		transform.position = position + shakeOffset;

@@ -1,22 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// One screen effect on the game camera (an object under CameraEffectManager, inactive while off).
-/// A map names the effect it shows with E_CameraEffectType.
+/// One screen effect on the game camera (an object under CameraEffectManager named after its type,
+/// inactive while off). A map names the effect it shows with E_CameraEffectType; the maps here name
+/// none.
 /// </summary>
 public class CameraEffect : MonoBehaviour
 {
 	public enum E_CameraEffectType
 	{
 		NONE,
-		DUST,
-	}
-
-	[SerializeField]
-	private E_CameraEffectType eCameraEffectType = E_CameraEffectType.NONE;
-
-	public E_CameraEffectType GetEffectType()
-	{
-		return eCameraEffectType;
 	}
 }

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Turns the camera's screen effects (CameraEffect objects under it) on and off as the player
-/// enters and leaves a map that names one. Optional: a scene without it shows no effect.
+/// Turns the camera's screen effects (CameraEffect objects under it, named after their type) on
+/// and off as the player enters and leaves a map that names one. Optional: a scene without it
+/// shows no effect.
 /// </summary>
 public class CameraEffectManager : MonoBehaviour
 {
@@ -24,13 +25,10 @@ public class CameraEffectManager : MonoBehaviour
 			return;
 		}
 
-		CameraEffect[] effects = GetComponentsInChildren<CameraEffect>(true);
-		for (int i = 0; i < effects.Length; i++)
+		Transform effect = transform.Find(eCameraEffectType.ToString());
+		if (effect != null)
 		{
-			if (effects[i].GetEffectType() == eCameraEffectType)
-			{
-				effects[i].gameObject.SetActive(isOn);
-			}
+			effect.gameObject.SetActive(isOn);
 		}
 	}
 }

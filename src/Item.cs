@@ -9,7 +9,7 @@ public class Item
 {
 	/// <summary>
 	/// Matched against ItemDataRow._type with Contains: "Note_1".."Note_5", "Coin", "Life",
-	/// "Stamina", "Cure", "Key".
+	/// "Stamina", "Cure".
 	/// </summary>
 	public enum E_ItemType
 	{
@@ -18,7 +18,6 @@ public class Item
 		Life,
 		Stamina,
 		Cure,
-		Key,
 	}
 
 	public enum E_ItemTextType

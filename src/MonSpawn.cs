@@ -12,8 +12,6 @@ public class MonSpawn : MonoBehaviour
 	public enum E_NpcSpawnType
 	{
 		Nurse,
-		Doctor,
-		Patient,
 	}
 
 	// Monster kind, 0..3: MonControl picks the appear sound from it.
@@ -44,10 +42,6 @@ public class MonSpawn : MonoBehaviour
 			return;
 		}
 
-		// Same offsets as a monster moved onto a door target (MonControl.ChaseMoveMapToPlayer).
-		Vector3 tilePosition = Tile.transform.position;
-		spawnObject.position = new Vector3(tilePosition.x,
-			tilePosition.y + SettingManager.EtcObjectInstance().monsterPositionBaseY,
-			tilePosition.z + SettingManager.EtcObjectInstance().monsterPositionBaseZ);
+		spawnObject.position = MonWayPoint.PositionOnTile(Tile);
 	}
 }

@@ -15,8 +15,16 @@ public class MonWayPoint : MonoBehaviour
 			return transform.position;
 		}
 
-		// A monster stands on a tile with the same offsets as on a door target.
-		Vector3 tilePosition = Tile.transform.position;
+		return PositionOnTile(Tile);
+	}
+
+	/// <summary>
+	/// Where a monster (or NPC) stands on a tile: the same offsets as on a door target
+	/// (MonControl.ChaseMoveMapToPlayer).
+	/// </summary>
+	public static Vector3 PositionOnTile(GameObject tile)
+	{
+		Vector3 tilePosition = tile.transform.position;
 		return new Vector3(tilePosition.x,
 			tilePosition.y + SettingManager.EtcObjectInstance().monsterPositionBaseY,
 			tilePosition.z + SettingManager.EtcObjectInstance().monsterPositionBaseZ);

@@ -501,10 +501,7 @@ public class SceneManagerComa : MonoBehaviour
 			}
 			else if (tile != null)
 			{
-				Vector3 tilePosition = tile.transform.position;
-				monster.transform.position = new Vector3(tilePosition.x,
-					tilePosition.y + SettingManager.EtcObjectInstance().monsterPositionBaseY,
-					tilePosition.z + SettingManager.EtcObjectInstance().monsterPositionBaseZ);
+				monster.transform.position = MonWayPoint.PositionOnTile(tile);
 				monster.OnPatrol();
 				Utility.Log("Move Monster : " + monster.gameObject.name + " -> " + tile.name);
 			}

@@ -5,6 +5,5 @@ namespace GoogleFu
 	[Serializable]
 	public class AchievementListRow : IGoogleFuRow
 	{
-		public string _nameid;	// text id
 	}
 }

@@ -5,8 +5,6 @@ public class UIImageButton : MonoBehaviour
 {
 	public UISprite target;
 	public string normalSprite = "";
-	public string hoverSprite = "";
-	public string pressedSprite = "";
 	public string disabledSprite = "";
 
 	public bool isEnabled
@@ -42,28 +40,6 @@ public class UIImageButton : MonoBehaviour
 		{
 			target.spriteName = isEnabled ? normalSprite : disabledSprite;
 			target.MakePixelPerfect();
-		}
-	}
-
-	private void OnHover(bool isOver)
-	{
-		if (isEnabled && target != null)
-		{
-			target.spriteName = isOver ? hoverSprite : normalSprite;
-			target.MakePixelPerfect();
-		}
-	}
-
-	private void OnPress(bool pressed)
-	{
-		if (pressed && target != null)
-		{
-			target.spriteName = pressedSprite;
-			target.MakePixelPerfect();
-		}
-		else
-		{
-			UpdateImage();
 		}
 	}
 }

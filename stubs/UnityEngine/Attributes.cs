@@ -1,4 +1,4 @@
-// Stand-in for Unity's attributes, SendMessageOptions and UnityException (Unity does not run here): only the ones the game uses.
+// Stand-in for Unity's attributes, SendMessageOptions, UnityException and the UnityEngine.Rendering namespace (its ShadowCastingMode) (Unity does not run here): only the ones the game uses.
 using System;
 
 namespace UnityEngine
@@ -35,9 +35,6 @@ namespace UnityEngine.Rendering
 	// Placeholder so "using UnityEngine.Rendering;" compiles (nothing from it is used).
 	public enum ShadowCastingMode
 	{
-		Off = 0,
-		On = 1,
-		TwoSided = 2,
-		ShadowsOnly = 3
+		Off = 0
 	}
 }

@@ -20,9 +20,10 @@ public sealed class GameHost : IDisposable
 		Restart(start);
 	}
 
-	/// <summary>Starts the program again (same save folder), as a new launch does.</summary>
+	/// <summary>Starts the program again (same save folder), as a new launch does: the splash page shows on its first title.</summary>
 	public void Restart(string start)
 	{
+		ApplicationManager.isFirstViewSiPage = true;
 		Assert.True(HostCommands.Start(start));
 	}
 

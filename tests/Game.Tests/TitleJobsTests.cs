@@ -102,8 +102,8 @@ public class TitleJobsTests
 			Assert.Contains("OptionUI/Rows/Languege/Bar/SelectText: \"한국어\"", screen);
 			Assert.Contains("OptionUI/Rows/Bgm/Title: \"배경음\"", screen);
 
-			// Down to the music row: Left lowers its bar (0.01 a frame) and leaves the language alone.
-			host.Run("S", "hold A 0.5");
+			// Down to the music row (a held S moves one row): Left lowers its bar (0.01 a frame) and leaves the language alone.
+			host.Run("hold S 0.5", "hold A 0.5");
 			Assert.Contains("SelectArrow: Arrow (at UIRoot/EtcUI/OptionUI/Rows/Bgm/Title)", host.Screen());
 			float musicVolume = AudioManager.Instance.GetVolume(AudioManager.E_SoundType.BGM);
 			Assert.InRange(musicVolume, 0.6f, 0.8f);

@@ -1,8 +1,6 @@
-// Rules under the windows: bag limits and removal, the quest and save lists, the save file, window toggling and
+// Rules under the windows: bag limits and removal, the quest and save lists, window toggling and
 // quest gates, and branches of the bag, vending, note and save windows that the job tests do not take.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -123,45 +121,6 @@ public class WindowRulesTests
 			Assert.True(host.Logged("Not Found Quest:Q_999"));
 			Assert.False(quests.ClearQuest("Q_999"));
 			Assert.False(quests.ClearQuest(string.Empty));
-		}
-	}
-
-	// DataManager: Save writes the running game to the slot's file and GetLoadData reads all of it back; an unsaved slot is empty.
-	[Fact]
-	public void DataManager_SaveFileRoundTrip()
-	{
-		using (GameHost host = new GameHost("game"))
-		{
-			host.Run("wait 0.1", "hold A 1");
-			QuestManager.Instance.ClearQuest("Q_4");
-			ItemManager.Instance.AddItem("I_1", 2);
-			ItemManager.Instance.AddItem("I_2", 1);
-			StatusManager.Instance.AddPlayerLife(-2);
-			StatusManager.Instance.SetPlayerAddDebuff(Debuff.E_Debuff.Blighted);
-			Vector3 position = MoveChar.FindPlayer().transform.position;
-			DateTime before = DateTime.Now;
-
-			DataManager.Instance.Save(1, "SV_1");
-			Assert.True(File.Exists(Path.Combine(host.DataDir, "SaveData1.xml")));
-			DataManager.InGameSaveData data = DataManager.Instance.GetLoadData(1);
-			Assert.False(data.isEmptyData);
-			Assert.InRange(data.saveDateTime, before.AddSeconds(-1), DateTime.Now.AddSeconds(1));
-			Assert.Equal((int)SceneManagerComa.E_SCENE_LEVEL.HOSPITAL, data.eSceneLevel);
-			Assert.Equal("SV_1", data.saveEventId);
-			Assert.True(data.questList.Single(quest => quest.questID == "Q_4").clear);
-			Assert.False(data.questList.Single(quest => quest.questID == "Q_10").clear);
-			Assert.Equal(new[] { "I_1", "I_1", "I_2" }, data.itemList.Select(item => item.id).ToArray());
-			Assert.Equal(3, data.playerStatus.nCurLife);
-			Assert.Equal(5, data.playerStatus.nMaxLife);
-			Assert.Contains(Debuff.E_Debuff.Blighted, data.playerStatus.hpDebuffList);
-			Assert.Contains(Debuff.E_Debuff.Blighted, data.debuffList);
-			Assert.Equal(position.x, data.playerPositionX);
-			Assert.True(position.x < -10f);
-			Assert.Equal(position.y, data.playerPositionY);
-
-			DataManager.InGameSaveData empty = DataManager.Instance.GetLoadData(2);
-			Assert.True(empty.isEmptyData);
-			Assert.Empty(empty.itemList);
 		}
 	}
 

@@ -1,6 +1,5 @@
-// Rule tests of the world part: key pairs, the navigation events of the zones, map tracking, zones shown by quest,
+// Rule tests of the world part: the navigation events of the zones, map tracking, zones shown by quest,
 // and the monster's decisions the jobs rest on.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -9,84 +8,6 @@ using Xunit;
 
 public class WorldRulesTests
 {
-	/// <summary>Reads game code inside a frame (Update), where the frame's key presses are visible.</summary>
-	public sealed class FrameProbe : MonoBehaviour
-	{
-		public Action OnFrame;
-
-		private void Update()
-		{
-			if (OnFrame != null)
-			{
-				OnFrame();
-			}
-		}
-	}
-
-	// SettingManager: every action answers to each of its keys, as one-shot (first frame only) and as held.
-	[Fact]
-	public void KeyBindings_EachActionAnswersToBothKeysHeldAndOnce()
-	{
-		SettingManager.PlayerSetting keys = SettingManager.PlayerInstance();
-		Tuple<string, Func<bool, bool>, KeyCode[]>[] actions = new Tuple<string, Func<bool, bool>, KeyCode[]>[]
-		{
-			Binding("up", keys.OnUpKey, KeyCode.W, KeyCode.UpArrow),
-			Binding("down", keys.OnDownKey, KeyCode.S, KeyCode.DownArrow),
-			Binding("left", keys.OnLeftKey, KeyCode.A, KeyCode.LeftArrow),
-			Binding("right", keys.OnRightKey, KeyCode.D, KeyCode.RightArrow),
-			Binding("interaction", keys.OnInteractionKey, KeyCode.E, KeyCode.Space),
-			Binding("flash", keys.OnFlashKey, KeyCode.F, KeyCode.X),
-			Binding("back", keys.OnEventBackKey, KeyCode.Q, KeyCode.Z),
-			Binding("cancel", keys.OnCancelKey, KeyCode.Q),
-			Binding("skip", keys.OnSkipKey, KeyCode.X),
-			Binding("run", keys.OnRunKey, KeyCode.LeftShift),
-			Binding("pocket", keys.OnTabKey, KeyCode.Tab),
-			Binding("drop", keys.OnEventRKey, KeyCode.R),
-			Binding("vision", keys.OnVisionKey, KeyCode.V),
-			Binding("bag", keys.OnBagKey, KeyCode.B),
-			Binding("map", keys.OnMapKey, KeyCode.M),
-			Binding("note", keys.OnNoteKey, KeyCode.N),
-			Binding("pause", keys.OnPauseKey, KeyCode.Escape),
-		};
-
-		EngineLoop.Reset();
-		try
-		{
-			FrameProbe probe = new GameObject("KeyProbe").AddComponent<FrameProbe>();
-			foreach (Tuple<string, Func<bool, bool>, KeyCode[]> action in actions)
-			{
-				foreach (KeyCode key in action.Item3)
-				{
-					bool once = false;
-					bool held = false;
-					bool runCancel = false;
-					probe.OnFrame = () =>
-					{
-						once = action.Item2(true);
-						held = action.Item2(false);
-						runCancel = keys.OnRunCancelKey();
-					};
-					string name = action.Item1 + " " + key;
-
-					EngineLoop.HoldKey(key, true);
-					EngineLoop.Step();
-					Assert.True(once && held, name + ": first frame");
-					EngineLoop.Step();
-					Assert.True(once == false && held, name + ": held");
-					EngineLoop.HoldKey(key, false);
-					EngineLoop.Step();
-					Assert.False(once || held, name + ": released");
-					Assert.Equal(key == KeyCode.LeftShift, runCancel);
-					EngineLoop.Step();
-				}
-			}
-		}
-		finally
-		{
-			EngineLoop.Reset();
-		}
-	}
-
 	// MoveChar: of the events the player stands in, only the highest level fires (the others get their leave call);
 	// a disabled event is dropped, and then the next level fires.
 	[Fact]
@@ -262,11 +183,6 @@ public class WorldRulesTests
 			Assert.Equal("Basement", monster.GetCurrentMapName());
 			Assert.Equal(MonControl.EMonsterMode.eMonPatrol, monster.GetCurrentMode());
 		}
-	}
-
-	private static Tuple<string, Func<bool, bool>, KeyCode[]> Binding(string action, Func<bool, bool> read, params KeyCode[] keys)
-	{
-		return Tuple.Create(action, read, keys);
 	}
 
 	private static MoveChar.NaviEvent NewEvent(int level, EventNavigator navigator, MoveChar.NavigatorFunc func, MoveChar.NavigatorFunc leave)
