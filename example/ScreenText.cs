@@ -222,8 +222,13 @@ public static class ScreenText
 	{
 		string colour = ColorName(widget.color);
 		string suffix = (colour == "white" ? string.Empty : " [" + colour + "]");
-		// A holder scaled away from 1 (a selected save slot, a tween) shows its scale.
-		float holderScale = widget.transform.parent == null ? 1f : widget.transform.parent.lossyScale.x;
+		// Holders scaled away from 1 (a selected save slot, a tween) show their scale; a widget's own scale is its size,
+		// a mirrored holder only faces the other way.
+		float holderScale = 1f;
+		for (Transform holder = widget.transform.parent; holder != null; holder = holder.parent)
+		{
+			holderScale *= holder.GetComponent<UIWidget>() == null ? Mathf.Abs(holder.localScale.x) : 1f;
+		}
 		if (Mathf.Abs(holderScale - 1f) > 0.001f)
 		{
 			suffix += string.Format(CultureInfo.InvariantCulture, " (scale {0:0.##})", holderScale);
