@@ -461,9 +461,9 @@ public class CharStatus : MonoBehaviour
 			CheckGameOver();
 		}
 
-		// curLife is the value before the change, so a hit from 0 life has no animation, though
-		// healing from 0 never reaches here.
-		if(isPlayer == true && lifeDisplayManager != null && curLife > 0)
+		// curLife is the value before the change, so a hit from 0 life has no animation; healing
+		// from 0 (no-death mode) shows its hearts.
+		if(isPlayer == true && lifeDisplayManager != null && (curLife > 0 || isAdd == true))
 		{
 			StartCoroutine(LifeShowCoroutine(isAdd, showValue) );
 		}
@@ -798,7 +798,8 @@ public class CharStatus : MonoBehaviour
 	{
 		if(_status.nCurStamina < _status.nRunStaminaValue)
 		{
-			if(isHeartBeatSound == false)
+			// Once heavy breathing has replaced it, the heartbeat is not added again.
+			if(isHeartBeatSound == false && isHeavyBreathingSound == false)
 			{
 				isHeartBeatSound = true;
 				AudioManager.Instance.AddEffectBgmAndPlay(AudioManager.E_FxSound.HEARTBEAT);

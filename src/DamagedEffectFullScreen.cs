@@ -44,7 +44,9 @@ public class DamagedEffectFullScreen : MonoBehaviour {
 
 		float fDisplayTime = 0.0f;
 		fDisplayTime = OpacityTime;
-		StartCoroutine (StopDamage (fDisplayTime));
+		// A new hit restarts the hide timer, so an older one does not hide this flash early.
+		StopCoroutine ("StopDamage");
+		StartCoroutine ("StopDamage", fDisplayTime);
 	}
 
 	IEnumerator StopDamage(float waitTime)

@@ -84,6 +84,9 @@ public class DamagedEffectParts : MonoBehaviour
 			return;
 		}
 
+		// Each step destroys the previous clone first, so only one clone is alive at a time.
+		StopDamagedEffect ();
+
 		m_SelectedEffectPart = GameObject.Instantiate( (Transform)SelectedDamagedEffectPartsList[nCurrentIndex] );
 		if( null == m_SelectedEffectPart )
 		{
@@ -95,14 +98,8 @@ public class DamagedEffectParts : MonoBehaviour
 
 		m_SelectedEffectPart.gameObject.transform.localPosition = new Vector3(0.0f, 0.0f, ZOrder);
 
-		// Each chained step destroys the previous clone first, so only one clone is alive at a
-		// time.
 		if (nCurrentIndex < MAX_EFFECT_GROUP_COUNT) 
 		{
-			if ( null != m_SelectedEffectPart )
-			{
-				StopDamagedEffect ();
-			}
 			StartCoroutine (ConitnueDamage (0.01f));
 		} 
 		else 
@@ -112,11 +109,11 @@ public class DamagedEffectParts : MonoBehaviour
 			TweenScale.Begin ( m_SelectedEffectPart.gameObject, OpacityTime, new Vector3(vScale.x*ScaleValue, vScale.y*ScaleValue, vScale.z*ScaleValue) );
 
 			float fDisplayTime = 0.0f;
-			// The display time takes the smaller of OpacityTime and ScaleValue, then adds
+			// The display time takes the smaller of OpacityTime and ScaleingTime, then adds
 			// StopTime.
-			if (OpacityTime > ScaleValue) 
+			if (OpacityTime > ScaleingTime) 
 			{
-				fDisplayTime = ScaleValue;
+				fDisplayTime = ScaleingTime;
 			}
 			else 
 			{

@@ -43,7 +43,7 @@ public class DebuffIcon : MonoBehaviour
 
 		// StartCoroutine fails on an inactive object or disabled behaviour, so the fade is started
 		// only when both are live.
-		if (enabled && gameObject.activeSelf)
+		if (enabled && gameObject.activeInHierarchy)
 		{
 			StartCoroutine("FadeOutCoroutine");
 		}

@@ -256,14 +256,15 @@ public class DialogueManager : MonoBehaviour
             _uiDialogue.EventSelect();
         }
 
+        eventStart = false;
+        _uiDialogue.Hide();
+        UiManager.Instance.SetUiNotOpenMode(showMessageData.endNotUiOpenMode);
+
+        // Runs after the clean-up, so a message that endFunc opens stays open.
         if(endFunc != null)
         {
             endFunc();
         }
-
-        eventStart = false;
-        _uiDialogue.Hide();
-        UiManager.Instance.SetUiNotOpenMode(showMessageData.endNotUiOpenMode);
     }
 
     public void ShowAniTextInit()
@@ -334,9 +335,9 @@ public class DialogueManager : MonoBehaviour
                             {
                                 string floatText = (textTemp.Substring(i + 2, selectLastIndexCount - 2));
                                 float textSpeedValue = 0;
-                                // If the number does not parse, i is not advanced, so the rest of
-                                // the tag is typed out as plain text.
-                                if (float.TryParse(floatText, out textSpeedValue))
+                                // The number has a '.' in every language. If it does not parse, i is
+                                // not advanced, so the rest of the tag is typed out as plain text.
+                                if (float.TryParse(floatText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out textSpeedValue))
                                 {
                                     textSpeed = textSpeedValue;
                                     Utility.Log("textSpeedChane TextSpeed : " + textSpeedValue);
@@ -353,13 +354,13 @@ public class DialogueManager : MonoBehaviour
 
                 if (!speedChange)
                 {
-                    // Reads 8 characters from the '['; a 7-digit color tag "[RRGGBB]" is copied
-                    // whole and "[-]" closes the color.
-                    int nextLength = i + colorFormat.Length - 1;
+                    // Reads up to 8 characters from the '['; a color tag "[RRGGBB]" is copied
+                    // whole and "[-]" closes the color, also at the end of the text.
+                    int nextLength = Mathf.Min(colorFormat.Length, textTemp.Length - i);
                     string colorString = string.Empty;
-                    if (nextLength < textTemp.Length)
+                    if (nextLength > 0)
                     {
-                        colorString = textTemp.Substring(i, colorFormat.Length);
+                        colorString = textTemp.Substring(i, nextLength);
                         if (colorString.Contains("-]"))
                         {
                             temp = "[-]";
@@ -587,6 +588,7 @@ public class DialogueManager : MonoBehaviour
                         cutSceneScript.CompleteAction(); 
                     }
                 }
+                cutSceneScript.FadeInOutAlpha(0);
                 cutSceneScript.ShowArrow();
             }
             else
@@ -614,6 +616,7 @@ public class DialogueManager : MonoBehaviour
                             cutSceneScript.FadeInOutAlpha(i);
                             yield return new WaitForSeconds(defaultTextSpeed);
                         }
+                        cutSceneScript.FadeInOutAlpha(255);
                     }
                     
                     // Skip marks every remaining action complete so CheckNextAction ends false.

@@ -156,7 +156,7 @@ public class EventNavigator : MonoBehaviour
           rd = this.gameObject.transform.GetChild(0).GetComponent<Renderer>();
         }         
       }
-      else
+      if (rd != null)
       {
         eventNaviMaterial = rd.material;
         // Hint starts fully transparent; FadeIn raises alpha when the player enters a door,

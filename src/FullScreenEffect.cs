@@ -58,7 +58,9 @@ public class FullScreenEffect : MonoBehaviour {
 		float offTime = 0.0f;
 		offTime = opacityTime;
 		
-		StartCoroutine( StopDamage( offTime ) );
+		// A new start restarts the hold, so an older run does not end this one early.
+		StopCoroutine( "StopDamage" );
+		StartCoroutine( "StopDamage", offTime );
 	}
 
 	void OnDisable()

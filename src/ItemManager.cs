@@ -279,6 +279,13 @@ public class ItemManager : MonoBehaviour
         
         if (addCount > 0)
         {
+            // All units or none, so a false result adds nothing.
+            if (IsFullItem(itemId, addCount))
+            {
+                Utility.LogWarning("Full Item Inven");
+                return false;
+            }
+
             for (int i = 0; i < addCount; i++)
             {
                 Item newItem = new Item();

@@ -63,8 +63,8 @@ public class LocalizationManager : MonoBehaviour
     /// </summary>
     public int GetActiveLanguegeValueFromLoadData(int value)
     {
-        // Assumes localDataList holds at least nine entries, one per language in enum order; fewer
-        // throws an out-of-range exception.
+        // localDataList holds one entry per language in enum order; a language past its end counts
+        // as active, as GetTextArray lists it.
         int max = 9;
         int visibleTotalValue = -1;
 
@@ -73,7 +73,7 @@ public class LocalizationManager : MonoBehaviour
         // gives 2.
         for (int i = 0; i < max; i++)
         {
-            if (localDataList[i].isActive)
+            if (localDataList.Count <= i || localDataList[i].isActive)
             {
                 visibleTotalValue++;
             }
@@ -104,7 +104,7 @@ public class LocalizationManager : MonoBehaviour
 
         for (int i = 0; i < max; i++)
         {
-            if (localDataList[i].isActive)
+            if (localDataList.Count <= i || localDataList[i].isActive)
             {
                 languageList.Add((ApplicationManager.E_Languege)i);
             }
@@ -152,7 +152,7 @@ public class LocalizationManager : MonoBehaviour
                 strText = ((ApplicationManager.E_Languege)i).ToString();
             }
 
-            if (localDataList[i].isActive)
+            if (localDataList.Count <= i || localDataList[i].isActive)
             {
                 textlist.Add(strText);
             }
@@ -187,10 +187,9 @@ public class LocalizationManager : MonoBehaviour
     //-------------------------------------------------------------------------
     private UIFont GetLocalFont(ApplicationManager.E_Languege eLanguage)
     {
-        UIFont localFont = null;
+        // Without loaded data the serialized English font is used, as GetLocalizationData does.
+        UIFont localFont = fontEng;
 
-        // When localDataList is null this returns null, and never the English fallback, so a
-        // label's font is set to null.
         if (localDataList != null)
         {
             LocalizationData localData = GetLocalizationData(eLanguage);

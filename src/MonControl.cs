@@ -874,13 +874,10 @@ public class MonControl : ObjectEventNavi
 		StopCoroutine("OnAttackAfterTime");
 		
 		JCameraShake monsterCameraShake = GetComponent<JCameraShake>();
-	    // Without a JCameraShake component, OnIdle stops here, before the mode or the return wait
-	    // is set.
-	    if (null == monsterCameraShake)
+	    if (null != monsterCameraShake)
 		{
-			return;
+			monsterCameraShake.StopShakeLoop();
 		}
-		monsterCameraShake.StopShakeLoop();
 		
 		m_IsWait = bIsWait;
 		
@@ -1027,12 +1024,10 @@ public class MonControl : ObjectEventNavi
 		if(m_bIsPlayerHideMode == true || m_IsInAttackRange == true || (PlayerMapCheck.IsMonsterAccessBan() == true) )
 		{
 			JCameraShake monsterCameraShake = GetComponent<JCameraShake>();
-	        if (null == monsterCameraShake)
+	        if (null != monsterCameraShake)
 			{
-				return;
+				monsterCameraShake.StopShakeLoop();
 			}
-			
-			monsterCameraShake.StopShakeLoop();
 		}
 		
 		if(m_bIsPlayerHideMode == true && PlayerMapCheck.currentMapName == GetCurrentMapName())

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.Rendering;
 
 /// <summary>
-/// Player input and state controller. Input is read from FixedUpdate, so every per-frame counter
-/// below counts physics steps, not rendered frames.
+/// Player input and state controller. Input is read from Update, so every per-frame counter
+/// below counts rendered frames.
 /// </summary>
 public class MoveChar : MonoBehaviour
 {
@@ -326,7 +326,7 @@ public class MoveChar : MonoBehaviour
 	private void KeyUpdate()
 	{
 		// Once set, the counter counts up each step and resets to 0 after passing 4. Navigation
-		// and dialogue keys are therefore ignored for the next few physics steps, which debounces
+		// and dialogue keys are therefore ignored for the next few frames, which debounces
 		// a held key.
 		if (keyActionCount > 0)
 		{
@@ -462,7 +462,7 @@ public class MoveChar : MonoBehaviour
 			StatusManager.Instance.SetPlayerRun();
 			SetMoveRun(true);
 		}
-		else if (isRunCheck == false)
+		else
 		{
 			SetMoveRun(false);
 		}
@@ -496,12 +496,13 @@ public class MoveChar : MonoBehaviour
 		SetCollision(E_CollisionState.RUN, isStop);
 	}
 
-	private void FixedUpdate()
+	// Key presses are read once per rendered frame.
+	private void Update()
 	{
 		KeyUpdate();
 	}
 
-	private void Enable()
+	private void OnEnable()
 	{
 		if (charStatus == null)
 		{

@@ -230,8 +230,8 @@ public class NoteManager : UiBase
 		int findIndex = -1;
 		List<NoteItem> findNoteItem = null;
 		
-		// findCategory is set on every pass, so if no note matches it ends on the last category
-		// and findIndex stays -1.
+		// findCategory is set on every pass; a note in no category leaves findIndex -1 and the
+		// first page as it is.
 		for(int categoryCount = 0; categoryCount < dicNoteItemList.Count; categoryCount++)
 		{
 			findNoteItem = dicNoteItemList[categoryCount];
@@ -253,6 +253,11 @@ public class NoteManager : UiBase
 			}
 		}
 		
+		if(findIndex == -1)
+		{
+			return ;
+		}
+
 		SetCategoryPage(findCategory);
 		selectNoteNum = findIndex;
 		ShowDesText(curNoteItemList[selectNoteNum]);
@@ -299,17 +304,17 @@ public class NoteManager : UiBase
 	{
 		num = Mathf.Clamp (num, 0, categoryMax - 1);
 
-		// Every call scrolls to the top, including a reselect of the same category, which then
-		// returns early without resetting the indices.
-		uiGrid.transform.localPosition = 
-			new Vector3(uiGrid.transform.localPosition.x, 
-			            gridStartPosY, 
-			            uiGrid.transform.localPosition.z);
-
+		// A reselect of the same category keeps its scroll and selection; another one scrolls to
+		// the top.
 		if(selectCategoryNum == num)
 		{
 			return ;
 		}
+
+		uiGrid.transform.localPosition = 
+			new Vector3(uiGrid.transform.localPosition.x, 
+			            gridStartPosY, 
+			            uiGrid.transform.localPosition.z);
 
 		for (int i = 0; i < categoryBtnArray.Length; i++) 
 		{

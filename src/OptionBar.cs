@@ -58,11 +58,11 @@ public class OptionBar : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		UIButtonMessage uiButtonMsg = spriteLeftArrow.GetComponent<UIButtonMessage>();
 		if(spriteLeftArrow == null || spriteRightArrow == null)
 		{
 			return ;
 		}
+		UIButtonMessage uiButtonMsg = spriteLeftArrow.GetComponent<UIButtonMessage>();
 		Utility.SetButtonMessage(spriteLeftArrow.gameObject, gameObject, "SetBarLeft", global::UIButtonMessage.Trigger.OnClick);
 		Utility.SetButtonMessage(spriteRightArrow.gameObject, gameObject, "SetBarRight", global::UIButtonMessage.Trigger.OnClick);
 		Utility.SetButtonMessage(tmArrow.gameObject, gameObject, "ArrowPress", global::UIButtonMessage.Trigger.OnPress);
@@ -133,10 +133,9 @@ public class OptionBar : MonoBehaviour
 		tmArrow.position = mousepos;
 		float currnetBarLength = tmArrow.localPosition.x - tmLeftArrowTarget.localPosition.x;
 		// The fill rate is the handle's offset from the left target over the bar width; 30 units
-		// into a 120-unit bar gives 0.25. barFillValue is stored unclamped here, while
-		// SetSpriteBar clamps what is drawn.
+		// into a 120-unit bar gives 0.25. Past either end it stays 0 or 1, as SetSpriteBar draws it.
 		float currentValue = currnetBarLength / barMaxLength;
-		barFillValue = currentValue;
+		barFillValue = Mathf.Clamp01(currentValue);
 		SetSpriteBar(currentValue);
 	}
 

@@ -92,9 +92,8 @@ public class QuestManager : MonoBehaviour {
     /// </summary>
     public void SetList(List<Quest> _questlist)
     {
-        // Init rebuilds the list from the database first, and saved entries then overwrite it by
-        // index. Saved data must use the same order and must not be longer than the database list,
-        // or indexing throws.
+        // Init rebuilds the list from the database first, and saved entries then set the clear
+        // flag of the quest with their id, so a save of another order or length still loads.
         Init(); // List Clear and After List Clear, Database Load
         if (_questlist == null)
         {
@@ -102,9 +101,12 @@ public class QuestManager : MonoBehaviour {
         }
         for (int i = 0; i < _questlist.Count; i++)
         {
-            // Saved Quest objects replace the database ones, so their goal and tag come from the
-            // save file.
-            questList[i] = _questlist[i];
+            // Goal and tag stay the database's; an id no longer there is skipped.
+            Quest quest = GetQuest(_questlist[i].questID);
+            if (quest != null)
+            {
+                quest.clear = _questlist[i].clear;
+            }
         }
         ResetQuestViewInfo();
     }

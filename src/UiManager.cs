@@ -396,9 +396,9 @@ public class UiManager : MonoBehaviour {
         {
             if (this.currentUiBase != null)
             {
-                // Hide is called without clearing currentUiBase; if the new window is refused, the
-                // old reference stays.
-                this.currentUiBase.Hide();
+                // The current window is closed and cleared; if the new window is refused, none is
+                // open.
+                this.CurrentUiHide();
             }
 
             switch (eWantOpenViewUi)
@@ -439,6 +439,11 @@ public class UiManager : MonoBehaviour {
     {
         // Ipad multitask popup or Homebutton push
         // make to pause mode.
+        // The game over window stays as it is.
+        if (this.eCurViewUI == E_CurViewUI.GAME_OVER)
+        {
+            return;
+        }
         // 현재 오픈 중인 UI가 Pause 모드가 아니라면 창들을 모두 끈다.
         if (this.eCurViewUI != E_CurViewUI.PAUSE)
         {

@@ -55,9 +55,8 @@ public class uiCutSceneDialogue : MonoBehaviour
             meshRenderFadeInOut.gameObject.SetActive(true);
             maFadeInOut = meshRenderFadeInOut.material;
         }
-        // Alpha here is 255, not 1. Unity colors use a 0-1 range, so this is fully opaque black
-        // whatever the clamp.
-        maFadeInOut.color = new Color(0f, 0f, 0f, 255f);
+        // Fully opaque black; without a fade renderer FadeInOutAlpha only logs.
+        FadeInOutAlpha(255);
     }
 
     public void FadeInOutAlpha(int alpha)

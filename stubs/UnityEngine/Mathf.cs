@@ -7,6 +7,7 @@ namespace UnityEngine
 	{
 		public static float Abs(float value) { return Math.Abs(value); }
 		public static int Abs(int value) { return Math.Abs(value); }
+		public static int Min(int a, int b) { return Math.Min(a, b); }
 
 		public static float Clamp(float value, float min, float max)
 		{

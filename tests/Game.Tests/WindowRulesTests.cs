@@ -26,10 +26,10 @@ public class WindowRulesTests
 			Assert.True(items.IsFullItem("I_3", 3));
 			Assert.False(items.IsFullItem("I_1", 5));
 
-			// Over the limit: fills the pocket, then refuses the rest.
+			// Over the limit: refused whole, nothing added.
 			Assert.False(items.AddItem("I_3", 3));
-			Assert.Equal(2, items.GetItemCount("I_3"));
-			Assert.Equal(5, items.GetItemList(ItemManager.E_ItemInvenType.OUTER_BAG).Count);
+			Assert.Equal(0, items.GetItemCount("I_3"));
+			Assert.Equal(3, items.GetItemList(ItemManager.E_ItemInvenType.OUTER_BAG).Count);
 			Assert.True(items.AddItem("I_1", 5));
 			Assert.Equal(5, items.GetItemList(ItemManager.E_ItemInvenType.INNER_BAG).Count);
 
@@ -39,7 +39,7 @@ public class WindowRulesTests
 
 			Assert.False(items.AddItem("I_99", 1));
 			Assert.False(items.AddItem("I_2", 0));
-			Assert.Equal(16, items.GetList().Count);
+			Assert.Equal(14, items.GetList().Count);
 		}
 	}
 
