@@ -20,6 +20,16 @@ public class StatusJobsTests
 			Assert.Contains("sprite UIRoot/MainGameUI/LeftTop/Debuffs/DebuffIcon(Clone)/Icon: Blighted", screen);
 			Assert.Contains("sprite UIRoot/PoisonEffect: poison_screen", screen);
 
+			// A hit shows its marks from the first step; a second bleed tint restarts the first one's hold.
+			MoveChar.FindPlayer().GetComponentInChildren<DamagedEffectParts>().StartDamagedEffect();
+			host.Run("wait 0.01");
+			Assert.Contains("/HitMark_", host.Screen());
+			UiManager.Instance.OnDebuffEffectFullScreen(Debuff.E_Debuff.Bleeding);
+			host.Run("wait 0.8");
+			UiManager.Instance.OnDebuffEffectFullScreen(Debuff.E_Debuff.Bleeding);
+			host.Run("wait 0.8");
+			Assert.Contains("sprite UIRoot/BleedEffect: bleed_screen", host.Screen());
+
 			// The blight takes a heart after 6 s.
 			host.Run("wait 6");
 			Assert.Equal(4, StatusManager.Instance.GetPlayerCurLife());
@@ -35,6 +45,9 @@ public class StatusJobsTests
 			host.Run("wait 0.3");
 			Assert.True(UiManager.Instance.IsGameOverUiOn());
 			Assert.NotNull(GameObject.Find("UIRoot/EtcUI/GameOverUI"));
+			// Losing the focus keeps the game over window.
+			UiManager.Instance.ApplicationPausePopup();
+			Assert.True(UiManager.Instance.IsGameOverUiOn());
 
 			// The window takes keys after a second.
 			host.Run("wait 1", "E", "wait 0.5");

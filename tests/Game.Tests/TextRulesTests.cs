@@ -77,6 +77,12 @@ public class TextRulesTests
 			Assert.Equal(ApplicationManager.E_Languege.English, localization.GetActiveLanguegeEnumValue(3));
 			Assert.Equal(2, localization.GetActiveLanguegeValueFromLoadData((int)ApplicationManager.E_Languege.Spain));
 			Assert.Equal(0, localization.GetActiveLanguegeValueFromLoadData((int)ApplicationManager.E_Languege.English));
+
+			// A list that stops after Japan: Turkey and Spain, past its end, are offered by their enum names.
+			dataList.RemoveRange(7, dataList.Count - 7);
+			Assert.Equal(new string[] { "Français", "日本語", "Turkey", "Spain" }, localization.GetTextArray());
+			Assert.Equal(ApplicationManager.E_Languege.Spain, localization.GetActiveLanguegeEnumValue(3));
+			Assert.Equal(3, localization.GetActiveLanguegeValueFromLoadData((int)ApplicationManager.E_Languege.Spain));
 		}
 	}
 

@@ -116,6 +116,10 @@ public class TitleJobsTests
 			Assert.Equal(musicVolume - 0.25f, fill.fillAmount, 3);
 			host.Run("drag Bgm/Bar/SelectBar/Handle 30 0 0.5");
 			Assert.Equal(musicVolume - 0.125f, fill.fillAmount, 3);
+			host.Run("drag Bgm/Bar/SelectBar/Handle 300 0 0.5");
+			Assert.Equal(1f, fill.GetComponentInParent<OptionBar>().GetSelectBarFillValue());
+			host.Run("drag Bgm/Bar/SelectBar/Handle -210 0 0.5");
+			Assert.Equal(0.125f, fill.fillAmount, 3);
 			musicVolume = AudioManager.Instance.GetVolume(AudioManager.E_SoundType.BGM);
 			Assert.Equal(fill.fillAmount, musicVolume);
 

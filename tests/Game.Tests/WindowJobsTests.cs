@@ -1,5 +1,6 @@
 // Jobs 8, 11-16, 22, 24: the talk box and the windows, played with keys and clicks in the example's game scene.
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -46,6 +47,22 @@ public class WindowJobsTests
 
 			host.Run("DownArrow", "wait 0.2", "E", "wait 1.5");
 			Assert.Contains("DialogueUi/Text1Label: \"Gone. Those who could run, ran.\"", host.Screen());
+			host.Run("Q", "wait 0.3");
+
+			// A message opened when another closes stays open.
+			DialogueManager.Instance.ShowMessage("First", null, () => DialogueManager.Instance.ShowMessage("Second", null, null));
+			host.Run("wait 0.3", "E", "wait 0.3");
+			Assert.Contains("\"Second\"", host.Screen());
+
+			// A speed tag reads the same on a system whose decimal separator is a comma.
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			UILabel label = new GameObject("TypedLabel").AddComponent<UILabel>();
+			label.text = "[s0.05]ab";
+			DialogueManager.Instance.ShowAniTextProcess(label);
+			host.Run("wait 0.3");
+			CultureInfo.CurrentCulture = culture;
+			Assert.Equal("ab", label.text);
 		}
 	}
 

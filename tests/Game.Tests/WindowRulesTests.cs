@@ -117,6 +117,17 @@ public class WindowRulesTests
 			Assert.False(quests.IsClearQuest("Q_10"));
 			Assert.False(quests.viewQuestsClear[index].isClear);
 
+			// A save of another quest list: matched by id, an unknown id skipped, a missing quest kept uncleared.
+			saved.RemoveAt(0);
+			saved.Reverse();
+			saved.Add(new Quest { questID = "Q_OLD", clear = true });
+			quests.SetList(saved);
+			Assert.True(quests.IsClearQuest("Q_10"));
+			Assert.True(quests.viewQuestsClear[index].isClear);
+			Assert.False(quests.IsClearQuest("Q_1"));
+			Assert.Null(quests.GetQuest("Q_OLD"));
+			quests.SetList(null);
+
 			Assert.False(quests.IsClearQuest("Q_999"));
 			Assert.True(host.Logged("Not Found Quest:Q_999"));
 			Assert.False(quests.ClearQuest("Q_999"));
@@ -261,6 +272,12 @@ public class WindowRulesTests
 			screen = host.Screen();
 			Assert.DoesNotContain("NoteTab1_Off", screen);
 			Assert.Contains("NoteUi/DesTitle: \"Patient Chart\"", screen);
+
+			// A last note in no tab: the journal opens on the first tab and takes keys.
+			host.Run("N", "wait 0.3");
+			ItemManager.Instance.lastGetNoteId = "I_1";
+			host.Run("N", "wait 0.3", "hold D 0.1", "wait 0.2");
+			Assert.DoesNotContain("NoteTab2_Off", host.Screen());
 		}
 	}
 

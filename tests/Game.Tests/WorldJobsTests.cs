@@ -30,6 +30,16 @@ public class WorldJobsTests
 			Assert.True(bar.fillAmount < 1f);
 			Assert.True(host.Logged("HEARTBEAT"));
 
+			// Letting go of the move key while still holding the run key ends the run.
+			EngineLoop.HoldKey(KeyCode.LeftShift, true);
+			EngineLoop.HoldKey(KeyCode.A, true);
+			host.Run("wait 0.2");
+			Assert.True(MoveChar.FindPlayer().IsRun());
+			EngineLoop.HoldKey(KeyCode.A, false);
+			host.Run("wait 0.2");
+			EngineLoop.HoldKey(KeyCode.LeftShift, false);
+			Assert.False(MoveChar.FindPlayer().IsRun());
+
 			host.Run("hold LeftShift D 13");
 			Assert.True(host.Logged("HEAVY_BREATHING"));
 			Assert.Contains(Debuff.E_Debuff.CanX, StatusManager.Instance.GetPlayerDebuffEnumList());

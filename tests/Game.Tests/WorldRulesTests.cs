@@ -144,7 +144,7 @@ public class WorldRulesTests
 	}
 
 	// MonControl: a still player is not seen but his flashlight is; an unbeatable player takes no damage and no hit
-	// flash; a chased player who goes to a map closed to monsters is not followed.
+	// flash; a chased player who goes to a map closed to monsters is not followed. This monster has no camera shake.
 	[Fact]
 	public void Monster_SeesLightSparesUnbeatableAndGivesUpAtABannedMap()
 	{
@@ -152,6 +152,7 @@ public class WorldRulesTests
 		{
 			MoveChar player = MoveChar.FindPlayer();
 			MonControl monster = Find("Monster").GetComponent<MonControl>();
+			Object.Destroy(monster.GetComponent<JCameraShake>());
 			host.Run("wait 0.2", "hold D 1.6", "E", "wait 1.2", "hold D 1.6", "E", "wait 1.2", "hold D 1.6");
 			HashSet<MonControl.EMonsterMode> modes = new HashSet<MonControl.EMonsterMode>();
 			for (int i = 0; i < 95; ++i)
@@ -160,6 +161,7 @@ public class WorldRulesTests
 				modes.Add(monster.GetCurrentMode());
 			}
 			Assert.DoesNotContain(MonControl.EMonsterMode.eMonFind, modes);
+			Assert.Contains(MonControl.EMonsterMode.eMonIdle, modes);
 			Assert.InRange(monster.transform.position.x - player.transform.position.x, 10f, 30f);
 
 			QuestManager.Instance.ClearQuest("Q_10");
