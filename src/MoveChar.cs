@@ -496,7 +496,6 @@ public class MoveChar : MonoBehaviour
 		SetCollision(E_CollisionState.RUN, isStop);
 	}
 
-	// Key presses are read once per rendered frame.
 	private void Update()
 	{
 		KeyUpdate();

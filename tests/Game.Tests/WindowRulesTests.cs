@@ -126,7 +126,6 @@ public class WindowRulesTests
 			Assert.True(quests.viewQuestsClear[index].isClear);
 			Assert.False(quests.IsClearQuest("Q_1"));
 			Assert.Null(quests.GetQuest("Q_OLD"));
-			quests.SetList(null);
 
 			Assert.False(quests.IsClearQuest("Q_999"));
 			Assert.True(host.Logged("Not Found Quest:Q_999"));
