@@ -237,7 +237,7 @@ public class StatusRulesTests
 		}
 	}
 
-	// Item.Use (Life is in job 11): Stamina adds stamina, Cure ends Bleeding and Blighted (their hits stop, the icons fade away).
+	// Item.Use (Life is in the bag test): Stamina adds stamina, Cure ends Bleeding and Blighted (their hits stop, the icons fade away).
 	[Fact]
 	public void Item_UseStaminaAndCure()
 	{

@@ -1,5 +1,5 @@
 // Rules under the windows: bag limits and removal, the quest and save lists, window toggling and
-// quest gates, and branches of the bag, vending, note and save windows that the job tests do not take.
+// quest gates, and branches of the bag, vending, note and save windows that the play tests do not take.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,5 +1,5 @@
 // Rule tests of the world part: the navigation events of the zones, map tracking, zones shown by quest,
-// and the monster's decisions the jobs rest on.
+// and the monster's decisions the play tests rest on.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

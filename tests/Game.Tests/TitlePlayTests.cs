@@ -1,4 +1,4 @@
-// Jobs 1-4 and 23: the title menu, its option, album and load windows, and the language of the labels.
+// The title menu, its option, album and load windows, and the language of the labels.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class TitleJobsTests
+public class TitlePlayTests
 {
 	private static readonly string[] menuNames = new string[] { "New", "Load", "Album", "Option", "Exit" };
 
@@ -36,9 +36,9 @@ public class TitleJobsTests
 		return GameObject.Find(path).transform.localScale.x;
 	}
 
-	// Job 1: splash, enter page, menu with version; W/S and arrows move with wrap; E on New starts the level; a click selects its button (Exit quits).
+	// Splash, enter page, menu with version; W/S and arrows move with wrap; E on New starts the level; a click selects its button (Exit quits).
 	[Fact]
-	public void Job01_TitleMenu()
+	public void TitleMenu()
 	{
 		using (GameHost host = new GameHost("title"))
 		{
@@ -74,10 +74,10 @@ public class TitleJobsTests
 		}
 	}
 
-	// Job 2: the option window's language and volume rows; a click on a value (once its row is selected), Left/Right
+	// The option window's language and volume rows; a click on a value (once its row is selected), Left/Right
 	// and a handle drag change it; the language relabels; Q closes; kept across a launch.
 	[Fact]
-	public void Job02_Options()
+	public void Options()
 	{
 		using (GameHost host = new GameHost("title"))
 		{
@@ -133,9 +133,9 @@ public class TitleJobsTests
 		}
 	}
 
-	// Job 3: the album lists only the pictures whose achievement is cleared; Left/Right browse; Q returns to the menu.
+	// The album lists only the pictures whose achievement is cleared; Left/Right browse; Q returns to the menu.
 	[Fact]
-	public void Job03_Album()
+	public void Album()
 	{
 		using (GameHost host = new GameHost("title"))
 		{
@@ -145,7 +145,7 @@ public class TitleJobsTests
 			Assert.DoesNotContain("AlbumUI/Picture", screen);
 			host.Run("Q", "wait 0.3");
 
-			// The cutscene's last slide clears AC_2 (job 20 plays it; 15 s of game time, so here the manager directly).
+			// The cutscene's last slide clears AC_2 (the cutscene test plays it; 15 s of game time, so here the manager directly).
 			AchievementManager.Instance.AddClear("AC_2");
 			host.Run("E", "wait 0.3", "D", "wait 0.3");
 			screen = host.Screen();
@@ -177,9 +177,9 @@ public class TitleJobsTests
 		}
 	}
 
-	// Job 4: a save made in one launch shows in the next launch's load window (date, title; empty slots empty) and E loads it back.
+	// A save made in one launch shows in the next launch's load window (date, title; empty slots empty) and E loads it back.
 	[Fact]
-	public void Job04_LoadSavedGame()
+	public void LoadSavedGame()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -215,9 +215,9 @@ public class TitleJobsTests
 		}
 	}
 
-	// Job 23: LocalizationLabels take the chosen language's text and size: the title menu, the game scene's HUD, a window prefab.
+	// LocalizationLabels take the chosen language's text and size: the title menu, the game scene's HUD, a window prefab.
 	[Fact]
-	public void Job23_LanguageOfLabels()
+	public void LanguageOfLabels()
 	{
 		using (GameHost host = new GameHost("title"))
 		{

@@ -1,11 +1,11 @@
-// Jobs 8, 11-16, 22, 24: the talk box and the windows, played with keys and clicks in the example's game scene.
+// The talk box and the windows, played with keys and clicks in the example's game scene.
 using System;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class WindowJobsTests
+public class WindowPlayTests
 {
 	// Colour of a HUD button whose quest is not cleared (MainGameUIButtonHandler).
 	private static readonly Color lockedColor = new Color(36 / 255.0f, 36 / 255.0f, 36 / 255.0f);
@@ -20,9 +20,9 @@ public class WindowJobsTests
 		return GameObject.Find(path).GetComponent<UISprite>().color;
 	}
 
-	// Job 8: the talk zone's box shows speaker and lines, E advances, Down picks the second choice, Q cancels (not on a choice).
+	// The talk zone's box shows speaker and lines, E advances, Down picks the second choice, Q cancels (not on a choice).
 	[Fact]
-	public void Job08_Talk()
+	public void Talk()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -66,9 +66,9 @@ public class WindowJobsTests
 		}
 	}
 
-	// Job 11: B opens the bag on the last item got; E uses it, arrows move, R drops, Tab switches pocket, B closes.
+	// B opens the bag on the last item got; E uses it, arrows move, R drops, Tab switches pocket, B closes.
 	[Fact]
-	public void Job11_Bag()
+	public void Bag()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -109,9 +109,9 @@ public class WindowJobsTests
 		}
 	}
 
-	// Job 12: vending machine A: goods and money shown; too few coins, yes/no purchase (paid, item added), full bag (nothing paid).
+	// Vending machine A: goods and money shown; too few coins, yes/no purchase (paid, item added), full bag (nothing paid).
 	[Fact]
-	public void Job12_VendingMachine()
+	public void VendingMachine()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -151,9 +151,9 @@ public class WindowJobsTests
 		}
 	}
 
-	// Job 13: N after Q_10: tabs, the found note named, missing ones greyed, its description; a list drag moves the selection; D/A change tab; N closes.
+	// N after Q_10: tabs, the found note named, missing ones greyed, its description; a list drag moves the selection; D/A change tab; N closes.
 	[Fact]
-	public void Job13_Notes()
+	public void Notes()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -192,9 +192,9 @@ public class WindowJobsTests
 		}
 	}
 
-	// Job 14: M after Q_15: the open floors, the marker on the player's map and page (Corridor on 1F, Basement on B1), A/D page, M closes.
+	// M after Q_15: the open floors, the marker on the player's map and page (Corridor on 1F, Basement on B1), A/D page, M closes.
 	[Fact]
-	public void Job14_Map()
+	public void Map()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -227,9 +227,9 @@ public class WindowJobsTests
 		}
 	}
 
-	// Job 15: with no current hint V closes at once; V shows the current hints one by one, E goes on, the last closes.
+	// With no current hint V closes at once; V shows the current hints one by one, E goes on, the last closes.
 	[Fact]
-	public void Job15_VisionHints()
+	public void VisionHints()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -258,9 +258,9 @@ public class WindowJobsTests
 		}
 	}
 
-	// Job 16: the bed's E opens SaveUi; E saves the slot (file, title, date); an occupied slot asks, No keeps it; Q closes.
+	// The bed's E opens SaveUi; E saves the slot (file, title, date); an occupied slot asks, No keeps it; Q closes.
 	[Fact]
-	public void Job16_Save()
+	public void Save()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -293,9 +293,9 @@ public class WindowJobsTests
 		}
 	}
 
-	// Job 22: Esc pauses (window shown, time stopped); E resumes and keys open windows again; Q resumes too.
+	// Esc pauses (window shown, time stopped); E resumes and keys open windows again; Q resumes too.
 	[Fact]
-	public void Job22_Pause()
+	public void Pause()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -320,9 +320,9 @@ public class WindowJobsTests
 		}
 	}
 
-	// Job 24: HUD clicks do what the keys do; the bag button is locked (dark, no effect) until Q_4.
+	// HUD clicks do what the keys do; the bag button is locked (dark, no effect) until Q_4.
 	[Fact]
-	public void Job24_HudButtons()
+	public void HudButtons()
 	{
 		using (GameHost host = new GameHost("game"))
 		{

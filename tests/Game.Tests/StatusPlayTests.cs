@@ -1,14 +1,14 @@
-// Jobs 17 (life, debuffs, game over) and 20 (cutscene), played from the example's game scene.
+// Life, debuffs and game over, and the cutscene, played from the example's game scene.
 using UnityEngine;
 using Xunit;
 
-public class StatusJobsTests
+public class StatusPlayTests
 {
 	private const string CutScenePath = "UIRoot/CutSceneUi/";
 
-	// Job 17: the needle poisons (green heart, icon, tint, a tick); life 0 opens the game over window about 1.2 s later, E returns to the title.
+	// The needle poisons (green heart, icon, tint, a tick); life 0 opens the game over window about 1.2 s later, E returns to the title.
 	[Fact]
-	public void Job17_LifeDebuffsGameOver()
+	public void LifeDebuffsGameOver()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -55,9 +55,9 @@ public class StatusJobsTests
 		}
 	}
 
-	// Job 20: slides with name and text, E advances, each row clears its quest and achievement, then the level move (game clear); X skips after one clear.
+	// Slides with name and text, E advances, each row clears its quest and achievement, then the level move (game clear); X skips after one clear.
 	[Fact]
-	public void Job20_Cutscene()
+	public void Cutscene()
 	{
 		using (GameHost host = new GameHost("game"))
 		{

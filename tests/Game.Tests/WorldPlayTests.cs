@@ -1,15 +1,15 @@
-// Job tests of the world part (JOBS.md 5, 6, 7, 9, 10, 18, 19, 21, 25), played with keys in the example's game scene.
+// The world: walking, the light, doors, searches, zones, the monster, hiding, the NPC walk and the view tilt, played with keys in the example's game scene.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class WorldJobsTests
+public class WorldPlayTests
 {
-	// Job 5: walking moves the player; running is faster and drains stamina (heartbeat, then CanX at 0); rest refills it.
+	// Walking moves the player; running is faster and drains stamina (heartbeat, then CanX at 0); rest refills it.
 	[Fact]
-	public void Job05_WalkAndRun()
+	public void WalkAndRun()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -56,9 +56,9 @@ public class WorldJobsTests
 		}
 	}
 
-	// Job 6: F does nothing before Q_10; after the nurse-station lock (Q_10) it toggles the light and its LIGHT box.
+	// F does nothing before Q_10; after the nurse-station lock (Q_10) it toggles the light and its LIGHT box.
 	[Fact]
-	public void Job06_Flashlight()
+	public void Flashlight()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -86,9 +86,9 @@ public class WorldJobsTests
 		}
 	}
 
-	// Job 7: a door fades and puts the player in the next map; stairs cost 20 stamina.
+	// A door fades and puts the player in the next map; stairs cost 20 stamina.
 	[Fact]
-	public void Job07_DoorsAndStairs()
+	public void DoorsAndStairs()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -114,9 +114,9 @@ public class WorldJobsTests
 		}
 	}
 
-	// Job 9: the locker's search wheel: giving up adds nothing; filling it shows "You got Coin.", adds 5 coins, clears Q_4.
+	// The locker's search wheel: giving up adds nothing; filling it shows "You got Coin.", adds 5 coins, clears Q_4.
 	[Fact]
-	public void Job09_SearchForAnItem()
+	public void SearchForAnItem()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -145,9 +145,9 @@ public class WorldJobsTests
 		}
 	}
 
-	// Job 10: quest control, light switch, dirty needle, first-aid kit, speaker (BGM) and shelter (monster ban) zones in a row.
+	// Quest control, light switch, dirty needle, first-aid kit, speaker (BGM) and shelter (monster ban) zones in a row.
 	[Fact]
-	public void Job10_ZonesInARow()
+	public void ZonesInARow()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -186,10 +186,10 @@ public class WorldJobsTests
 		}
 	}
 
-	// Job 18: the monster patrols, spots a walking player (find sound), loses him in a cabinet (scout), chases and
+	// The monster patrols, spots a walking player (find sound), loses him in a cabinet (scout), chases and
 	// attacks him (hearts drop), and follows him up the stairs into the Corridor.
 	[Fact]
-	public void Job18_Monster()
+	public void Monster()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -226,9 +226,9 @@ public class WorldJobsTests
 		}
 	}
 
-	// Job 19: E in the cabinet hides the player (Hidden debuff, HIDE state); the monster walks past; E again leaves.
+	// E in the cabinet hides the player (Hidden debuff, HIDE state); the monster walks past; E again leaves.
 	[Fact]
-	public void Job19_Hide()
+	public void Hide()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -251,10 +251,10 @@ public class WorldJobsTests
 		}
 	}
 
-	// Job 21: walking into the nurse's zone spawns her from her prefab (Q_30); she walks to her target, then Q_31
+	// Walking into the nurse's zone spawns her from her prefab (Q_30); she walks to her target, then Q_31
 	// clears and she, her route and the zone are removed.
 	[Fact]
-	public void Job21_ScriptedNpcWalk()
+	public void ScriptedNpcWalk()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
@@ -286,9 +286,9 @@ public class WorldJobsTests
 		}
 	}
 
-	// Job 25: the EditModeManager's debug button turns the player's ViewFlash tilt on and off.
+	// The EditModeManager's debug button turns the player's ViewFlash tilt on and off.
 	[Fact]
-	public void Job25_ViewTiltDebugButton()
+	public void ViewTiltDebugButton()
 	{
 		using (GameHost host = new GameHost("game"))
 		{
