@@ -1236,8 +1236,7 @@ public class MonControl : ObjectEventNavi
 	
 	private int GetWayPointListCount()
 	{
-		int nCountwaypointIdx = m_WayPointList.Count;
-		return nCountwaypointIdx;
+		return m_WayPointList.Count;
 	}
 	
 	private GameObject GetPlayerWayPointGroup(bool bIsCheckPatrolWayPoint)

@@ -597,9 +597,7 @@ public class MoveChar : MonoBehaviour
 			return false;
 		}
 
-		bool isState = charStatus.GetDebuffState().GetDebuff(Debuff.E_Debuff.Hidden);
-
-		return isState;
+		return charStatus.GetDebuffState().GetDebuff(Debuff.E_Debuff.Hidden);
 	}
 
 	public void AddNaviEvent(NaviEvent naviEvent)
