@@ -706,14 +706,14 @@ public class MonControl : ObjectEventNavi
 	}
 	
 	// 일단 순차만 구현.
-	int GetNextWayPointIndex(bool bIsChaseReverse)
+	int GetNextWayPointIndex(bool bIsReverse)
 	{
 		int nNextIndex = m_nWayPointIdx;
-		int nCountwaypointIdx = m_WayPointList.Count;
+		int nWayPointCount = m_WayPointList.Count;
 		
 		// Lists of 0 or 1 points always return index 0; callers still need Count > 0 before
 		// indexing.
-		if(nCountwaypointIdx < 2)
+		if(nWayPointCount < 2)
 			return 0;
 		
 		// 찍은 순서로 갔다. 왔다.
@@ -728,12 +728,12 @@ public class MonControl : ObjectEventNavi
 		
 		// Reverse groups ping-pong. With 4 points the order runs 0,1,2,3,2,1,0,1. Other groups
 		// wrap from the end back to 0.
-		if(bIsChaseReverse == true)
+		if(bIsReverse == true)
 		{
-			if(nNextIndex >= nCountwaypointIdx)
+			if(nNextIndex >= nWayPointCount)
 			{
 				m_bIsMinusCount = true;
-				nNextIndex = nCountwaypointIdx - 2;
+				nNextIndex = nWayPointCount - 2;
 			}
 			else if(nNextIndex < 0)
 			{
