@@ -30,7 +30,7 @@ public class MonControl : ObjectEventNavi
 	private GroupAnimator _animator ;
 	private CharacterController _char_con;
 	private MonAttack _mon_attack;
-	private float playerScaleX = 0;
+	private float monsterScaleX = 0;
 	
 	public AudioClip audioClipIdle;
 	public AudioClip audioClipWalk;
@@ -155,7 +155,7 @@ public class MonControl : ObjectEventNavi
 		
 		// The absolute X scale is stored so SetDirection can flip the sign for facing without
 		// changing the size.
-		playerScaleX = Mathf.Abs(transform.localScale.x);
+		monsterScaleX = Mathf.Abs(transform.localScale.x);
 		
 		m_WayPointList = new ArrayList();
 		
@@ -273,11 +273,11 @@ public class MonControl : ObjectEventNavi
 		// facing.
 		if(m_vDestDir.x < 0)
 		{
-			transform.localScale = new Vector3(-1f * playerScaleX , transform.localScale.y, transform.localScale.z);
+			transform.localScale = new Vector3(-1f * monsterScaleX , transform.localScale.y, transform.localScale.z);
 		}
 		else if(m_vDestDir.x > 0)
 		{
-			transform.localScale = new Vector3(1f * playerScaleX, transform.localScale.y, transform.localScale.z);
+			transform.localScale = new Vector3(1f * monsterScaleX, transform.localScale.y, transform.localScale.z);
 		}
 	}
 	
