@@ -670,8 +670,8 @@ public class MonControl : ObjectEventNavi
 		MonWayPoint next_way_point = (MonWayPoint)m_WayPointList[m_nWayPointIdx];
 		// The waypoint's Z replaces the monster's own, so arrival ignores depth. For example,
 		// (10,0,-5) against a waypoint at (12,0,3) gives a distance of 2.
-		Vector3 Temp = new Vector3(transform.position.x, transform.position.y, next_way_point.GetPosition().z);	// z 좌표무시한 이동을 위한 계산 
-		float distance = Vector3.Distance( next_way_point.GetPosition(), Temp );
+		Vector3 myPosAtWayPointZ = new Vector3(transform.position.x, transform.position.y, next_way_point.GetPosition().z);	// z 좌표무시한 이동을 위한 계산 
+		float distance = Vector3.Distance( next_way_point.GetPosition(), myPosAtWayPointZ );
 		
 		if(distance < m_fMoveErrorScope)
 		{
