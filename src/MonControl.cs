@@ -1216,9 +1216,9 @@ public class MonControl : ObjectEventNavi
 		m_nCurWayMoveCount = m_nCurWayMoveTotalCount;	
 		m_CurWayPointNextGroup = curMonWayPointGroup.GetNextWayPointGroup();
 		
-		for (int Count = 0; Count < m_CurWayPointGroup.transform.childCount; ++Count)
+		for (int nChildIndex = 0; nChildIndex < m_CurWayPointGroup.transform.childCount; ++nChildIndex)
 		{
-			Transform child = m_CurWayPointGroup.transform.GetChild(Count);
+			Transform child = m_CurWayPointGroup.transform.GetChild(nChildIndex);
 			MonWayPoint child_way_point = null;
 			if(null != child)
 			{
@@ -1265,16 +1265,16 @@ public class MonControl : ObjectEventNavi
 			return AllWayPointGroups[0];
 		}
 	
-		for(int Count = 0; Count < nArrayLength; ++Count) 
+		for(int nGroupIndex = 0; nGroupIndex < nArrayLength; ++nGroupIndex) 
 		{
-			MonWayPointGroup curWayPtGroup = AllWayPointGroups[Count].GetComponent<MonWayPointGroup>();
+			MonWayPointGroup curWayPtGroup = AllWayPointGroups[nGroupIndex].GetComponent<MonWayPointGroup>();
 			
 			if(null == curWayPtGroup)
 			{
 				continue;
 			}
 			
-			for(int WayPtCount = 0; WayPtCount < curWayPtGroup.GetWayPointTotalCount(); WayPtCount++)
+			for(int nWayPtIndex = 0; nWayPtIndex < curWayPtGroup.GetWayPointTotalCount(); nWayPtIndex++)
 			{
 				bool bIsPatrolCheck = true;
 				
@@ -1283,9 +1283,9 @@ public class MonControl : ObjectEventNavi
 					bIsPatrolCheck = curWayPtGroup.IsPatrolWayPointGroup();
 				}
 				
-				if(PlayerMapCheck.currentMapName == curWayPtGroup.GetWayPointCurrentMapName(WayPtCount) && bIsPatrolCheck == true)
+				if(PlayerMapCheck.currentMapName == curWayPtGroup.GetWayPointCurrentMapName(nWayPtIndex) && bIsPatrolCheck == true)
 				{
-					return AllWayPointGroups[Count];
+					return AllWayPointGroups[nGroupIndex];
 				}
 			}
 		}
