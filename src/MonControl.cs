@@ -560,9 +560,9 @@ public class MonControl : ObjectEventNavi
 			
 			float distance = Vector3.Distance(ChasePosition, zeroPosition);
 			
-			Vector3 chasing_player_pos = chaseNavi.gameObject.transform.position;
-			chasing_player_pos.y = this.gameObject.transform.position.y;
-			chasing_player_pos.z = this.gameObject.transform.position.z;
+			Vector3 chase_navi_pos = chaseNavi.gameObject.transform.position;
+			chase_navi_pos.y = this.gameObject.transform.position.y;
+			chase_navi_pos.z = this.gameObject.transform.position.z;
 			
 			// The monster is within 5 units on X of the door or stair the player used first. It
 			// idles, then ChaseMoveMapToPlayer teleports it after m_fMoveMapDelay (2s).
@@ -576,11 +576,11 @@ public class MonControl : ObjectEventNavi
 			{	
 				// With distance as the speed, the move amount is distance * deltaTime, which is
 				// shorter than the gap whenever deltaTime is below 1.
-				MoveToX(chasing_player_pos, distance);
+				MoveToX(chase_navi_pos, distance);
 			}
 			else
 			{
-			MoveToX(chasing_player_pos, ChaseSpeed);
+			MoveToX(chase_navi_pos, ChaseSpeed);
 			}
 		}
 		else
