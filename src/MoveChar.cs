@@ -488,12 +488,12 @@ public class MoveChar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The parameter is the new run state. True means running, despite its name.
+	/// The parameter is the new run state.
 	/// </summary>
-	private void SetMoveRun(bool isStop)
+	private void SetMoveRun(bool isRunning)
 	{
-		isRun = isStop;
-		SetCollision(E_CollisionState.RUN, isStop);
+		isRun = isRunning;
+		SetCollision(E_CollisionState.RUN, isRunning);
 	}
 
 	private void Update()
