@@ -818,8 +818,8 @@ public class MoveChar : MonoBehaviour
 			return;
 		}
 
-		bool checkBool = false;
-		bool alwaysValue = false;
+		bool actualValue = false;
+		bool expectedValue = false;
 		bool result = false;
   
         for (int i = 0; i < eventNavi.Length; ++i)
@@ -852,15 +852,15 @@ public class MoveChar : MonoBehaviour
 
 				for (int j = 0; j < questid.Length; ++j)
 				{
-					checkBool = questManager.IsClearQuest(questid[j]);
-					alwaysValue = questValue[j].Equals("1") ? true : false;
+					actualValue = questManager.IsClearQuest(questid[j]);
+					expectedValue = questValue[j].Equals("1") ? true : false;
 					result = questResult[j].Equals("1") ? true : false;
 
 					// A clause fires when the quest's cleared state equals the expected value. For
 					// example, questid "A,B", value "1,0", result "1,0": if A is cleared the
 					// result becomes active, and if B is also not cleared the result is then
 					// overridden to inactive.
-					if (checkBool == alwaysValue)
+					if (actualValue == expectedValue)
 					{
 						isActiveResult = result;
 					}
@@ -879,11 +879,11 @@ public class MoveChar : MonoBehaviour
 				{
 					// Item presence means a count above zero. The same positional pairing with the
 					// value and result lists applies as for quests.
-					checkBool = itemManager.GetItemCount(itemid[j]) > 0 ? true : false;
-					alwaysValue = itemValue[j].Equals("1") ? true : false;
+					actualValue = itemManager.GetItemCount(itemid[j]) > 0 ? true : false;
+					expectedValue = itemValue[j].Equals("1") ? true : false;
 					result = itemResult[j].Equals("1") ? true : false;
 
-					if (checkBool == alwaysValue)
+					if (actualValue == expectedValue)
 					{
 						isActiveResult = result;
 					}
