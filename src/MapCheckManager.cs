@@ -5,7 +5,7 @@ using UnityEngine;
 public class MapCheckManager : MonoBehaviour
 {
     /// <summary>
-    /// Neither field is read by the shown code.
+    /// Neither field is read.
     /// </summary>
     Transform prevTargetObj = null; // 이전체크
     Transform targetObj = null; // 이전체크
@@ -92,9 +92,9 @@ public class MapCheckManager : MonoBehaviour
     {
         // Turning a map on or off only toggles its "ground" and "wall" children; if either is
         // missing, nothing is toggled.
-        Transform moonWall = obj.transform.FindChild("ground");
+        Transform ground = obj.transform.FindChild("ground");
         Transform wall = obj.transform.FindChild("wall");
-        if (moonWall == null)
+        if (ground == null)
         {
             Utility.LogError("Not Found Ground");
             return;
@@ -106,7 +106,7 @@ public class MapCheckManager : MonoBehaviour
             return;
         }
 
-        moonWall.gameObject.SetActive(on);
+        ground.gameObject.SetActive(on);
         wall.gameObject.SetActive(on);
     }
 
@@ -161,17 +161,17 @@ public class MapCheckManager : MonoBehaviour
                         MapManager findMap = null;
                         if (maps != null && maps.Length > 0)
                         {
-                            float distance = 10000f, pastDistance = distance;
+                            float distance = 10000f, nearestDistance = distance;
                             for (int i = 0; i < maps.Length; i++)
                             {
                                 distance = Vector3.Distance(transform.position, maps[i].transform.position);
                                 // Vector3.Distance is never negative, so Abs leaves the value
                                 // unchanged.
                                 distance = Mathf.Abs(distance);
-                                if (pastDistance > distance)
+                                if (nearestDistance > distance)
                                 {
                                     findMap = maps[i];
-                                    pastDistance = distance;
+                                    nearestDistance = distance;
                                 }
                             }
 
