@@ -48,8 +48,8 @@ public class MapManager : MonoBehaviour {
     {
         // Every map must have a child named "UnderBox"; it is tagged here so MapCheckManager
         // triggers recognize it.
-        Transform tempObj = transform.FindChild("UnderBox");
-        tempObj.tag = "UnderBox";
+        Transform underBox = transform.FindChild("UnderBox");
+        underBox.tag = "UnderBox";
         transform.tag = "MapTitle";
     }
 
