@@ -58,20 +58,20 @@ public class MiniMapManger : UiBase
 			{
 				string path = "Prefab/UI/MiniMap/Scene/" + openMiniMapRowList[i].row._mapname;
 
-				GameObject caseGo = Instantiate( Resources.Load( path ) as GameObject ) as GameObject;
+				GameObject miniMapGo = Instantiate( Resources.Load( path ) as GameObject ) as GameObject;
 
-				if ( null == caseGo )
+				if ( null == miniMapGo )
 				{
 					Utility.LogError( "Load Fail :" + path );
 					return;
 				}
 
-				caseGo.transform.parent = tmMiniMapGroup;
-				caseGo.transform.localPosition = Vector3.zero;
+				miniMapGo.transform.parent = tmMiniMapGroup;
+				miniMapGo.transform.localPosition = Vector3.zero;
 
-				openMiniMapRowList[i].go = caseGo;
+				openMiniMapRowList[i].go = miniMapGo;
 
-				caseGo.SetActive( false );
+				miniMapGo.SetActive( false );
 			}
 		}
 
