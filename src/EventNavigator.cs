@@ -951,8 +951,8 @@ public class EventNavigator : MonoBehaviour
 	
     // HideModeOnOff returning false means hiding was refused; the switch is toggled again to undo
     // the first toggle.
-    bool check = playerMoveCharScript.HideModeOnOff();
-    if (check == false)
+    bool isHide = playerMoveCharScript.HideModeOnOff();
+    if (isHide == false)
     {
       //숨는 동작 다시 번복
       CabinetManager cabiMg = this.transform.GetComponentInParent<CabinetManager>();
@@ -1085,18 +1085,15 @@ public class EventNavigator : MonoBehaviour
 
           if (isNullItem)
           {
-            string message_ = DBRoader.Instance.GetText(SettingManager.StringDefineInstance.ItemNotGetText);
-            message = message_;
+            message = DBRoader.Instance.GetText(SettingManager.StringDefineInstance.ItemNotGetText);
           }
           else if (isNote)
           {
-            string message_ = DBRoader.Instance.GetText(SettingManager.StringDefineInstance.ItemGetNoteText);
-            message = message_;
+            message = DBRoader.Instance.GetText(SettingManager.StringDefineInstance.ItemGetNoteText);
           }
           else
           {
-            string message_ = DBRoader.Instance.GetText(SettingManager.StringDefineInstance.ItemGetText);
-            message = string.Format(message_, itemName);
+            message = string.Format(DBRoader.Instance.GetText(SettingManager.StringDefineInstance.ItemGetText), itemName);
           }
 
           DialogueManager.Instance.ShowMessage(message, () =>
