@@ -1567,15 +1567,12 @@ public class EventNavigator : MonoBehaviour
   {
     if (eventNaviMaterial != null)
     {
-      int i = 0;
       // Alpha rises by 0.5 every 0.1 s, 0 to 0.5 to 1.0 to 1.5, leaving the loop above 1; Unity
       // treats alpha above 1 as opaque.
       while (eventNaviMaterial.color.a <= 1f)
       {
         yield return new WaitForSeconds(fadeSpeedFast);
         eventNaviMaterial.color = new Color(1f, 1f, 1f, eventNaviMaterial.color.a + 0.5f);
-
-        i++;
       }
     }
   }
@@ -1584,14 +1581,11 @@ public class EventNavigator : MonoBehaviour
   {
     if (eventNaviMaterial != null)
     {
-      int i = 0;
       // Alpha falls by 0.8 per step until it drops below 0, e.g. 1.5 to 0.7 to -0.1.
       while (eventNaviMaterial.color.a >= 0f)
       {
         yield return new WaitForSeconds(fadeSpeedFast);
         eventNaviMaterial.color = new Color(1f, 1f, 1f, eventNaviMaterial.color.a - 0.8f);
-
-        i++;
       }
     }
   }
