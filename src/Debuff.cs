@@ -178,7 +178,7 @@ public class Debuff : MonoBehaviour
 			// Every tick waits first, so the first change arrives one full _durationtime after the
 			// start. Example: a count of 3 and a duration of 2 apply the value at 2, 4 and 6
 			// seconds.
-			yield return new WaitForSeconds((float)debuffRow._durationtime);
+			yield return new WaitForSeconds(debuffRow._durationtime);
 			
 			if(debuffRow._addtype.Equals("Hp"))
 			{
