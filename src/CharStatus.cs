@@ -282,8 +282,7 @@ public class CharStatus : MonoBehaviour
 		if(debuffStatus == null)
 			return false;
 
-		bool isDebuffSetReuslt = debuffStatus.RemoveDebuff(eDebuff, isCure);
-		return isDebuffSetReuslt;
+		return debuffStatus.RemoveDebuff(eDebuff, isCure);
 	}
 
 	public void SetBlightedShow(bool active, bool isInActiveCure)
@@ -501,12 +500,9 @@ public class CharStatus : MonoBehaviour
 	/// </summary>
 	IEnumerator GameOverCoroutine()
 	{
-		float overSoundTime = playerDeadSoundDelay;
-		float waitUiOnTime = playerGameOverUiDelay;
-
-		yield return new WaitForSeconds(overSoundTime);
+		yield return new WaitForSeconds(playerDeadSoundDelay);
 		AudioManager.Instance.Play2dEffect(AudioManager.E_FxSound.GAME_OVER);
-		yield return new WaitForSeconds(waitUiOnTime);
+		yield return new WaitForSeconds(playerGameOverUiDelay);
 		UiManager.Instance.GameOverOn();
 	}
 
