@@ -103,13 +103,10 @@ public class StatusManager : MonoBehaviour {
             return;
         }
 
-		int iMaxLife = playerMaxLife;
-		int iMaxStamina = playerMaxStamina;
-
         playerCharStatusScript = goPlayer.GetComponent<CharStatus>();
 		Status tmpSatus = new Status ();
 		tmpSatus.InitStatus (
-							iMaxLife,iMaxStamina,
+							playerMaxLife,playerMaxStamina,
 						 	playerRunStaminaValue,playerPlusCureStamina,playerMinusCureStamina);
 		playerCharStatusScript.Init ( tmpSatus
 									, true
