@@ -42,11 +42,9 @@ public class DamagedEffectFullScreen : MonoBehaviour {
 		DamagedEffectFullObject.transform.localScale = new Vector3 (1f, 1f, 1f);
 		TweenAlpha.Begin (DamagedEffectFullObject, ScaleingTime, 0 );
 
-		float fDisplayTime = 0.0f;
-		fDisplayTime = OpacityTime;
 		// A new hit restarts the hide timer, so an older one does not hide this flash early.
 		StopCoroutine ("StopDamage");
-		StartCoroutine ("StopDamage", fDisplayTime);
+		StartCoroutine ("StopDamage", OpacityTime);
 	}
 
 	IEnumerator StopDamage(float waitTime)

@@ -55,12 +55,9 @@ public class FullScreenEffect : MonoBehaviour {
 
 		TweenAlpha.Begin( effectSprite.gameObject, fadeInTime, 1.0f );
 		
-		float offTime = 0.0f;
-		offTime = opacityTime;
-		
 		// A new start restarts the hold, so an older run does not end this one early.
 		StopCoroutine( "StopDamage" );
-		StartCoroutine( "StopDamage", offTime );
+		StartCoroutine( "StopDamage", opacityTime );
 	}
 
 	void OnDisable()
