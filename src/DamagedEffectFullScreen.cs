@@ -39,7 +39,7 @@ public class DamagedEffectFullScreen : MonoBehaviour {
 			return;
 		}
 		DamagedEffectFullObject.SetActive (true);
-		DamagedEffectFullObject.transform.localScale = new Vector3 (1f, 1f, 1f);
+		DamagedEffectFullObject.transform.localScale = Vector3.one;
 		TweenAlpha.Begin (DamagedEffectFullObject, ScaleingTime, 0 );
 
 		// A new hit restarts the hide timer, so an older one does not hide this flash early.
