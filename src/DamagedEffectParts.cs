@@ -57,7 +57,7 @@ public class DamagedEffectParts : MonoBehaviour
 		{
 			// The first three children form group 1 and the rest form group 2, so group 2 is empty
 			// unless there are more than three children.
-			if ( i >= 0 && i < 3 )
+			if ( i >= 0 && i < MAX_EFFECT_COUNT )
 			{
 				DamagedEffectPartsList_1.Add ( this.transform.GetChild(i) );
 			}
@@ -78,7 +78,7 @@ public class DamagedEffectParts : MonoBehaviour
 	{
 		// Steps 0 and 1 chain to the next step after 0.01 s, and step 2 fades, scales and is
 		// destroyed. Past the end, the index resets without spawning.
-		if (nCurrentIndex < 0 || nCurrentIndex >= 3 )
+		if (nCurrentIndex < 0 || nCurrentIndex >= MAX_EFFECT_COUNT )
 		{
 			nCurrentIndex = 0;
 			return;
