@@ -197,12 +197,12 @@ public class ItemManager : MonoBehaviour
         }
 
         string invenTag = item.itemRow._bagtab;
-        int tempCount = 0;
+        int bagItemCount = 0;
         for (int i = 0; i < itemList.Count; i++)
         {
             if (itemList[i].itemRow._bagtab.Equals(invenTag))
             {
-                tempCount++;
+                bagItemCount++;
             }
         }
 
@@ -210,7 +210,7 @@ public class ItemManager : MonoBehaviour
         {
             case "B":
             case "A":
-                if (tempCount + addCount > maxBagItemCount)
+                if (bagItemCount + addCount > maxBagItemCount)
                 {
                     return true;
                 }
