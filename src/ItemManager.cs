@@ -411,7 +411,7 @@ public class ItemManager : MonoBehaviour
 
     private string GetItemText(string itemId, Item.E_ItemTextType eItemTextType)
     {
-        string textId = string.Empty;
+        string text = string.Empty;
         if (string.IsNullOrEmpty(itemId))
         {
             return string.Empty;
@@ -433,13 +433,13 @@ public class ItemManager : MonoBehaviour
                     break;
             }
 
-            textId = DBRoader.Instance.GetText(textKey);
+            text = DBRoader.Instance.GetText(textKey);
         }
         catch (UnityException ue)
         {
             Utility.LogError(ue.ToString());
         }
-        return textId;
+        return text;
     }
 
 }
