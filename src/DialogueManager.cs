@@ -166,7 +166,7 @@ public class DialogueManager : MonoBehaviour
         showMessageData.selectFunc2 = null;
         showMessageData.endNotUiOpenMode = endNotUiOpenMode;
         // Started by name so HideMessage can stop it with StopCoroutine by the same name.
-        StartCoroutine("ShowMessageCoroutine", (object)showMessageData);
+        StartCoroutine("ShowMessageCoroutine", showMessageData);
     }
 
     /// <summary>
@@ -183,7 +183,7 @@ public class DialogueManager : MonoBehaviour
         showMessageData.selectFunc1 = selectFunc1;
         showMessageData.selectFunc2 = selectFunc2;
         showMessageData.endNotUiOpenMode = endNotUiOpenMode;
-        StartCoroutine("ShowMessageCoroutine", (object)showMessageData);
+        StartCoroutine("ShowMessageCoroutine", showMessageData);
     }
 
     /// <summary>
