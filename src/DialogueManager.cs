@@ -113,31 +113,31 @@ public class DialogueManager : MonoBehaviour
     void SettingFontSize()
     {
         float nameLabelSize = 1;
-        float contentLabel = 1;
+        float contentLabelSize = 1;
         if (ApplicationManager.forceLanguege == ApplicationManager.E_Languege.Korean)
         {
             nameLabelSize = SettingManager.FontSizeInstance.KorSizeTitleText;
-            contentLabel = SettingManager.FontSizeInstance.KorSizeContentText;
+            contentLabelSize = SettingManager.FontSizeInstance.KorSizeContentText;
         }
         else if (ApplicationManager.forceLanguege == ApplicationManager.E_Languege.Russian)
         {
             nameLabelSize = SettingManager.FontSizeInstance.RsnSizeTitleText;
-            contentLabel = SettingManager.FontSizeInstance.RsnSizeContentText;
+            contentLabelSize = SettingManager.FontSizeInstance.RsnSizeContentText;
         }
         else
         {
             nameLabelSize = SettingManager.FontSizeInstance.EngSizeTitleText;
-            contentLabel = SettingManager.FontSizeInstance.EngSizeContentText;
+            contentLabelSize = SettingManager.FontSizeInstance.EngSizeContentText;
         }
 
         if (_uiDialogue == null) { Utility.LogError("Not Found uiDialogue"); return; }
         if (cutSceneScript == null) { Utility.LogError("Not Found cutSceneScript"); return; }
 
         _uiDialogue.nameLabel.transform.localScale = new Vector3(nameLabelSize, nameLabelSize ,1);
-        _uiDialogue.text1Label.transform.localScale = new Vector3(contentLabel, contentLabel, 1);
-        _uiDialogue.text2Label.transform.localScale = new Vector3(contentLabel, contentLabel, 1);
+        _uiDialogue.text1Label.transform.localScale = new Vector3(contentLabelSize, contentLabelSize, 1);
+        _uiDialogue.text2Label.transform.localScale = new Vector3(contentLabelSize, contentLabelSize, 1);
         cutSceneScript.nameLabel.transform.localScale = new Vector3(nameLabelSize, nameLabelSize, 1);
-        cutSceneScript.textLabel.transform.localScale = new Vector3(contentLabel, contentLabel, 1);
+        cutSceneScript.textLabel.transform.localScale = new Vector3(contentLabelSize, contentLabelSize, 1);
     }
 
     /// <summary>
