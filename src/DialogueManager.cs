@@ -308,20 +308,20 @@ public class DialogueManager : MonoBehaviour
                 {
                     if (textTemp[i + 1].Equals('s'))
                     {
-                        int selectLastIndexCount = 0;
+                        int closeBracketOffset = 0;
                         for (int j = i + 1; j < textTemp.Length; j++)
                         {
                             if (textTemp[j].Equals(']'))
                             {
                                 // Offset of ']' from '['; for "[s0.05]" it is 6, so the number is
                                 // Substring(i+2, 4) = "0.05".
-                                selectLastIndexCount = j - i;
+                                closeBracketOffset = j - i;
                                 break;
                             }
                         }
-                        if (selectLastIndexCount != 0)
+                        if (closeBracketOffset != 0)
                         {
-                            string speedText =  (textTemp.Substring(i, selectLastIndexCount + 1));
+                            string speedText =  (textTemp.Substring(i, closeBracketOffset + 1));
 
                             if(speedText.Contains("[s-]"))
                             {
@@ -333,7 +333,7 @@ public class DialogueManager : MonoBehaviour
                             }
                             else
                             {
-                                string floatText = (textTemp.Substring(i + 2, selectLastIndexCount - 2));
+                                string floatText = (textTemp.Substring(i + 2, closeBracketOffset - 2));
                                 float textSpeedValue = 0;
                                 // The number has a '.' in every language. If it does not parse, i is
                                 // not advanced, so the rest of the tag is typed out as plain text.
@@ -341,7 +341,7 @@ public class DialogueManager : MonoBehaviour
                                 {
                                     textSpeed = textSpeedValue;
                                     Utility.Log("textSpeedChane TextSpeed : " + textSpeedValue);
-                                    i += selectLastIndexCount;
+                                    i += closeBracketOffset;
                                 }
                             }
                             
