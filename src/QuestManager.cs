@@ -127,7 +127,6 @@ public class QuestManager : MonoBehaviour {
     /// </summary>
     public bool IsClearQuest(string questId)
     {
-        bool isClear = false;
         Quest clearQuest = GetQuest(questId);
 
         if (clearQuest == null)
@@ -136,9 +135,7 @@ public class QuestManager : MonoBehaviour {
             return false;
         }
 
-        isClear = clearQuest.clear;
-
-        return isClear;
+        return clearQuest.clear;
     }
     /// <summary>
     /// Set View For UI Setting
