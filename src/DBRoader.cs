@@ -343,8 +343,7 @@ public class DBRoader : MonoBehaviour
 	{
 		try
 		{
-			DialogueTextRow row = _dialogueTextDB.GetRow(rowId);
-			return row;
+			return _dialogueTextDB.GetRow(rowId);
 		}
 		catch (UnityException findError)
 		{
@@ -358,8 +357,7 @@ public class DBRoader : MonoBehaviour
 	{
 		try
 		{
-			DialogueTextRow row = _dialogueTextDB.GetRow (rowId);
-			return row;
+			return _dialogueTextDB.GetRow (rowId);
 		}
 		catch (UnityException findError)
 		{
