@@ -281,7 +281,7 @@ public class LocalizationManager : MonoBehaviour
             return;
         }
         UIAtlas[] uiAtlasArray = GetLocalAtlasArray(ApplicationManager.forceLanguege);
-        if(uiAtlasArray == null || uiAtlasArray.Length < 2) {
+        if(uiAtlasArray == null || uiAtlasArray.Length < (int)E_AtlasType.MAX) {
             Utility.LogError("Not Setting LocalizationManager Prefab Array");
             return;
         }
