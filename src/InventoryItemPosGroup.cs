@@ -32,8 +32,8 @@ public class InventoryItemPosGroup : MonoBehaviour
 
 		goItemStartPos.SetActive( false );
 
-		int testNextLineCount = 0;
-		int testHeightCount  = 0;
+		int columnCount = 0;
+		int rowCount = 0;
 
 		if ( null == ItemObjectList )
 		{
@@ -47,8 +47,8 @@ public class InventoryItemPosGroup : MonoBehaviour
 		for ( int i = 0; i < maxCount; i++ )
 		{
 			Vector3 itemPos = new Vector3( 
-						                    goItemStartPos.transform.position.x + ( testNextLineCount * width ),
-                                            goItemStartPos.transform.position.y + ( testHeightCount * height ),
+						                    goItemStartPos.transform.position.x + ( columnCount * width ),
+                                            goItemStartPos.transform.position.y + ( rowCount * height ),
 						 					goItemStartPos.transform.position.z 
 						 				);
 
@@ -62,14 +62,14 @@ public class InventoryItemPosGroup : MonoBehaviour
 
 			itemObject.SetActive( false );
 
-			testNextLineCount++;
+			columnCount++;
 
 			// After nextLineCount slots the row wraps and moves one height down; e.g. with 5 per
 			// row, slot 7 sits at column 2, row -1.
-			if ( testNextLineCount >= nextLineCount )
+			if ( columnCount >= nextLineCount )
 			{
-				testNextLineCount = 0;
-				testHeightCount--;
+				columnCount = 0;
+				rowCount--;
 			}
 		}
 	}
