@@ -219,28 +219,28 @@ public class NoteManager : UiBase
 
 	void SearchLastGetNote()
 	{
-		string type = ItemManager.Instance.lastGetNoteId;
+		string lastNoteId = ItemManager.Instance.lastGetNoteId;
 		
-		if(string.IsNullOrEmpty(type) == true)
+		if(string.IsNullOrEmpty(lastNoteId) == true)
 		{
 			return ;
 		}
 		
 		int findCategory = -1;
 		int findIndex = -1;
-		List<NoteItem> findNoteItem = null;
+		List<NoteItem> findNoteItemList = null;
 		
 		// findCategory is set on every pass; a note in no category leaves findIndex -1 and the
 		// first page as it is.
-		for(int categoryCount = 0; categoryCount < dicNoteItemList.Count; categoryCount++)
+		for(int categoryNum = 0; categoryNum < dicNoteItemList.Count; categoryNum++)
 		{
-			findNoteItem = dicNoteItemList[categoryCount];
-			findCategory = categoryCount;
-			if(findNoteItem != null)
+			findNoteItemList = dicNoteItemList[categoryNum];
+			findCategory = categoryNum;
+			if(findNoteItemList != null)
 			{
-				for(int j = 0; j < findNoteItem.Count; j++)
+				for(int j = 0; j < findNoteItemList.Count; j++)
 				{
-					if(findNoteItem[j].itemId.Equals(type) == true)
+					if(findNoteItemList[j].itemId.Equals(lastNoteId) == true)
 					{
 						findIndex = j;
 						break;
