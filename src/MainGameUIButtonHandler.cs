@@ -94,36 +94,35 @@ public class MainGameUIButtonHandler : MonoBehaviour
 
 		if(!QuestManager.Instance.IsClearQuest(SettingManager.QuestDefineInstance.GetNoteNFlash))
 		{
-			sprite = btnArray[0].GetComponentInChildren<UISprite>();
+			sprite = btnArray[(int)ENUM_SelectedButton.E_SELECTED_NOTE].GetComponentInChildren<UISprite>();
 			
 			if(sprite != null)
 			{
 				sprite.color =darkGray;
 			}
-			// Index 0 is the note button, 2 is the map and 1 is the bag, following the enum order.
-			btnArray[0].GetComponent<UIButtonMessage>().enabled = false;
+			btnArray[(int)ENUM_SelectedButton.E_SELECTED_NOTE].GetComponent<UIButtonMessage>().enabled = false;
 		}
 
 		if(!QuestManager.Instance.IsClearQuest(SettingManager.QuestDefineInstance.GetMap))
 		{
-			sprite = btnArray[2].GetComponentInChildren<UISprite>();
+			sprite = btnArray[(int)ENUM_SelectedButton.E_SELECTED_MAP].GetComponentInChildren<UISprite>();
 			
 			if(sprite != null)
 			{
 				sprite.color = darkGray;
 			}
-			btnArray[2].GetComponent<UIButtonMessage>().enabled = false;
+			btnArray[(int)ENUM_SelectedButton.E_SELECTED_MAP].GetComponent<UIButtonMessage>().enabled = false;
 		}
 
 		if(!QuestManager.Instance.IsClearQuest(SettingManager.QuestDefineInstance.GetBag))
 		{
-			sprite = btnArray[1].GetComponentInChildren<UISprite>();
+			sprite = btnArray[(int)ENUM_SelectedButton.E_SELECTED_BAG].GetComponentInChildren<UISprite>();
 			
 			if(sprite != null)
 			{
 				sprite.color = darkGray;
 			}
-			btnArray[1].GetComponent<UIButtonMessage>().enabled = false;
+			btnArray[(int)ENUM_SelectedButton.E_SELECTED_BAG].GetComponent<UIButtonMessage>().enabled = false;
 		}
 	}
 
