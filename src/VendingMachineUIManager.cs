@@ -233,13 +233,13 @@ public class VendingMachineUIManager : UiBase
             return;
         }
 
-        GoogleFu.ItemDataRow item = purchaseList[selectedItemNum].itemRow;
-        itemDes1.text = DBRoader.Instance.GetText(item._descriptiontext1);
-        itemDes2.text = DBRoader.Instance.GetText(item._descriptiontext3);
+        GoogleFu.ItemDataRow itemRow = purchaseList[selectedItemNum].itemRow;
+        itemDes1.text = DBRoader.Instance.GetText(itemRow._descriptiontext1);
+        itemDes2.text = DBRoader.Instance.GetText(itemRow._descriptiontext3);
         // "{0:0,0}" always shows at least two digits. For example, a price of 5 shows as 05 and
         // 1500 shows as 1,500.
         string strPrice = string.Format("{0:0,0}{1}", purchaseList[selectedItemNum].price, "￦");
-        itemTitle.text = DBRoader.Instance.GetText(item._itemnameid) + " " + "[ff0101]" + strPrice;
+        itemTitle.text = DBRoader.Instance.GetText(itemRow._itemnameid) + " " + "[ff0101]" + strPrice;
 
         uiTexture.gameObject.SetActive(true);
         //아이콘 이미지 출력
