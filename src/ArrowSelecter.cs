@@ -392,31 +392,31 @@ public class ArrowSelecter : MonoBehaviour
 	/// A repeated hover on the same object is ignored while it is still lit. An object that is not
 	/// an arrow leaves SelectedArrow unchanged but still re-applies its highlight.
 	/// </summary>
-	public void ArrowHover(GameObject gameobject)
+	public void ArrowHover(GameObject hoverObject)
 	{
-		if (goSelectHoverBtn == gameobject && gameobject.activeSelf)
+		if (goSelectHoverBtn == hoverObject && hoverObject.activeSelf)
 		{
 			return;
 		}
-		goSelectHoverBtn = gameobject;
+		goSelectHoverBtn = hoverObject;
 
-		if (gameobject == New_Arrow)
+		if (hoverObject == New_Arrow)
 		{
 			SelectedArrow = EArrow.eNewArrow;
 		}
-		else if (gameobject == Load_Arrow)
+		else if (hoverObject == Load_Arrow)
 		{
 			SelectedArrow = EArrow.eLoadArrow;
 		}
-		else if (gameobject == Ach_Arrow)
+		else if (hoverObject == Ach_Arrow)
 		{
 			SelectedArrow = EArrow.eAchArrow;
 		}
-		else if (gameobject == Option_Arrow)
+		else if (hoverObject == Option_Arrow)
 		{
 			SelectedArrow = EArrow.eOptionArrow;
 		}
-		else if (gameobject == Exit_Arrow)
+		else if (hoverObject == Exit_Arrow)
 		{
 			SelectedArrow = EArrow.eExitArrow;
 		}
