@@ -62,7 +62,6 @@ public class OptionBar : MonoBehaviour
 		{
 			return ;
 		}
-		UIButtonMessage uiButtonMsg = spriteLeftArrow.GetComponent<UIButtonMessage>();
 		Utility.SetButtonMessage(spriteLeftArrow.gameObject, gameObject, "SetBarLeft", global::UIButtonMessage.Trigger.OnClick);
 		Utility.SetButtonMessage(spriteRightArrow.gameObject, gameObject, "SetBarRight", global::UIButtonMessage.Trigger.OnClick);
 		Utility.SetButtonMessage(tmArrow.gameObject, gameObject, "ArrowPress", global::UIButtonMessage.Trigger.OnPress);
