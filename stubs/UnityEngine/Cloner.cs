@@ -33,7 +33,7 @@ namespace UnityEngine
 			{
 				EngineLoop.EndDefer();
 			}
-			return go != null ? (Object)clone : map[component];
+			return go != null ? clone : map[component];
 		}
 
 		private static GameObject CloneObject(GameObject source, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
