@@ -62,11 +62,11 @@ public class OptionBar : MonoBehaviour
 		{
 			return ;
 		}
-		Utility.SetButtonMessage(spriteLeftArrow.gameObject, gameObject, "SetBarLeft", global::UIButtonMessage.Trigger.OnClick);
-		Utility.SetButtonMessage(spriteRightArrow.gameObject, gameObject, "SetBarRight", global::UIButtonMessage.Trigger.OnClick);
-		Utility.SetButtonMessage(tmArrow.gameObject, gameObject, "ArrowPress", global::UIButtonMessage.Trigger.OnPress);
+		Utility.SetButtonMessage(spriteLeftArrow.gameObject, gameObject, "SetBarLeft", UIButtonMessage.Trigger.OnClick);
+		Utility.SetButtonMessage(spriteRightArrow.gameObject, gameObject, "SetBarRight", UIButtonMessage.Trigger.OnClick);
+		Utility.SetButtonMessage(tmArrow.gameObject, gameObject, "ArrowPress", UIButtonMessage.Trigger.OnPress);
 		// The label click cycles forward through the choices.
-		Utility.SetButtonMessage(labelSelectText.gameObject, gameObject, "LabelClick", global::UIButtonMessage.Trigger.OnClick, 6.0f, 1.2f);
+		Utility.SetButtonMessage(labelSelectText.gameObject, gameObject, "LabelClick", UIButtonMessage.Trigger.OnClick, 6.0f, 1.2f);
 	}
 
 	void LabelClick()
