@@ -102,7 +102,7 @@ public class CharStatus : MonoBehaviour
 		{
 			// When CanX is already on, heavy breathing is played instead of the heartbeat; the
 			// flags stop either sound from being added twice.
-			if(debuffStatus.GetDebuff(Debuff.E_Debuff.CanX) && isHeavyBreathingSound == false)
+			if(debuffStatus.HasDebuff(Debuff.E_Debuff.CanX) && isHeavyBreathingSound == false)
 			{
 				isHeavyBreathingSound = true;
 				AudioManager.Instance.AddEffectBgmAndPlay(AudioManager.E_FxSound.HEAVY_BREATHING);

@@ -49,7 +49,7 @@ public class DebuffStatus : MonoBehaviour {
 		DebuffListClear();
 	}
 
-	public bool GetDebuff(Debuff.E_Debuff eDebuff)
+	public bool HasDebuff(Debuff.E_Debuff eDebuff)
 	{
 		if(debuffList == null)
 			return false;

@@ -1074,7 +1074,7 @@ public class EventNavigator : MonoBehaviour
 
           if (!string.IsNullOrEmpty(itemID))
           {
-            isNote = ItemManager.Instance.GetItemType(this.itemID, Item.E_ItemType.Note);
+            isNote = ItemManager.Instance.IsItemType(this.itemID, Item.E_ItemType.Note);
           }
 
           // An empty itemID still runs the search but gives a nothing-found message and no item.

@@ -372,7 +372,7 @@ public class ItemManager : MonoBehaviour
         ResetItemViewInfo();
     }
 
-    public bool GetItemType(string itemID, Item.E_ItemType eItemType)
+    public bool IsItemType(string itemID, Item.E_ItemType eItemType)
     {
         if (string.IsNullOrEmpty(itemID))
         {

@@ -597,7 +597,7 @@ public class MoveChar : MonoBehaviour
 			return false;
 		}
 
-		return charStatus.GetDebuffState().GetDebuff(Debuff.E_Debuff.Hidden);
+		return charStatus.GetDebuffState().HasDebuff(Debuff.E_Debuff.Hidden);
 	}
 
 	public void AddNaviEvent(NaviEvent naviEvent)
