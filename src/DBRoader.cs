@@ -580,7 +580,7 @@ public class DBRoader : MonoBehaviour
 					row = _questText_JpnDB.GetRow (textId);
 					break;
                 case ApplicationManager.E_Languege.Turkey:	
-                    row = _questText_TurDB.GetRow (textId);
+                    row = _questText_TurDB.GetRow                         (textId);
 					break;
 				case ApplicationManager.E_Languege.Spain:	
 					row = _questText_SpaDB.GetRow (textId);
